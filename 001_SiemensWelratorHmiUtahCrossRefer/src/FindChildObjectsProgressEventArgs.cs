@@ -46,4 +46,9 @@ namespace Siemens.Welrator.Hmi.Utah.CrossReference
         #endregion Properties
 
     }
+
+    /// <summary>
+    /// Receives FindChildObjectsProgressEventArgs, whose StringFindingChildren can be null.
+    /// </summary>
+    public delegate void FindChildObjectsProgressEventHandler(Object source, FindChildObjectsProgressEventArgs eventArgs);
 }

@@ -1,0 +1,1 @@
+namespace Siemens.Welrator.Hmi.Utah.Common.Base { public class Placeholder { } }
