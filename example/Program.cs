@@ -1,1 +1,30 @@
-static class Program { static void Main() { } }
+// The start: does the host's part and no more. Loads the project file, opens the stand-in workbench,
+// runs the steps given after the project file ("select:<name>[,<name>...]", "command:<CommandID>").
+using System;
+using System.Windows.Forms;
+using Siemens.Welrator.Hmi.Utah.Common.Base;
+using Siemens.Welrator.Hmi.Utah.Framework;
+
+namespace Example
+{
+    internal static class Program
+    {
+        [STAThread]
+        private static int Main(string[] args)
+        {
+            if (args.Length == 0)
+            {
+                Console.Error.WriteLine("usage: Example.exe <project.xml> [select:<name>[,<name>...]] [command:<CommandID>] ...");
+                return 2;
+            }
+            Application.EnableVisualStyles();
+            HmiProjectData data = HmiProjectData.Load(args[0]);
+            Workbench workbench = new Workbench(data);
+            string[] steps = new string[args.Length - 1];
+            Array.Copy(args, 1, steps, 0, steps.Length);
+            workbench.RunStepsWhenShown(steps);
+            Application.Run(workbench);
+            return 0;
+        }
+    }
+}

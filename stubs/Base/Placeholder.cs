@@ -1,1 +1,0 @@
-namespace Siemens.Welrator.Hmi.Utah.Common.Base { public class Placeholder { } }
