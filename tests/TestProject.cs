@@ -2,6 +2,9 @@ using System.IO;
 using Siemens.Welrator.Hmi.Utah.Common.Base;
 using Siemens.Welrator.Hmi.Utah.Framework;
 
+// Every test opens a workbench window; Mono's WinForms/libgdiplus must not be driven from two threads at once.
+[assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
+
 namespace Tests
 {
     /// <summary>

@@ -24,6 +24,13 @@ namespace Siemens.Welrator.Hmi.Utah.Common.Base
     }
 
     /// <summary>
+    /// An entry of a function list (an object's event); no object of a loaded project is one.
+    /// </summary>
+    public interface IFunctionListEntry : IHmiObject
+    {
+    }
+
+    /// <summary>
     /// Types of the host that no object of a loaded project has.
     /// </summary>
     public static class PlaceholderTypes
