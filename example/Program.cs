@@ -3,6 +3,7 @@
 using System;
 using System.Windows.Forms;
 using Siemens.Welrator.Hmi.Utah.Common.Base;
+using Siemens.Welrator.Hmi.Utah.CrossReference;
 using Siemens.Welrator.Hmi.Utah.Framework;
 
 namespace Example
@@ -20,6 +21,7 @@ namespace Example
             Application.EnableVisualStyles();
             HmiProjectData data = HmiProjectData.Load(args[0]);
             Workbench workbench = new Workbench(data);
+            workbench.ManagerHost.Register(typeof(CrossRefObject), new CrossReferenceManager(workbench));
             string[] steps = new string[args.Length - 1];
             Array.Copy(args, 1, steps, 0, steps.Length);
             workbench.RunStepsWhenShown(steps);
