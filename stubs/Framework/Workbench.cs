@@ -1,11 +1,14 @@
 // Stand-in for the host workbench: the main window (menu bar, project tree, editor tabs, docked panel),
-// its context and services, the command routing and the scripted start steps.
+// its context and services, the snap-ins it attaches, the command routing, the host's object editor and the
+// scripted start steps.
 using System;
 using System.Collections;
 using System.Drawing;
 using System.Windows.Forms;
 using Siemens.Welrator.Hmi.Utah.Common.Base;
 using Siemens.Welrator.Hmi.Utah.Common.Services;
+using Siemens.Welrator.Hmi.Utah.Common.UI.Controls.Dialog;
+using Siemens.Welrator.Hmi.Utah.Framework.Resources;
 using Siemens.Welrator.Hmi.Utah.Project;
 
 namespace Siemens.Welrator.Hmi.Utah.Framework
@@ -13,8 +16,9 @@ namespace Siemens.Welrator.Hmi.Utah.Framework
     /// <summary>
     /// The workbench window and its context.
     /// </summary>
-    public class Workbench : Form, IContext, ICommandRouter, IGlobalFocusService, IGlobalSelectionService
+    public class Workbench : Form, IContext, ICommandRouter, IGlobalFocusService, IGlobalSelectionService, IConfiguration
     {
+        private const string UpdateCommandUISuffix = ".UpdateCommandUI";
         private readonly Hashtable services = new Hashtable();
         private readonly ArrayList selection = new ArrayList();
         private readonly ArrayList commandHandlers = new ArrayList();
@@ -22,6 +26,11 @@ namespace Siemens.Welrator.Hmi.Utah.Framework
         private readonly TreeView projectTree = new TreeView();
         private readonly StatusStrip statusStrip = new StatusStrip();
         private readonly ToolStripStatusLabel statusLabel = new ToolStripStatusLabel();
+        private readonly ArrayList snapIns = new ArrayList();
+        private readonly EventManager eventManager = new EventManager();
+        private readonly ResourceManager resourceManager;
+        private readonly SnapInHost snapInHost = new SnapInHost();
+        private readonly ISnapIn editorSnapIn = new HostEditorSnapIn();
         private IView activeView;
 
         public Workbench(HmiProjectData data)
@@ -32,20 +41,26 @@ namespace Siemens.Welrator.Hmi.Utah.Framework
             MainMenu = new MenuStrip();
             EditorTabs = new TabControl { Dock = DockStyle.Fill };
             DockPanel = new Panel { Dock = DockStyle.Bottom, Height = 230, Visible = false };
+            ToolBarPanel = new ToolStripPanel { Dock = DockStyle.Top };
             projectTree.Dock = DockStyle.Left;
             projectTree.Width = 240;
             projectTree.HideSelection = false;
             projectTree.NodeMouseClick += OnTreeNodeMouseClick;
+            projectTree.NodeMouseDoubleClick += OnTreeNodeMouseDoubleClick;
+            projectTree.ItemDrag += OnTreeItemDrag;
+            EditorTabs.SelectedIndexChanged += delegate { OnEditorTabsChanged(); };
+            EditorTabs.Enter += delegate { OnEditorTabsChanged(); };
+            EditorTabs.MouseUp += OnEditorTabsMouseUp;
             statusStrip.Items.Add(statusLabel);
             Controls.Add(EditorTabs);
             Controls.Add(new Splitter { Dock = DockStyle.Left });
             Controls.Add(projectTree);
             Controls.Add(DockPanel);
+            Controls.Add(ToolBarPanel);
             Controls.Add(MainMenu);
             Controls.Add(statusStrip);
             MainMenuStrip = MainMenu;
 
-            EventManager eventManager = new EventManager();
             data.EventManager = eventManager;
             AddService(typeof(IEventManager), eventManager);
             AddService(typeof(ICommandRouter), this);
@@ -54,6 +69,13 @@ namespace Siemens.Welrator.Hmi.Utah.Framework
             ManagerHost = new ManagerHost();
             AddService(typeof(IManagerHost), ManagerHost);
             AddService(typeof(INameService), new NameService(ManagerHost));
+            resourceManager = new ResourceManager(this);
+            AddService(typeof(IResourceManager), resourceManager);
+            AddService(typeof(IProgressDialogService), new ProgressDialogService(this));
+            AddService(typeof(ICustomizationService), new CustomizationService());
+            AddService(typeof(IConfiguration), this);
+            AddService(typeof(IFormatterService), new FormatterService());
+            ManagerHost.Register(TypeResolver.Project, new ProjectManager(data));
             string[] typeNames = { "Folder", "Tag", "Alarm", "Screen", "ScreenItem", "Connection" };
             Type[] types = { TypeResolver.Folder, TypeResolver.Tag, TypeResolver.Alarm, TypeResolver.Screen, TypeResolver.ScreenItem, TypeResolver.Connection };
             for (int i = 0; i < types.Length; i++)
@@ -63,6 +85,8 @@ namespace Siemens.Welrator.Hmi.Utah.Framework
             }
             foreach (string eventName in new string[] { "ObjectChanged", "ObjectDeleted", "ObjectRenamed", "ObjectCreated" })
                 eventManager[eventName].Targets += new EventHandler(OnProjectChanged);
+            AddCommandHandler(HandleHostCommand);
+            resourceManager.CreateHostResources(this);
             FillTree();
         }
 
@@ -73,6 +97,11 @@ namespace Siemens.Welrator.Hmi.Utah.Framework
         public TabControl EditorTabs { get; private set; }
 
         public Panel DockPanel { get; private set; }
+
+        /// <summary>
+        /// Where the snap-ins' toolbars go.
+        /// </summary>
+        public ToolStripPanel ToolBarPanel { get; private set; }
 
         public ManagerHost ManagerHost { get; private set; }
 
@@ -117,6 +146,10 @@ namespace Siemens.Welrator.Hmi.Utah.Framework
             commandHandlers.Add(handler);
         }
 
+        /// <summary>
+        /// Offers the command to the handlers in turn until one handles it. An unhandled
+        /// "&lt;CommandID&gt;.UpdateCommandUI" is normal (the item keeps its state) and is not reported.
+        /// </summary>
         public bool DispatchCommand(object sender, CommandArgs args)
         {
             foreach (Func<object, CommandArgs, bool> handler in (ArrayList)commandHandlers.Clone())
@@ -124,13 +157,157 @@ namespace Siemens.Welrator.Hmi.Utah.Framework
                 if (handler(sender, args))
                     return true;
             }
-            ShowStatus("Command not handled: " + args.CommandID);
+            if (!args.CommandID.EndsWith(UpdateCommandUISuffix))
+                ShowStatus("Command not handled: " + args.CommandID);
             return false;
+        }
+
+        /// <summary>
+        /// The workbench's own commands: "Project.ObjectEdit" opens the object's editor.
+        /// </summary>
+        private bool HandleHostCommand(object sender, CommandArgs args)
+        {
+            ObjectEditCommandArgs editArgs = args as ObjectEditCommandArgs;
+            if (args.TargetSnapIn != null || args.CommandID != "Project.ObjectEdit" || editArgs == null || editArgs.ObjectToEdit == null)
+                return false;
+            OpenEditor(editArgs.ObjectToEdit);
+            return true;
         }
 
         public void ShowStatus(string text)
         {
             statusLabel.Text = text;
+        }
+
+        #endregion
+
+        #region Snap-ins
+
+        /// <summary>
+        /// Attaches a snap-in: it gets the workbench's context, event manager, managers, resources and snap-in
+        /// host, goes through its attach steps and then receives the commands (a command that names a target
+        /// snap-in goes to that snap-in only).
+        /// </summary>
+        public void Attach(SnapInBase snapIn)
+        {
+            snapIn.Attach(this, eventManager, ManagerHost, resourceManager, snapInHost);
+            snapIns.Add(snapIn);
+            string typeName = snapIn.GetType().FullName;
+            AddCommandHandler(delegate(object sender, CommandArgs args)
+            {
+                if (args.TargetSnapIn != null && args.TargetSnapIn != typeName)
+                    return false;
+                return snapIns.Contains(snapIn) && snapIn.HandleCommand(sender, args);
+            });
+        }
+
+        /// <summary>
+        /// On closing, every snap-in is asked whether it may go; then they are detached in turn.
+        /// </summary>
+        protected override void OnFormClosing(FormClosingEventArgs e)
+        {
+            base.OnFormClosing(e);
+            foreach (SnapInBase snapIn in snapIns)
+            {
+                if (!snapIn.CanDetach())
+                {
+                    e.Cancel = true;
+                    return;
+                }
+            }
+            foreach (SnapInBase snapIn in snapIns.ToArray())
+            {
+                snapIns.Remove(snapIn);
+                snapIn.Detach();
+            }
+        }
+
+        #endregion
+
+        #region Editors
+
+        /// <summary>
+        /// Opens (or selects) the table editor of an object or folder.
+        /// </summary>
+        public void OpenEditor(IHmiObject obj)
+        {
+            foreach (TabPage page in EditorTabs.TabPages)
+            {
+                EditFrame open = page as EditFrame;
+                ObjectTableEditor openEditor = open == null ? null : open.View as ObjectTableEditor;
+                if (openEditor != null && openEditor.EditedObject == obj)
+                {
+                    open.SelectTab();
+                    return;
+                }
+            }
+            EditFrame frame = new EditFrame("ObjectEditor." + obj.Id, obj.Name, this);
+            frame.SetView(new ObjectTableEditor(this, editorSnapIn, obj));
+            frame.SelectTab();
+        }
+
+        /// <summary>
+        /// The view of the selected editor tab becomes the active view.
+        /// </summary>
+        internal void OnEditorTabsChanged()
+        {
+            EditFrame frame = EditorTabs.SelectedTab as EditFrame;
+            ActivateView(frame == null ? null : frame.View);
+        }
+
+        /// <summary>
+        /// Makes the view the active one and fires "ViewSelectedEvent" when it changes.
+        /// </summary>
+        internal void ActivateView(IView view)
+        {
+            if (view == activeView)
+                return;
+            ActiveView = view;
+            eventManager["ViewSelectedEvent"].Fire(this, new ViewSelectedEventArgs(view));
+        }
+
+        /// <summary>
+        /// A middle click, or "Close" in the right-click menu, closes the tab (and disposes its view).
+        /// </summary>
+        private void OnEditorTabsMouseUp(object sender, MouseEventArgs e)
+        {
+            EditFrame frame = null;
+            for (int i = 0; i < EditorTabs.TabCount; i++)
+            {
+                if (EditorTabs.GetTabRect(i).Contains(e.Location))
+                    frame = EditorTabs.TabPages[i] as EditFrame;
+            }
+            if (frame == null)
+                return;
+            if (e.Button == MouseButtons.Middle)
+                CloseEditor(frame);
+            else if (e.Button == MouseButtons.Right)
+            {
+                ContextMenuStrip menu = new ContextMenuStrip();
+                menu.Items.Add("Close", null, delegate { CloseEditor(frame); });
+                menu.Closed += delegate { BeginInvoke(new MethodInvoker(menu.Dispose)); };
+                menu.Show(EditorTabs, e.Location);
+            }
+        }
+
+        private static void CloseEditor(EditFrame frame)
+        {
+            if (frame.View == null || (frame.View.CanClose() && frame.View.Close()))
+                frame.Release();
+        }
+
+        #endregion
+
+        #region IConfiguration
+
+        public ApplicationModes ApplicationMode
+        {
+            get { return ApplicationModes.Running; }
+        }
+
+        public System.ComponentModel.ISynchronizeInvoke SynchronizeInvoke
+        {
+            get { return this; }
         }
 
         #endregion
@@ -196,6 +373,28 @@ namespace Siemens.Welrator.Hmi.Utah.Framework
             else
                 objects.Add(e.Node.Tag);
             SetSelectedComponents(objects);
+        }
+
+        private void OnTreeNodeMouseDoubleClick(object sender, TreeNodeMouseClickEventArgs e)
+        {
+            IHmiObject obj = e.Node.Tag as IHmiObject;
+            if (obj != null)
+                DispatchCommand(this, new ObjectEditCommandArgs("Project.ObjectEdit", obj, null));
+        }
+
+        /// <summary>
+        /// Drags the handles of the selected objects (or of the dragged node).
+        /// </summary>
+        private void OnTreeItemDrag(object sender, ItemDragEventArgs e)
+        {
+            TreeNode node = e.Item as TreeNode;
+            if (node == null)
+                return;
+            ArrayList objects = selection.Contains(node.Tag) ? new ArrayList(selection) : new ArrayList { node.Tag };
+            ArrayList handles = new ArrayList();
+            foreach (IHmiObject obj in objects)
+                handles.Add(obj.Handle);
+            projectTree.DoDragDrop(new DataObject(FormatterService.HandlesFormat, handles), DragDropEffects.Copy);
         }
 
         private void MarkSelection()
@@ -282,6 +481,13 @@ namespace Siemens.Welrator.Hmi.Utah.Framework
         }
 
         #endregion
+
+        /// <summary>
+        /// The owner of the workbench's own editors.
+        /// </summary>
+        private class HostEditorSnapIn : ISnapIn
+        {
+        }
 
         /// <summary>
         /// Every object type may stand under a folder; the loads then filter by parent.

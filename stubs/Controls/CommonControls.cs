@@ -1,0 +1,167 @@
+// Stand-in for the host workbench framework: the host's own WinForms controls (the autotest ids they take
+// are not used by the stand-in), the timer and the autotest id registry.
+using System;
+using System.Drawing;
+
+namespace Siemens.Welrator.Hmi.Utah.Common.UI.Controls
+{
+    /// <summary>
+    /// A button; IsSelectable is not used by the stand-in.
+    /// </summary>
+    public class Button : System.Windows.Forms.Button
+    {
+        public bool IsSelectable { get; set; }
+
+        public void SetAutotestId(string id)
+        {
+        }
+
+        public void SetAutotestInfo(string info)
+        {
+        }
+    }
+
+    /// <summary>
+    /// A check box.
+    /// </summary>
+    public class CheckBox : System.Windows.Forms.CheckBox
+    {
+        public void SetAutotestId(string id)
+        {
+        }
+
+        public void SetAutotestInfo(string info)
+        {
+        }
+    }
+
+    /// <summary>
+    /// A combo box.
+    /// </summary>
+    public class ComboBox : System.Windows.Forms.ComboBox
+    {
+    }
+
+    /// <summary>
+    /// A label; its scroll settings are not used by the stand-in.
+    /// </summary>
+    public class Label : System.Windows.Forms.Label
+    {
+        public bool AutoScroll { get; set; }
+
+        public Size AutoScrollMargin { get; set; }
+
+        public Size AutoScrollMinSize { get; set; }
+    }
+
+    /// <summary>
+    /// A link label.
+    /// </summary>
+    public class LinkLabel : System.Windows.Forms.LinkLabel
+    {
+    }
+
+    /// <summary>
+    /// A numeric up-down; DoNotCheckConstraints is not used by the stand-in.
+    /// </summary>
+    public class NumericUpDown : System.Windows.Forms.NumericUpDown
+    {
+        public bool DoNotCheckConstraints { get; set; }
+
+        public void SetAutotestId(string id)
+        {
+        }
+
+        public void SetAutotestInfo(string info)
+        {
+        }
+    }
+
+    /// <summary>
+    /// A radio button.
+    /// </summary>
+    public class RadioButton : System.Windows.Forms.RadioButton
+    {
+        public void SetAutotestId(string id)
+        {
+        }
+
+        public void SetAutotestInfo(string info)
+        {
+        }
+    }
+
+    /// <summary>
+    /// A user control.
+    /// </summary>
+    public class UserControl : System.Windows.Forms.UserControl
+    {
+        public void SetAutotestId(string id)
+        {
+        }
+
+        public void SetAutotestInfo(string info)
+        {
+        }
+    }
+
+    /// <summary>
+    /// A timer on the UI thread.
+    /// </summary>
+    public class UtahTimer : IDisposable
+    {
+        private readonly System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer();
+
+        public int Interval
+        {
+            get { return timer.Interval; }
+            set { timer.Interval = value; }
+        }
+
+        public event EventHandler Tick
+        {
+            add { timer.Tick += value; }
+            remove { timer.Tick -= value; }
+        }
+
+        public void Start()
+        {
+            timer.Start();
+        }
+
+        public void Stop()
+        {
+            timer.Stop();
+        }
+
+        public void Dispose()
+        {
+            timer.Dispose();
+        }
+    }
+}
+
+namespace Siemens.Welrator.Hmi.Utah.Common.UI.ControlID
+{
+    /// <summary>
+    /// The registry of autotest ids by window handle (not kept by the stand-in).
+    /// </summary>
+    public static class ControlID
+    {
+        public static void SetID(IntPtr handle, string id)
+        {
+        }
+
+        public static void SetTestInfo(IntPtr handle, string info)
+        {
+        }
+
+        public static void RemoveID(IntPtr handle)
+        {
+        }
+
+        public static void RemoveTestInfo(IntPtr handle)
+        {
+        }
+    }
+}
