@@ -22,6 +22,7 @@ namespace Example
             HmiProjectData data = HmiProjectData.Load(args[0]);
             Workbench workbench = new Workbench(data);
             workbench.ManagerHost.Register(typeof(CrossRefObject), new CrossReferenceManager(workbench));
+            workbench.Attach(new CrossReferenceSnapIn());
             string[] steps = new string[args.Length - 1];
             Array.Copy(args, 1, steps, 0, steps.Length);
             workbench.RunStepsWhenShown(steps);

@@ -53,6 +53,23 @@ namespace Siemens.Welrator.Hmi.Utah.GraphX
     }
 
     /// <summary>
+    /// The view of a screen item in a screen editor (the stand-in has no screen editor, so no view is one).
+    /// </summary>
+    public interface IScreenItemView
+    {
+        System.ComponentModel.ISite Site { get; }
+        IScreenItem HmiScreenItem { get; }
+    }
+
+    /// <summary>
+    /// The screen item behind a screen item view.
+    /// </summary>
+    public interface IScreenItem
+    {
+        IContext Context { get; }
+    }
+
+    /// <summary>
     /// An item on a screen; its properties reference tags.
     /// </summary>
     public class HmiScreenItem : HmiObject

@@ -56,7 +56,7 @@ namespace Siemens.Welrator.Hmi.Utah.Common.UI.GridControl.UtahGridAdapter
         /// <summary>
         /// Help for the columns of <paramref name="header"/>, texts from <paramref name="resources"/>.
         /// </summary>
-        public ColumnHeaderHelpSupport(IGridColumnHeader header, ResourceManager resources, object prototype)
+        public ColumnHeaderHelpSupport(IGridColumnHeader header, System.Resources.ResourceManager resources, object prototype)
         {
         }
     }
@@ -134,7 +134,7 @@ namespace Siemens.Welrator.Hmi.Utah.Common.UI.GridControl.UtahGridAdapter
         /// <summary>
         /// Adds the described columns to <paramref name="grid"/> and hooks the body context menu.
         /// </summary>
-        public void Setup(IGrid grid, object layout, ResourceManager resources, HmiObjectHandle owner, object persistencyKey)
+        public void Setup(IGrid grid, object layout, System.Resources.ResourceManager resources, HmiObjectHandle owner, object persistencyKey)
         {
             this.grid = (Grid)grid;
             foreach (ColumnDescription description in columnDescriptions)
