@@ -2094,7 +2094,7 @@ namespace Siemens.Welrator.Hmi.Utah.CrossReference
         {
           if (ad.RowIdentifiers.Length > 0)
           {
-            selectedItemChild = ad.RowIdentifiers[0] as CrossRefChildItem;
+            selectedItemChild = ad.RowIdentifiers[0] as CrossRefItem;
             if (selectedItemChild is CrossRefChildItem)
               parentItem = (selectedItemChild as CrossRefChildItem).Parent;
           }

@@ -888,6 +888,9 @@ namespace Siemens.Welrator.Hmi.Utah.CrossReference
                 // once.
                 crossRefGridView.Disposed -= new EventHandler(crossRefGridView_Disposed);
 
+                // The grid disposed its result object with it, so the next run creates a new one.
+                crossRefObject = null;
+
                 // triggered to release the crossRefFrame editor resource
                 if (crossRefFrame != null)
                 {
