@@ -5,6 +5,7 @@ using System.Windows.Forms;
 using Siemens.Welrator.Hmi.Utah.Common.Base;
 using Siemens.Welrator.Hmi.Utah.CrossReference;
 using Siemens.Welrator.Hmi.Utah.Framework;
+using Siemens.Welrator.Hmi.Utah.Reports.Documentation;
 
 namespace Example
 {
@@ -23,6 +24,7 @@ namespace Example
             Workbench workbench = new Workbench(data);
             workbench.ManagerHost.Register(typeof(CrossRefObject), new CrossReferenceManager(workbench));
             workbench.Attach(new CrossReferenceSnapIn());
+            workbench.Attach(new DocumentationSnapIn());
             string[] steps = new string[args.Length - 1];
             Array.Copy(args, 1, steps, 0, steps.Length);
             workbench.RunStepsWhenShown(steps);

@@ -2,6 +2,7 @@ using System.IO;
 using Siemens.Welrator.Hmi.Utah.Common.Base;
 using Siemens.Welrator.Hmi.Utah.CrossReference;
 using Siemens.Welrator.Hmi.Utah.Framework;
+using Siemens.Welrator.Hmi.Utah.Reports.Documentation;
 
 // Every test opens a workbench window; Mono's WinForms/libgdiplus must not be driven from two threads at once.
 [assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
@@ -27,6 +28,7 @@ namespace Tests
             Workbench workbench = Open();
             workbench.ManagerHost.Register(typeof(CrossRefObject), new CrossReferenceManager(workbench));
             workbench.Attach(new CrossReferenceSnapIn());
+            workbench.Attach(new DocumentationSnapIn());
             return workbench;
         }
 

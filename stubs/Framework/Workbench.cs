@@ -202,6 +202,14 @@ namespace Siemens.Welrator.Hmi.Utah.Framework
         }
 
         /// <summary>
+        /// The attached snap-ins.
+        /// </summary>
+        internal ICollection SnapIns
+        {
+            get { return snapIns; }
+        }
+
+        /// <summary>
         /// On closing, every snap-in is asked whether it may go; then they are detached in turn.
         /// </summary>
         protected override void OnFormClosing(FormClosingEventArgs e)
