@@ -18,7 +18,7 @@ namespace Siemens.Welrator.Hmi.Utah.Common.Base
         {
         }
 
-        public MultiLanguageString(string id, Type type, object[] args)
+        public MultiLanguageString(string id, Type type, params object[] args)
         {
             this.id = id;
             this.type = type;
