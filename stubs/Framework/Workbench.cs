@@ -75,6 +75,8 @@ namespace Siemens.Welrator.Hmi.Utah.Framework
             AddService(typeof(ICustomizationService), new CustomizationService());
             AddService(typeof(IConfiguration), this);
             AddService(typeof(IFormatterService), new FormatterService());
+            AddService(typeof(IUIErrorService), new UIErrorService());
+            AddService(typeof(IWorkbenchFrame), new WorkbenchFrame(this));
             ManagerHost.Register(TypeResolver.Project, new ProjectManager(data));
             string[] typeNames = { "Folder", "Tag", "Alarm", "Screen", "ScreenItem", "Connection" };
             Type[] types = { TypeResolver.Folder, TypeResolver.Tag, TypeResolver.Alarm, TypeResolver.Screen, TypeResolver.ScreenItem, TypeResolver.Connection };

@@ -76,9 +76,23 @@ namespace Siemens.Welrator.Hmi.Utah.Common.UI.UITypeAdapter
         {
         }
 
+        /// <summary>
+        /// The workbench context (asked for <see cref="IContext"/>), then the services of the
+        /// object itself (when it is a service provider), then those of the context.
+        /// </summary>
         public object GetService(Type serviceType)
         {
-            return context == null ? null : context.GetService(serviceType);
+            if (serviceType == typeof(IContext))
+                return context;
+            if (serviceType == typeof(ITypeDescriptorContext))
+                return this;
+            object service = null;
+            IServiceProvider provider = Instance as IServiceProvider;
+            if (provider != null)
+                service = provider.GetService(serviceType);
+            if (service == null && context != null)
+                service = context.GetService(serviceType);
+            return service;
         }
     }
 }
