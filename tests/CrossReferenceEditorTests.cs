@@ -91,6 +91,22 @@ namespace Tests
             }
         }
 
+        [Fact]
+        public void DroppedObjectsAreCrossReferenced()
+        {
+            using (Workbench workbench = TestProject.OpenWithSnapIns())
+            {
+                TestProject.Run(workbench, "DoCrossReference", "Motor_Speed");
+                CrossRefGridView view = View(workbench);
+                DataObject data = new DataObject();
+                data.SetData("HmiObjectHandles", new ArrayList { workbench.Data.FindByName("Motor_Temp").Handle });
+                Control body = view.CrossRefGrid.Bodies[0].BaseControl;
+                typeof(Control).GetMethod("OnDragDrop", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
+                    .Invoke(body, new object[] { new DragEventArgs(data, 0, 0, 0, DragDropEffects.Copy, DragDropEffects.Copy) });
+                Assert.Equal(new[] { "Motor_Temp" }, Names(view.CrossRefObject.ItemList));
+            }
+        }
+
         private static CrossRefGridView View(Workbench workbench)
         {
             return (CrossRefGridView)((EditFrame)workbench.EditorTabs.SelectedTab).View;
