@@ -4,6 +4,7 @@ using System;
 using System.Windows.Forms;
 using Siemens.Welrator.Hmi.Utah.Common.Base;
 using Siemens.Welrator.Hmi.Utah.CrossReference;
+using Siemens.Welrator.Hmi.Utah.FindReplace;
 using Siemens.Welrator.Hmi.Utah.Framework;
 using Siemens.Welrator.Hmi.Utah.Reports.Documentation;
 
@@ -24,6 +25,7 @@ namespace Example
             Workbench workbench = new Workbench(data);
             workbench.ManagerHost.Register(typeof(CrossRefObject), new CrossReferenceManager(workbench));
             workbench.Attach(new CrossReferenceSnapIn());
+            workbench.Attach(new FindReplaceSnapIn());
             workbench.Attach(new DocumentationSnapIn());
             string[] steps = new string[args.Length - 1];
             Array.Copy(args, 1, steps, 0, steps.Length);

@@ -1,6 +1,7 @@
 using System.IO;
 using Siemens.Welrator.Hmi.Utah.Common.Base;
 using Siemens.Welrator.Hmi.Utah.CrossReference;
+using Siemens.Welrator.Hmi.Utah.FindReplace;
 using Siemens.Welrator.Hmi.Utah.Framework;
 using Siemens.Welrator.Hmi.Utah.Reports.Documentation;
 
@@ -28,6 +29,7 @@ namespace Tests
             Workbench workbench = Open();
             workbench.ManagerHost.Register(typeof(CrossRefObject), new CrossReferenceManager(workbench));
             workbench.Attach(new CrossReferenceSnapIn());
+            workbench.Attach(new FindReplaceSnapIn());
             workbench.Attach(new DocumentationSnapIn());
             return workbench;
         }

@@ -15,6 +15,7 @@ using System.ComponentModel;
 using Label = Siemens.Welrator.Hmi.Utah.Common.UI.Controls.Label;
 using CheckBox = Siemens.Welrator.Hmi.Utah.Common.UI.Controls.CheckBox;
 using Button = Siemens.Welrator.Hmi.Utah.Common.UI.Controls.Button;
+using LinkLabel = System.Windows.Forms.LinkLabel;
 
 namespace Siemens.Welrator.Hmi.Utah.FindReplace
 {

@@ -26,6 +26,7 @@ namespace Siemens.Welrator.Hmi.Utah.Framework
         private readonly EventHandler projectChanged;
         private SearchPosition position = new SearchPosition(0, -1, 0);
         private bool ownChange;
+        private IContext context;
 
         public ObjectTableEditor(Workbench workbench, ISnapIn snapIn, IHmiObject edited)
         {
@@ -94,7 +95,8 @@ namespace Siemens.Welrator.Hmi.Utah.Framework
 
         public IContext Context
         {
-            get { return workbench; }
+            get { return context ?? workbench; }
+            set { context = value; }
         }
 
         #endregion

@@ -28,7 +28,7 @@ namespace Siemens.Welrator.Hmi.Utah.Framework
         private readonly ToolStripStatusLabel statusLabel = new ToolStripStatusLabel();
         private readonly ArrayList snapIns = new ArrayList();
         private readonly EventManager eventManager = new EventManager();
-        private readonly ResourceManager resourceManager;
+        private readonly SnapInResourceManager resourceManager;
         private readonly SnapInHost snapInHost = new SnapInHost();
         private readonly ISnapIn editorSnapIn = new HostEditorSnapIn();
         private IView activeView;
@@ -69,7 +69,7 @@ namespace Siemens.Welrator.Hmi.Utah.Framework
             ManagerHost = new ManagerHost();
             AddService(typeof(IManagerHost), ManagerHost);
             AddService(typeof(INameService), new NameService(ManagerHost));
-            resourceManager = new ResourceManager(this);
+            resourceManager = new SnapInResourceManager(this);
             AddService(typeof(IResourceManager), resourceManager);
             AddService(typeof(IProgressDialogService), new ProgressDialogService(this));
             AddService(typeof(ICustomizationService), new CustomizationService());
@@ -82,7 +82,9 @@ namespace Siemens.Welrator.Hmi.Utah.Framework
             Type[] types = { TypeResolver.Folder, TypeResolver.Tag, TypeResolver.Alarm, TypeResolver.Screen, TypeResolver.ScreenItem, TypeResolver.Connection };
             for (int i = 0; i < types.Length; i++)
             {
-                ManagerHost.Register(types[i], new HmiObjectManager(data, types[i], typeNames[i]));
+                HmiObjectManager manager = new HmiObjectManager(data, types[i], typeNames[i]);
+                ManagerHost.Register(types[i], manager);
+                data.Project.ManagersInfoPool.SetManagerInformation("DefaultName", types[i].FullName, manager.HmiTypeName);
                 data.Project.ManagersInfoPool.SetManagerInformation("CrossReferenceable", types[i].FullName, types[i] != TypeResolver.ScreenItem);
             }
             foreach (string eventName in new string[] { "ObjectChanged", "ObjectDeleted", "ObjectRenamed", "ObjectCreated" })

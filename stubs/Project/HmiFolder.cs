@@ -126,5 +126,27 @@ namespace Siemens.Welrator.Hmi.Utah.Project
         {
             return information[key] as IDictionary ?? new Hashtable();
         }
+
+        /// <summary>
+        /// What the pool knows of one type's node: its default (user-facing) name, given by the type's manager
+        /// under the key "DefaultName"; null when no manager gave one.
+        /// </summary>
+        public ManagerNodeInfo GetNodeInfoFromInfoPool(string typeFullName)
+        {
+            return new ManagerNodeInfo(GetAllManagerInformation("DefaultName")[typeFullName] as string);
+        }
+    }
+
+    /// <summary>
+    /// The information the managers' pool keeps on the node of one type.
+    /// </summary>
+    public class ManagerNodeInfo
+    {
+        public ManagerNodeInfo(string defaultName)
+        {
+            DefaultName = defaultName;
+        }
+
+        public string DefaultName { get; private set; }
     }
 }

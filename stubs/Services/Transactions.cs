@@ -9,7 +9,15 @@ namespace Siemens.Welrator.Hmi.Utah.Common.Services
     /// </summary>
     public interface ITransactionHost
     {
-        IContext Context { get; }
+        IContext Context { get; set; }
+    }
+
+    /// <summary>
+    /// A transaction host of its own for a view that is not an editor: runs the view's changes in the given context.
+    /// </summary>
+    public class TransactionHost : ITransactionHost
+    {
+        public IContext Context { get; set; }
     }
 
     /// <summary>

@@ -30,13 +30,13 @@ namespace Siemens.Welrator.Hmi.Utah.Framework.Resources
     /// <summary>
     /// Makes the snap-ins' resources from their XML files and keeps them, one resource set per snap-in type.
     /// </summary>
-    public class ResourceManager : IResourceManager
+    public class SnapInResourceManager : IResourceManager
     {
         private readonly Workbench workbench;
         private readonly Hashtable sets = new Hashtable();
         private readonly ResourceSet hostSet = new ResourceSet();
 
-        public ResourceManager(Workbench workbench)
+        public SnapInResourceManager(Workbench workbench)
         {
             this.workbench = workbench;
         }
