@@ -2151,7 +2151,7 @@ namespace Siemens.Welrator.Hmi.Utah.FindReplace
             // Without a current match, the first match is located before replacing.
             if (currentPosition.CurrentObjectIndex < 0 || currentPosition.CurrentPropertyIndex < 0)
             {
-                currentPosition = new SearchPosition(0, 0, 0);
+                currentPosition = new SearchPosition(0, -1, 0);
                 SearchDown(pattern, searchWholeWord, matchCase, wildCard);
             }
             findReplaceRegularExtended = findReplaceBase as IFindReplaceRegularExtended;
@@ -2987,11 +2987,13 @@ namespace Siemens.Welrator.Hmi.Utah.FindReplace
             if (searchObjectArray == null ||
                     searchObjectArray.Length == 0)
             {
+                inReplaceAll = false;
                 return occurrenceInTheView;
             }
 
             if (String.IsNullOrEmpty(pattern))
             {
+                inReplaceAll = false;
                 return occurrenceInTheView;
             }
 
@@ -5218,11 +5220,12 @@ namespace Siemens.Welrator.Hmi.Utah.FindReplace
                         strRtr = leftString + tmpString + tmpStringAfterRef;
                     }
                 }
-                // This assignment runs on every path with a hit, so the result is always the plain
-                // repeat-replace over strToReplace. When nothing matches, strRtr stays empty.
-                strRtr = GetNewStringWhenReplacingStringNoWildcard(strToReplace, pattern,
-                    replacingString, searchWholeWord,
-                    matchCase, wildCard, ref occurrence);
+                // Without wildcards in the replacement, the plain repeat-replace over strToReplace.
+                // When nothing matches, strRtr stays empty.
+                if (!wildCard || replacingString.IndexOfAny(new char[] { '*', '?', '#' }) < 0)
+                    strRtr = GetNewStringWhenReplacingStringNoWildcard(strToReplace, pattern,
+                        replacingString, searchWholeWord,
+                        matchCase, wildCard, ref occurrence);
             }
             if (hasText)
             {
@@ -5509,11 +5512,11 @@ namespace Siemens.Welrator.Hmi.Utah.FindReplace
             else
             {
                 // Inner wildcard: the capture is cut out by the lengths of the fixed parts on
-                // either side of the first wildcard, measured against the search pattern's length.
+                // either side of the first wildcard, measured against the matched text's length.
                 char[] s = { specialChar };
                 string[] list = searchPattern.Split(s, 2);
                 string target = stringToReplace.Substring(list[0].Length,
-                    searchPattern.Length - list[0].Length - list[1].Length);
+                    stringToReplace.Length - list[0].Length - list[1].Length);
 
                 if (replacePattern.StartsWith(starChar))
                 {
@@ -5783,6 +5786,7 @@ namespace Siemens.Welrator.Hmi.Utah.FindReplace
             result = result.Replace("}", "\\}");
             result = result.Replace("+", "\\+");
             result = result.Replace("$", "\\$");
+            result = result.Replace(".", "\\.");
 
             // wildcards
             result = result.Replace("?", ".{1}");
