@@ -722,7 +722,7 @@ namespace Siemens.Welrator.Hmi.Utah.FindReplace {
                     FindReplaceSnapIn snapIn = inSnapIn as FindReplaceSnapIn;
 
                     // save the new sizes
-					customServ.SaveSetting(CustomizationTypes.ColumnOrSplitterPosition, "SplitPosition", snapIn.rewireViewWithLabel.rewireView.SplitPosition);
+					customServ.SaveSetting(CustomizationTypes.User, "SplitPosition", snapIn.rewireViewWithLabel.rewireView.SplitPosition);
 				}
 
 			}

@@ -56,6 +56,7 @@ namespace Siemens.Welrator.Hmi.Utah.Common.Base
     /// <summary>
     /// A reference to a project object by its id.
     /// </summary>
+    [System.ComponentModel.TypeConverter(typeof(HmiObjectHandleConverter))]
     public class HmiObjectHandle
     {
         public static readonly HmiObjectHandle Empty = new HmiObjectHandle(null);
@@ -188,6 +189,7 @@ namespace Siemens.Welrator.Hmi.Utah.Common.Base
     /// <summary>
     /// An object of the project loaded from the project file: its named properties hold strings, or handles where they name another object.
     /// </summary>
+    [System.ComponentModel.TypeDescriptionProvider(typeof(HmiObjectTypeDescriptionProvider))]
     public class HmiObject : IHmiObject, IPropertyTable, IPropertyTableEx
     {
         private readonly HmiProjectData data;

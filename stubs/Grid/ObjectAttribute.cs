@@ -2,6 +2,7 @@
 using System;
 using System.ComponentModel;
 using System.Reflection;
+using Siemens.Welrator.Hmi.Utah.Common.UI.UITypeAdapter;
 
 namespace Siemens.Welrator.Hmi.Utah
 {
@@ -75,7 +76,8 @@ namespace Siemens.Welrator.Hmi.Utah
         }
 
         /// <summary>
-        /// Writes <paramref name="value"/> into the member, converting a string to the member's type when needed.
+        /// Writes <paramref name="value"/> into the member, converting a string to the member's type when needed
+        /// (through the member's type converter, told which object and member it converts for).
         /// </summary>
         public void WriteAttribute(object value)
         {
@@ -106,16 +108,17 @@ namespace Siemens.Welrator.Hmi.Utah
             return referringObject.GetType().GetField(memberName, BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance);
         }
 
-        private static object Convert(object value, Type targetType)
+        private object Convert(object value, Type targetType)
         {
             if (value == null || targetType.IsInstanceOfType(value))
             {
                 return value;
             }
             TypeConverter converter = TypeDescriptor.GetConverter(targetType);
-            if (converter != null && converter.CanConvertFrom(value.GetType()))
+            ITypeDescriptorContext context = new UITypeAdapter(null, null, referringObject, memberName);
+            if (converter != null && converter.CanConvertFrom(context, value.GetType()))
             {
-                return converter.ConvertFrom(value);
+                return converter.ConvertFrom(context, System.Globalization.CultureInfo.CurrentCulture, value);
             }
             return System.Convert.ChangeType(value, targetType);
         }

@@ -75,6 +75,12 @@ namespace Siemens.Welrator.Hmi.Utah.Common.UI.GridControl.TableControl
         private ArrayList selectedAreas = new ArrayList();
         private object anchorRow;
         private int topIndex;
+        private CellTextBox editBox;
+        private CellDescription editCell;
+        private string editText;
+        private readonly Timer editTimer = new Timer();
+        private object pendingEditRow;
+        private string pendingEditColumn;
 
         #endregion
 
@@ -101,6 +107,8 @@ namespace Siemens.Welrator.Hmi.Utah.Common.UI.GridControl.TableControl
             scrollBar.Visible = false;
             scrollBar.ValueChanged += new EventHandler(OnScrollBarValueChanged);
             Controls.Add(scrollBar);
+            editTimer.Interval = SystemInformation.DoubleClickTime;
+            editTimer.Tick += new EventHandler(OnEditTimerTick);
         }
 
         #endregion
@@ -178,6 +186,7 @@ namespace Siemens.Welrator.Hmi.Utah.Common.UI.GridControl.TableControl
         /// </summary>
         public void Rebuild()
         {
+            EndEdit(true, false);
             builtVersion = -1;
             EnsureBuilt();
             Invalidate();
@@ -604,6 +613,7 @@ namespace Siemens.Welrator.Hmi.Utah.Common.UI.GridControl.TableControl
 
         private void SetTopIndex(int index)
         {
+            EndEdit(true, false);
             int max = Math.Max(0, shownRows.Count - VisibleRowCount);
             topIndex = Math.Max(0, Math.Min(index, max));
             if (scrollBar.Visible && scrollBar.Value != topIndex)
@@ -755,6 +765,8 @@ namespace Siemens.Welrator.Hmi.Utah.Common.UI.GridControl.TableControl
         /// </summary>
         protected override void OnMouseDown(MouseEventArgs e)
         {
+            EndEdit(true, false);
+            editTimer.Stop();
             Focus();
             EnsureBuilt();
             int index = RowIndexAt(e.Y);
@@ -769,10 +781,27 @@ namespace Siemens.Welrator.Hmi.Utah.Common.UI.GridControl.TableControl
                 }
                 else if (e.Button == MouseButtons.Left || !IsSelected(row.Identifier))
                 {
+                    bool wasCurrentCell = selectedAreas.Count == 1 && IsSelected(row.Identifier) && CurrentColumnIdentifier() == column.Identifier;
                     SelectRow(index, column.Identifier, e.Button == MouseButtons.Left ? ModifierKeys : Keys.None);
+                    if (wasCurrentCell && e.Button == MouseButtons.Left && e.Clicks == 1 && ModifierKeys == Keys.None)
+                    {
+                        // A second click on the current cell edits it, unless it turns into a double click.
+                        pendingEditRow = row.Identifier;
+                        pendingEditColumn = column.Identifier;
+                        editTimer.Start();
+                    }
                 }
             }
             base.OnMouseDown(e);
+        }
+
+        /// <summary>
+        /// A double click does not edit; then raises DoubleClick.
+        /// </summary>
+        protected override void OnDoubleClick(EventArgs e)
+        {
+            editTimer.Stop();
+            base.OnDoubleClick(e);
         }
 
         /// <summary>
@@ -801,8 +830,8 @@ namespace Siemens.Welrator.Hmi.Utah.Common.UI.GridControl.TableControl
         }
 
         /// <summary>
-        /// Moves the selection (Up, Down, Home, End, PageUp, PageDown), collapses (Left, -) or expands (Right, +);
-        /// then raises KeyDown.
+        /// Moves the selection (Up, Down, Home, End, PageUp, PageDown), collapses (Left, -) or expands (Right, +),
+        /// edits the current cell (F2); then raises KeyDown.
         /// </summary>
         protected override void OnKeyDown(KeyEventArgs e)
         {
@@ -836,6 +865,12 @@ namespace Siemens.Welrator.Hmi.Utah.Common.UI.GridControl.TableControl
                         if (current >= 0 && ((Row)shownRows[current]).Expanded)
                         {
                             ToggleRow((Row)shownRows[current]);
+                        }
+                        break;
+                    case Keys.F2:
+                        if (current >= 0)
+                        {
+                            BeginEdit(anchorRow, CurrentColumnIdentifier());
                         }
                         break;
                     case Keys.Right:
@@ -883,6 +918,145 @@ namespace Siemens.Welrator.Hmi.Utah.Common.UI.GridControl.TableControl
         {
             base.OnLostFocus(e);
             Invalidate();
+        }
+
+        #endregion
+
+        #region In-place editing
+
+        /// <summary>
+        /// Puts a text box over the cell when its column has an editor and the cell is not read-only; Enter or
+        /// leaving the box writes the text through the cell's member (its type converter turns the text into
+        /// the member's type), Escape drops it. Returns whether the edit began.
+        /// </summary>
+        internal bool BeginEdit(object rowIdentifier, string columnIdentifier)
+        {
+            EndEdit(true, false);
+            EnsureBuilt();
+            Column column = columnIdentifier == null ? null : grid.Columns[columnIdentifier];
+            if (data == null || column == null || column.Editor == null || !column.Visible || IndexOfShown(rowIdentifier) < 0)
+            {
+                return false;
+            }
+            CellDescription cell = data.RetrieveAreaData(new AreaDescription(new string[] { columnIdentifier }, new object[] { rowIdentifier }))[columnIdentifier, rowIdentifier];
+            if (cell == null || cell.ItemHash != null || cell.cellRestriction == CellDescription.CellRestrictions.ReadOnly)
+            {
+                return false;
+            }
+            ScrollIntoView(rowIdentifier);
+            Row row = (Row)shownRows[IndexOfShown(rowIdentifier)];
+            int left = ColumnLeft(column);
+            int width = column.Width;
+            if (column.DisplayHierarchy)
+            {
+                int offset = (row.Indent + 1) * IndentWidth;
+                left += offset;
+                width -= offset;
+            }
+            editCell = cell;
+            editText = CellDrawing.CellText(cell, cell.Content.ReadAttribute());
+            editBox = new CellTextBox();
+            editBox.BorderStyle = BorderStyle.FixedSingle;
+            editBox.Font = Font;
+            editBox.Text = editText;
+            editBox.Bounds = new Rectangle(left, (IndexOfShown(rowIdentifier) - topIndex) * grid.RowHeight, Math.Max(20, width), grid.RowHeight);
+            editBox.KeyDown += new KeyEventHandler(OnEditBoxKeyDown);
+            editBox.LostFocus += new EventHandler(OnEditBoxLostFocus);
+            Controls.Add(editBox);
+            editBox.Focus();
+            editBox.SelectAll();
+            return true;
+        }
+
+        /// <summary>
+        /// Ends the edit: writes the changed text (commit) or drops it. A text the member cannot take keeps the
+        /// box open when <paramref name="keepOnError"/> (Enter), else it is dropped. Returns whether the edit ended.
+        /// </summary>
+        private bool EndEdit(bool commit, bool keepOnError)
+        {
+            if (editBox == null)
+            {
+                return true;
+            }
+            if (commit && editBox.Text != editText)
+            {
+                try
+                {
+                    editCell.Content.WriteAttribute(editBox.Text);
+                }
+                catch (Exception e) when (e is FormatException || e is NotSupportedException || e is ArgumentException || e is InvalidCastException)
+                {
+                    if (keepOnError)
+                    {
+                        System.Media.SystemSounds.Beep.Play();
+                        editBox.SelectAll();
+                        return false;
+                    }
+                }
+            }
+            CellTextBox box = editBox;
+            editBox = null;
+            editCell = null;
+            box.KeyDown -= new KeyEventHandler(OnEditBoxKeyDown);
+            box.LostFocus -= new EventHandler(OnEditBoxLostFocus);
+            bool hadFocus = box.Focused;
+            Controls.Remove(box);
+            box.Dispose();
+            if (hadFocus)
+            {
+                Focus();
+            }
+            Invalidate();
+            return true;
+        }
+
+        private void OnEditBoxKeyDown(object sender, KeyEventArgs e)
+        {
+            if (e.KeyCode == Keys.Enter)
+            {
+                e.Handled = true;
+                EndEdit(true, true);
+            }
+            else if (e.KeyCode == Keys.Escape)
+            {
+                e.Handled = true;
+                EndEdit(false, false);
+            }
+        }
+
+        private void OnEditBoxLostFocus(object sender, EventArgs e)
+        {
+            EndEdit(true, false);
+        }
+
+        private void OnEditTimerTick(object sender, EventArgs e)
+        {
+            editTimer.Stop();
+            BeginEdit(pendingEditRow, pendingEditColumn);
+        }
+
+        /// <summary>
+        /// Releases the timer of the click-to-edit.
+        /// </summary>
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing)
+            {
+                editTimer.Dispose();
+            }
+            base.Dispose(disposing);
+        }
+
+        /// <summary>
+        /// The edit box: Enter and Escape end the edit instead of pressing the dialog's buttons.
+        /// </summary>
+        private class CellTextBox : TextBox
+        {
+            protected override bool IsInputKey(Keys keyData)
+            {
+                Keys key = keyData & Keys.KeyCode;
+                return key == Keys.Enter || key == Keys.Escape || base.IsInputKey(keyData);
+            }
         }
 
         #endregion
