@@ -129,7 +129,7 @@ namespace Siemens.Welrator.Hmi.Utah.Common.UI.GridControl
     {
         #region Fields
 
-        private readonly Panel baseControl;
+        private readonly GridPanel baseControl;
         private readonly GridBodyControl body;
         private readonly GridHeaderControl header;
         private readonly ColumnCollection columns = new ColumnCollection();
@@ -147,7 +147,7 @@ namespace Siemens.Welrator.Hmi.Utah.Common.UI.GridControl
         /// </summary>
         public Grid()
         {
-            baseControl = new Panel();
+            baseControl = new GridPanel();
             baseControl.BorderStyle = BorderStyle.FixedSingle;
             body = new GridBodyControl(this);
             header = new GridHeaderControl(this);
@@ -165,6 +165,20 @@ namespace Siemens.Welrator.Hmi.Utah.Common.UI.GridControl
         /// <summary>
         /// The control to place in a form.
         /// </summary>
+        /// <summary>
+        /// The grid's frame: invalidating it repaints the body and the header too (a repaint of the view
+        /// shows the current cell values).
+        /// </summary>
+        private class GridPanel : Panel
+        {
+            protected override void OnInvalidated(InvalidateEventArgs e)
+            {
+                base.OnInvalidated(e);
+                foreach (Control child in Controls)
+                    child.Invalidate();
+            }
+        }
+
         public Control BaseControl
         {
             get { return baseControl; }
