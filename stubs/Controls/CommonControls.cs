@@ -40,6 +40,19 @@ namespace Siemens.Welrator.Hmi.Utah.Common.UI.Controls
     /// </summary>
     public class ComboBox : System.Windows.Forms.ComboBox
     {
+        /// <summary>
+        /// The selected item. As in the host's combo box, a value that is not in the list leaves the
+        /// selection as it is (Mono's combo box would clear it and raise SelectedIndexChanged).
+        /// </summary>
+        public new object SelectedItem
+        {
+            get { return base.SelectedItem; }
+            set
+            {
+                if (value == null || Items.IndexOf(value) >= 0)
+                    base.SelectedItem = value;
+            }
+        }
     }
 
     /// <summary>
@@ -47,6 +60,33 @@ namespace Siemens.Welrator.Hmi.Utah.Common.UI.Controls
     /// </summary>
     public class Label : System.Windows.Forms.Label
     {
+        /// <summary>
+        /// The text. As with the host's (Win32) controls, setting it from another thread is carried out
+        /// on the control's own thread.
+        /// </summary>
+        public override string Text
+        {
+            get { return base.Text; }
+            set
+            {
+                if (IsHandleCreated && InvokeRequired)
+                    Invoke((System.Windows.Forms.MethodInvoker)delegate { base.Text = value; });
+                else
+                    base.Text = value;
+            }
+        }
+
+        /// <summary>
+        /// Repaints at once; from another thread the repaint is carried out on the control's own thread.
+        /// </summary>
+        public override void Refresh()
+        {
+            if (IsHandleCreated && InvokeRequired)
+                Invoke((System.Windows.Forms.MethodInvoker)delegate { base.Refresh(); });
+            else
+                base.Refresh();
+        }
+
         public bool AutoScroll { get; set; }
 
         public Size AutoScrollMargin { get; set; }

@@ -312,9 +312,13 @@ namespace Siemens.Welrator.Hmi.Utah.Framework
 
         #region IConfiguration
 
+        /// <summary>
+        /// The engineering workbench runs no runtime: its mode is Stopped (long work such as the object
+        /// search then stays on its worker thread and calls the managers through the ThreadSynchronizer).
+        /// </summary>
         public ApplicationModes ApplicationMode
         {
-            get { return ApplicationModes.Running; }
+            get { return ApplicationModes.Stopped; }
         }
 
         public System.ComponentModel.ISynchronizeInvoke SynchronizeInvoke
