@@ -647,7 +647,7 @@ namespace Siemens.Welrator.Hmi.Utah.FindReplace
 
                 objectFindViewWithLabel.labelInfo.BeginInvoke((Action)(() =>
                 {
-                    objectFindViewWithLabel.labelInfo.Text = strStopSearching;
+                    objectFindViewWithLabel.labelInfo.Text = sb.ToString();
                     objectFindViewWithLabel.labelInfo.Refresh();
                 }));
                 searchAborted = true;

@@ -85,7 +85,7 @@ namespace Siemens.Welrator.Hmi.Utah.Framework
                 HmiObjectManager manager = new HmiObjectManager(data, types[i], typeNames[i]);
                 ManagerHost.Register(types[i], manager);
                 data.Project.ManagersInfoPool.SetManagerInformation("DefaultName", types[i].FullName, manager.HmiTypeName);
-                data.Project.ManagersInfoPool.SetManagerInformation("CrossReferenceable", types[i].FullName, types[i] != TypeResolver.ScreenItem);
+                data.Project.ManagersInfoPool.SetManagerInformation("CrossReferenceable", types[i].FullName, true);
             }
             foreach (string eventName in new string[] { "ObjectChanged", "ObjectDeleted", "ObjectRenamed", "ObjectCreated" })
                 eventManager[eventName].Targets += new EventHandler(OnProjectChanged);
