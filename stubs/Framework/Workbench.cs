@@ -85,7 +85,7 @@ namespace Siemens.Welrator.Hmi.Utah.Framework
                 HmiObjectManager manager = new HmiObjectManager(data, types[i], typeNames[i]);
                 ManagerHost.Register(types[i], manager);
                 data.Project.ManagersInfoPool.SetManagerInformation("DefaultName", types[i].FullName, manager.HmiTypeName);
-                data.Project.ManagersInfoPool.SetManagerInformation("CrossReferenceable", types[i].FullName, types[i] != TypeResolver.ScreenItem);
+                data.Project.ManagersInfoPool.SetManagerInformation("CrossReferenceable", types[i].FullName, true);
             }
             foreach (string eventName in new string[] { "ObjectChanged", "ObjectDeleted", "ObjectRenamed", "ObjectCreated" })
                 eventManager[eventName].Targets += new EventHandler(OnProjectChanged);
@@ -312,9 +312,13 @@ namespace Siemens.Welrator.Hmi.Utah.Framework
 
         #region IConfiguration
 
+        /// <summary>
+        /// The engineering workbench runs no runtime: its mode is Stopped (long work such as the object
+        /// search then stays on its worker thread and calls the managers through the ThreadSynchronizer).
+        /// </summary>
         public ApplicationModes ApplicationMode
         {
-            get { return ApplicationModes.Running; }
+            get { return ApplicationModes.Stopped; }
         }
 
         public System.ComponentModel.ISynchronizeInvoke SynchronizeInvoke
