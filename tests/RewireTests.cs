@@ -102,8 +102,11 @@ namespace Tests
                 };
                 Assert.True(enabledFor("Main"));
                 Assert.True(enabledFor("Alarms"));
-                Assert.False(enabledFor("SpeedField"));
+                Assert.True(enabledFor("SpeedField"));
                 Assert.True(enabledFor("Overheat"));
+                workbench.SetSelectedComponents(new System.Collections.ArrayList());
+                Assert.True(workbench.DispatchCommand(item, new CommandArgs("Rewire.UpdateCommandUI")));
+                Assert.False(item.Enabled);
             }
         }
 
