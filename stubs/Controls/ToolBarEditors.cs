@@ -1,58 +1,61 @@
 // Stand-in for the host workbench framework: the combo box that a snap-in puts on a toolbar and its edit item.
 using System;
 using System.Windows.Forms;
+using DevExpress.XtraEditors;
+using DevExpress.XtraEditors.Repository;
 
 namespace Siemens.Welrator.Hmi.Utah.Common.UI.Controls.Bar
 {
     /// <summary>
-    /// The settings and items of a toolbar combo box; it makes the combo box the toolbar shows.
+    /// The settings and items of a toolbar combo box; it makes the combo box the toolbar shows. As with any
+    /// repository item, changing the items keeps the edited text; selecting an item makes it the edited text.
     /// </summary>
-    public class RepositoryItemComboBoxX : IDisposable
+    public class RepositoryItemComboBoxX : RepositoryItemComboBox
     {
-        private readonly System.Windows.Forms.ComboBox comboBox = new System.Windows.Forms.ComboBox { DropDownStyle = ComboBoxStyle.DropDown };
+        private int width = 100;
+        private bool enabled = true;
 
-        public System.Windows.Forms.ComboBox.ObjectCollection Items
-        {
-            get { return comboBox.Items; }
-        }
-
+        /// <summary>
+        /// Selects the item in every editor made from these settings; -1 when there is none.
+        /// </summary>
         public int SelectedIndex
         {
-            get { return comboBox.SelectedIndex; }
-            set { comboBox.SelectedIndex = value; }
-        }
-
-        public event EventHandler SelectedIndexChanged
-        {
-            add { comboBox.SelectedIndexChanged += value; }
-            remove { comboBox.SelectedIndexChanged -= value; }
+            get { return Editors.Count == 0 ? -1 : ((ComboBoxEdit)Editors[0]).SelectedIndex; }
+            set
+            {
+                foreach (ComboBoxEdit editor in Editors)
+                    editor.SelectedIndex = value;
+            }
         }
 
         public int Width
         {
-            get { return comboBox.Width; }
-            set { comboBox.Width = value; }
+            get { return width; }
+            set
+            {
+                width = value;
+                foreach (ComboBoxEdit editor in Editors)
+                    editor.Width = value;
+            }
         }
 
         public bool Enabled
         {
-            get { return comboBox.Enabled; }
-            set { comboBox.Enabled = value; }
+            get { return enabled; }
+            set
+            {
+                enabled = value;
+                foreach (ComboBoxEdit editor in Editors)
+                    editor.Enabled = value;
+            }
         }
 
-        /// <summary>
-        /// Case-sensitive auto completion (not used by the stand-in).
-        /// </summary>
-        public bool CaseSensitiveSearch { get; set; }
-
-        internal System.Windows.Forms.ComboBox ComboBox
+        public override Control CreateEditor()
         {
-            get { return comboBox; }
-        }
-
-        public void Dispose()
-        {
-            comboBox.Dispose();
+            Control editor = base.CreateEditor();
+            editor.Width = width;
+            editor.Enabled = enabled;
+            return editor;
         }
     }
 
@@ -61,34 +64,34 @@ namespace Siemens.Welrator.Hmi.Utah.Common.UI.Controls.Bar
     /// </summary>
     public class ControlEditItem
     {
-        private readonly RepositoryItemComboBoxX item;
+        private readonly Control edit;
 
         public ControlEditItem(RepositoryItemComboBoxX item)
         {
-            this.item = item;
+            edit = item.CreateEditor();
         }
 
         public Control Edit
         {
-            get { return item.ComboBox; }
+            get { return edit; }
         }
 
         public object EditValue
         {
-            get { return item.ComboBox.Text; }
-            set { item.ComboBox.Text = value as string ?? string.Empty; }
+            get { return edit.Text; }
+            set { edit.Text = value as string ?? string.Empty; }
         }
 
         public event EventHandler EditValueChanged
         {
-            add { item.ComboBox.TextChanged += value; }
-            remove { item.ComboBox.TextChanged -= value; }
+            add { edit.TextChanged += value; }
+            remove { edit.TextChanged -= value; }
         }
 
         public bool Enabled
         {
-            get { return item.ComboBox.Enabled; }
-            set { item.ComboBox.Enabled = value; }
+            get { return edit.Enabled; }
+            set { edit.Enabled = value; }
         }
 
         /// <summary>
@@ -96,7 +99,6 @@ namespace Siemens.Welrator.Hmi.Utah.Common.UI.Controls.Bar
         /// </summary>
         public void Release()
         {
-            Control edit = item.ComboBox;
             if (!edit.IsDisposed && edit.Parent != null)
                 edit.Parent.Controls.Remove(edit);
         }

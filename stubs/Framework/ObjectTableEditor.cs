@@ -224,7 +224,8 @@ namespace Siemens.Welrator.Hmi.Utah.Framework
 
         /// <summary>
         /// The project changed: the rows are read again and the search is told. A change written here (a replace or
-        /// an edited cell) only refreshes the cells, so the search keeps its place.
+        /// an edited cell) only refreshes the cells, so the search keeps its place, and the search is told once
+        /// the change is done (after the running command, as the workbench's buffered refresh does).
         /// </summary>
         private void OnProjectChanged(object sender, EventArgs e)
         {
@@ -237,6 +238,8 @@ namespace Siemens.Welrator.Hmi.Utah.Framework
                     for (int j = 0; j < PropertyNames.Length; j++)
                         table.Rows[i].Cells[j].Value = Read((HmiObject)rows[i], PropertyNames[j]);
                 }
+                if (IsHandleCreated)
+                    BeginInvoke(new MethodInvoker(RaiseDataChanged));
                 return;
             }
             if (table.IsCurrentCellInEditMode)
@@ -246,6 +249,12 @@ namespace Siemens.Welrator.Hmi.Utah.Framework
             if (current.Y >= 0 && current.Y < table.Rows.Count && current.X >= 0)
                 table.CurrentCell = table.Rows[current.Y].Cells[current.X];
             if (DataChanged != null)
+                DataChanged(this, EventArgs.Empty);
+        }
+
+        private void RaiseDataChanged()
+        {
+            if (!IsDisposed && DataChanged != null)
                 DataChanged(this, EventArgs.Empty);
         }
 
