@@ -47,6 +47,41 @@ namespace DevExpress.XtraEditors
             }
         }
 
+        /// <summary>
+        /// The edited text. With a case-sensitive search, a text that matches an item only when case is ignored is
+        /// kept as it is (a WinForms combo box would select that item and show its text instead).
+        /// </summary>
+        public override string Text
+        {
+            get { return base.Text; }
+            set
+            {
+                if (value == null || properties == null || !properties.CaseSensitiveSearch ||
+                    DropDownStyle == ComboBoxStyle.DropDownList || FindStringExact(value) < 0 || HasItem(value))
+                {
+                    base.Text = value;
+                    return;
+                }
+                object[] items = new object[base.Items.Count];
+                base.Items.CopyTo(items, 0);
+                BeginUpdate();
+                base.Items.Clear();
+                base.Text = value;
+                base.Items.AddRange(items);
+                EndUpdate();
+            }
+        }
+
+        private bool HasItem(string text)
+        {
+            foreach (object item in base.Items)
+            {
+                if (GetItemText(item) == text)
+                    return true;
+            }
+            return false;
+        }
+
         protected override void OnSelectedIndexChanged(EventArgs e)
         {
             base.OnSelectedIndexChanged(e);
