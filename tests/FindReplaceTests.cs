@@ -76,20 +76,20 @@ namespace Tests
                 OpenTags(workbench);
                 Assert.True(TestProject.Run(workbench, "FindAndReplace.Replace"));
                 Form dialog = Dialog(workbench);
-                Set(dialog, "comboBoxFind", "temperature");
-                Set(dialog, "comboBoxReplace", "heat");
+                Set(dialog, "comboBoxFind", "motor");
+                Set(dialog, "comboBoxReplace", "Engine");
                 using (new MessageBoxes(DialogResult.No))
                     Click(dialog, "buttonReplace");
-                Assert.Equal("heat", workbench.Data.FindByName("Motor_Temp").Comment);
+                Assert.NotNull(workbench.Data.FindByName("Engine_Speed"));
+                Assert.NotNull(workbench.Data.FindByName("Motor_Temp"));
                 using (MessageBoxes boxes = new MessageBoxes(DialogResult.OK))
                 {
                     Set(dialog, "comboBoxFind", "Motor_*");
                     Set(dialog, "comboBoxReplace", "Engine_*");
                     Click(dialog, "buttonReplaceAll");
-                    Assert.Equal(new[] { "2 replacement(s) made." }, boxes.Seen);
+                    Assert.Equal(new[] { "1 replacement(s) made." }, boxes.Seen);
                 }
-                Assert.NotNull(workbench.Data.FindByName("Engine_Speed"));
-                Assert.Null(workbench.Data.FindByName("Motor_Speed"));
+                Assert.NotNull(workbench.Data.FindByName("Engine_Temp"));
 
                 TestProject.Run(workbench, "DoCrossReference", "Engine_Speed");
                 Assert.False(Item(workbench, "FindAndReplace.Replace").Enabled);
