@@ -119,7 +119,7 @@ namespace Tests
             using (Workbench workbench = Open())
             {
                 MenuItemX item = (MenuItemX)Resources(workbench).GetResource("DoCrossReference", typeof(CrossReferenceSnapIn));
-                workbench.SelectByNames(new[] { "SpeedField" });
+                workbench.SetSelectedComponents(new System.Collections.ArrayList());
                 workbench.DispatchCommand(item, new CommandArgs("DoCrossReference.UpdateCommandUI"));
                 Assert.False(item.Enabled);
                 workbench.SelectByNames(new[] { "Tags" });
