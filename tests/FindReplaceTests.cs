@@ -143,6 +143,7 @@ namespace Tests
             int occurrence = 0;
             Assert.Equal("Pump_Speed", FindReplaceSnapIn.GetNewString("Motor_Speed", "Motor_*", "Pump_*", false, false, true, ref occurrence));
             Assert.Equal("Notor_Speee", FindReplaceSnapIn.GetNewString("Motor_Speed", "M*d", "N*e", false, false, true, ref occurrence));
+            Assert.Equal("Pomp_Speed", FindReplaceSnapIn.GetNewString("Motor_Speed", "M?tor", "P?mp", false, false, true, ref occurrence));
         }
 
         [Fact]

@@ -5214,6 +5214,9 @@ namespace Siemens.Welrator.Hmi.Utah.FindReplace
                         {
                             tmpStringAfterRef = GetNewString(rightString, pattern, replacingString,
                                         searchWholeWord, matchCase, true, ref occ);
+                            // A remainder without a further hit is kept as it is.
+                            if (occ == 0)
+                                tmpStringAfterRef = rightString;
                             occurrence = occurrence + occ;
                         }
 

@@ -14,14 +14,13 @@ namespace Siemens.Welrator.Hmi.Utah.FindReplace
         /// <param name="matchCase">Upper and lower case must match.</param>
         /// <param name="wholeWord">Only whole words are found.</param>
         /// <param name="useWildcard">The search text may hold the wildcards *, ? and #.</param>
-        /// <param name="searchUp">Search towards the start of the view. The snap-in always searches
-        /// downwards, so it passes false.</param>
+        /// <param name="searchUp">Search towards the start of the view; the snap-in only searches
+        /// downwards and passes false, so the value is not kept.</param>
         public StringSearchOption(bool matchCase, bool wholeWord, bool useWildcard, bool searchUp)
         {
             this.matchCase = matchCase;
             this.wholeWord = wholeWord;
             this.useWildcard = useWildcard;
-            this.searchUp = searchUp;
         }
 
         #endregion Constructors
@@ -42,11 +41,6 @@ namespace Siemens.Welrator.Hmi.Utah.FindReplace
         /// The search text may hold wildcards.
         /// </summary>
         private bool useWildcard;
-
-        /// <summary>
-        /// The direction given at construction; it is fixed, there is no setter.
-        /// </summary>
-        private readonly bool searchUp;
 
         #endregion Fields
 

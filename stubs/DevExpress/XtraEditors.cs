@@ -336,7 +336,7 @@ namespace DevExpress.XtraEditors.Repository
         }
 
         /// <summary>
-        /// Whether searching the items tells upper and lower case apart (kept; the WinForms list does not search).
+        /// Whether a text that matches an item only when case is ignored is kept as typed (see Text).
         /// </summary>
         public bool CaseSensitiveSearch { get; set; }
 

@@ -14,6 +14,27 @@ namespace Siemens.Welrator.Hmi.Utah.Common.UI.GridControl.TableControl
     /// </summary>
     internal static class CellDrawing
     {
+        /// <summary>
+        /// The visible column at x pixels from the grid's left edge, or null.
+        /// </summary>
+        public static Column ColumnAt(Grid grid, int x)
+        {
+            int left = 0;
+            foreach (Column column in grid.Columns)
+            {
+                if (!column.Visible)
+                {
+                    continue;
+                }
+                if (x >= left && x < left + column.Width)
+                {
+                    return column;
+                }
+                left += column.Width;
+            }
+            return null;
+        }
+
         private const TextFormatFlags TextFlags = TextFormatFlags.Left | TextFormatFlags.VerticalCenter | TextFormatFlags.EndEllipsis | TextFormatFlags.NoPrefix | TextFormatFlags.SingleLine;
 
         /// <summary>
@@ -560,20 +581,7 @@ namespace Siemens.Welrator.Hmi.Utah.Common.UI.GridControl.TableControl
 
         private Column ColumnAt(int x)
         {
-            int left = 0;
-            foreach (Column column in grid.Columns)
-            {
-                if (!column.Visible)
-                {
-                    continue;
-                }
-                if (x >= left && x < left + column.Width)
-                {
-                    return column;
-                }
-                left += column.Width;
-            }
-            return null;
+            return CellDrawing.ColumnAt(grid, x);
         }
 
         private int ColumnLeft(Column wanted)
@@ -1209,20 +1217,7 @@ namespace Siemens.Welrator.Hmi.Utah.Common.UI.GridControl.TableControl
 
         private Column ColumnAt(int x)
         {
-            int left = 0;
-            foreach (Column column in grid.Columns)
-            {
-                if (!column.Visible)
-                {
-                    continue;
-                }
-                if (x >= left && x < left + column.Width)
-                {
-                    return column;
-                }
-                left += column.Width;
-            }
-            return null;
+            return CellDrawing.ColumnAt(grid, x);
         }
 
         /// <summary>

@@ -77,16 +77,25 @@ namespace Siemens.Welrator.Hmi.Utah.Framework.Resources
             }
         }
 
+        /// <summary>
+        /// Puts the new view's control into the frame in place of the old one; returns the new view.
+        /// </summary>
+        internal static IView ShowView(Control frame, IView oldView, IView newView)
+        {
+            if (oldView != null && oldView != newView && !oldView.Control.IsDisposed)
+                frame.Controls.Remove(oldView.Control);
+            if (newView != null && newView.Control.Parent != frame)
+            {
+                newView.Control.Dock = DockStyle.Fill;
+                frame.Controls.Add(newView.Control);
+                newView.Control.BringToFront();
+            }
+            return newView;
+        }
+
         public void SetView(IView newView)
         {
-            if (view != null && view != newView && !view.Control.IsDisposed)
-                Controls.Remove(view.Control);
-            view = newView;
-            if (view != null && view.Control.Parent != this)
-            {
-                view.Control.Dock = DockStyle.Fill;
-                Controls.Add(view.Control);
-            }
+            view = ShowView(this, view, newView);
             if (workbench.EditorTabs.SelectedTab == this)
                 workbench.OnEditorTabsChanged();
         }
@@ -198,15 +207,7 @@ namespace Siemens.Welrator.Hmi.Utah.Framework.Resources
 
         public void SetView(IView newView)
         {
-            if (view != null && view != newView && !view.Control.IsDisposed)
-                Controls.Remove(view.Control);
-            view = newView;
-            if (view != null && view.Control.Parent != this)
-            {
-                view.Control.Dock = DockStyle.Fill;
-                Controls.Add(view.Control);
-                view.Control.BringToFront();
-            }
+            view = EditFrame.ShowView(this, view, newView);
         }
 
         public void Release()
