@@ -92,18 +92,20 @@ namespace Tests
         }
 
         [Fact]
-        public void DroppedObjectsAreCrossReferenced()
+        public void DroppedObjectsJoinTheShownOnesOnce()
         {
             using (Workbench workbench = TestProject.OpenWithSnapIns())
             {
                 TestProject.Run(workbench, "DoCrossReference", "Motor_Speed");
                 CrossRefGridView view = View(workbench);
                 DataObject data = new DataObject();
-                data.SetData("HmiObjectHandles", new ArrayList { workbench.Data.FindByName("Motor_Temp").Handle });
+                data.SetData("HmiObjectHandles", new ArrayList { workbench.Data.FindByName("Motor_Temp").Handle, workbench.Data.FindByName("Motor_Speed").Handle });
                 Control body = view.CrossRefGrid.Bodies[0].BaseControl;
                 typeof(Control).GetMethod("OnDragDrop", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
                     .Invoke(body, new object[] { new DragEventArgs(data, 0, 0, 0, DragDropEffects.Copy, DragDropEffects.Copy) });
-                Assert.Equal(new[] { "Motor_Temp" }, Names(view.CrossRefObject.ItemList));
+                Assert.Equal(new[] { "Motor_Speed", "Motor_Temp" }, Names(view.CrossRefObject.ItemList));
+                Assert.True(TestProject.Run(workbench, "ExpandAll"));
+                Assert.Equal(5, view.CrossRefGrid.Bodies[0].Rows.Count);
             }
         }
 

@@ -51,14 +51,25 @@ namespace Tests
                 Assert.True(TestProject.Run(workbench, "FindAndReplace.Find"));
                 Form dialog = Dialog(workbench);
                 Assert.False(dialog.Modal);
-                using (MessageBoxes boxes = new MessageBoxes(DialogResult.No))
+                using (MessageBoxes boxes = new MessageBoxes(DialogResult.Yes))
                 {
                     Set(dialog, "comboBoxFind", "speed");
+                    // Each search moves the text to the top of the history; Find Next stays enabled.
+                    string[] hits = new string[4];
+                    for (int i = 0; i < hits.Length; i++)
+                    {
+                        Click(dialog, "buttonFindNext");
+                        hits[i] = Position(editor);
+                    }
+                    Assert.Equal(new[] { "0,0,6", "0,1,0", "2,0,5", "0,0,6" }, hits);
+                    Click(dialog, "buttonFindNext");
+                    Assert.Equal(new[] { "The search has reached the end of the view. Search again from the beginning?",
+                        "The search is back at its starting point." }, boxes.Seen);
                     Check(dialog, "checkBoxWholeWord", true);
                     Click(dialog, "buttonFindNext");
                     Assert.Equal("0,1,0", Position(editor));
                     Click(dialog, "buttonFindNext");
-                    Assert.Single(boxes.Seen);
+                    Assert.Equal(4, boxes.Seen.Count);
                     Check(dialog, "checkBoxWholeWord", false);
                     Check(dialog, "checkBoxMatchCase", true);
                     Set(dialog, "comboBoxFind", "Speed");

@@ -199,6 +199,8 @@ namespace Tests
                 Click(Ctl<Control>(option, "buttonStopSearch"));
                 Assert.True(TestProject.WaitFor(() => Status(workbench) == "Search stopped. 0 objects found"), Status(workbench));
                 Assert.True(Ctl<Control>(option, "buttonFindNow").Enabled);
+                // The timer's next tick shows the found list and ends on the cancelled token.
+                WaitDone(workbench);
             }
         }
 

@@ -225,8 +225,9 @@ namespace Siemens.Welrator.Hmi.Utah.CrossReference
         #region Cross reference
 
         /// <summary>
-        /// Makes a new result: one parent item per object (in order, no duplicates) with its
-        /// usages. Raises CrossReferenceProgress while it runs and DataChanged at the end.
+        /// Adds to the result one parent item per object (in order, skipping objects already
+        /// listed) with its usages; callers Clear first for a new result. Raises
+        /// CrossReferenceProgress while it runs and DataChanged at the end.
         /// </summary>
         /// <param name="hmiObjects">the objects (IHmiObject) to cross-reference</param>
         public void DoCrossReference(ArrayList hmiObjects)
@@ -234,9 +235,9 @@ namespace Siemens.Welrator.Hmi.Utah.CrossReference
             if (disposed)
                 throw new ObjectDisposedException(GetType().Name);
 
-            objectEventsBuffer.Clear();
-            itemList = new ArrayList();
             Hashtable done = new Hashtable();
+            foreach (CrossRefParentItem listed in itemList)
+                done[listed.HmiObjectHandle] = true;
             int count = hmiObjects == null ? 0 : hmiObjects.Count;
             int lastPercentage = 0;
             RaiseProgress(0);

@@ -151,6 +151,12 @@ namespace Siemens.Welrator.Hmi.Utah.Common.UI.Controls
     public class UtahTimer : IDisposable
     {
         private readonly System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer();
+        private EventHandler tick;
+
+        public UtahTimer()
+        {
+            timer.Tick += OnTick;
+        }
 
         public int Interval
         {
@@ -160,8 +166,23 @@ namespace Siemens.Welrator.Hmi.Utah.Common.UI.Controls
 
         public event EventHandler Tick
         {
-            add { timer.Tick += value; }
-            remove { timer.Tick -= value; }
+            add { tick += value; }
+            remove { tick -= value; }
+        }
+
+        /// <summary>
+        /// Raises Tick; a tick whose handler stops on a cancelled operation ends quietly.
+        /// </summary>
+        private void OnTick(object sender, EventArgs e)
+        {
+            try
+            {
+                if (tick != null)
+                    tick(sender, e);
+            }
+            catch (OperationCanceledException)
+            {
+            }
         }
 
         public void Start()

@@ -39,6 +39,9 @@ namespace Siemens.Welrator.Hmi.Utah.Common.UI.UITypeControl
             Controls.Add(editorButton);
             Height = editBox.PreferredHeight;
             errorProvider.BlinkStyle = ErrorBlinkStyle.NeverBlink;
+            // The mark goes inside the right end of the edit box, beside the button: a mark outside
+            // the control would be clipped.
+            errorProvider.SetIconPadding(editBox, -errorProvider.Icon.Width - 2);
         }
 
         /// <summary>
@@ -153,7 +156,7 @@ namespace Siemens.Welrator.Hmi.Utah.Common.UI.UITypeControl
             string reason = string.Empty;
             if (!valid)
                 reason = invalidReason != null ? invalidReason.ToString() : propertyName;
-            errorProvider.SetError(editorButton, reason);
+            errorProvider.SetError(editBox, reason);
             return valid;
         }
 

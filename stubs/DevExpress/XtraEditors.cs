@@ -60,6 +60,7 @@ namespace DevExpress.XtraEditors
                     DropDownStyle == ComboBoxStyle.DropDownList || FindStringExact(value) < 0 || HasItem(value))
                 {
                     base.Text = value;
+                    RaiseMissedTextChanged();
                     return;
                 }
                 object[] items = new object[base.Items.Count];
@@ -69,7 +70,29 @@ namespace DevExpress.XtraEditors
                 base.Text = value;
                 base.Items.AddRange(items);
                 EndUpdate();
+                RaiseMissedTextChanged();
             }
+        }
+
+        /// <summary>
+        /// The text last reported by TextChanged.
+        /// </summary>
+        private string reportedText = string.Empty;
+
+        protected override void OnTextChanged(EventArgs e)
+        {
+            reportedText = base.Text;
+            base.OnTextChanged(e);
+        }
+
+        /// <summary>
+        /// Raises TextChanged where the text changed without it (a WinForms combo box that selects the item of
+        /// the new text does not raise it); the editor reports every change of its text.
+        /// </summary>
+        private void RaiseMissedTextChanged()
+        {
+            if (base.Text != reportedText)
+                OnTextChanged(EventArgs.Empty);
         }
 
         private bool HasItem(string text)
@@ -85,6 +108,7 @@ namespace DevExpress.XtraEditors
         protected override void OnSelectedIndexChanged(EventArgs e)
         {
             base.OnSelectedIndexChanged(e);
+            RaiseMissedTextChanged();
             properties.RaiseSelectedIndexChanged(this);
         }
 

@@ -477,7 +477,8 @@ namespace Siemens.Welrator.Hmi.Utah.Framework
         #region Start steps
 
         /// <summary>
-        /// Runs the start's steps once the window shows: "select:a,b" and "command:Id".
+        /// Runs the start's steps once the window shows: "select:a,b" and "command:Id", also as
+        /// "command:Id:object name" and "command:Id?key=value&amp;key=value" (see <see cref="CommandOfStep"/>).
         /// </summary>
         public void RunStepsWhenShown(string[] steps)
         {
@@ -489,11 +490,37 @@ namespace Siemens.Welrator.Hmi.Utah.Framework
                     if (step.StartsWith("select:"))
                         SelectByNames(step.Substring("select:".Length).Split(','));
                     else if (step.StartsWith("command:"))
-                        DispatchCommand(this, new CommandArgs(step.Substring("command:".Length)));
+                        DispatchCommand(this, CommandOfStep(step.Substring("command:".Length)));
                     else
                         throw new ArgumentException("Unknown step " + step);
                 }
             };
+        }
+
+        /// <summary>
+        /// "Id:name" gives ObjectEditCommandArgs for the named object; "Id?key=value&amp;..." gives
+        /// CommandArgs whose Arguments hold one Hashtable of the values ("true"/"false" as bool, others as
+        /// text); "Id" gives plain CommandArgs.
+        /// </summary>
+        private CommandArgs CommandOfStep(string text)
+        {
+            int query = text.IndexOf('?');
+            if (query >= 0)
+            {
+                Hashtable arguments = new Hashtable();
+                foreach (string pair in text.Substring(query + 1).Split('&'))
+                {
+                    string[] keyValue = pair.Split(new[] { '=' }, 2);
+                    string value = keyValue.Length > 1 ? keyValue[1] : string.Empty;
+                    bool flag;
+                    arguments[keyValue[0]] = bool.TryParse(value, out flag) ? (object)flag : value;
+                }
+                return new CommandArgs(text.Substring(0, query), null, false, new object[] { arguments });
+            }
+            int name = text.IndexOf(':');
+            if (name >= 0)
+                return new ObjectEditCommandArgs(text.Substring(0, name), data.FindByName(text.Substring(name + 1)), null);
+            return new CommandArgs(text);
         }
 
         #endregion
