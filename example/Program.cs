@@ -1,5 +1,6 @@
 // The start: does the host's part and no more. Loads the project file, opens the stand-in workbench,
-// runs the steps given after the project file ("select:<name>[,<name>...]", "command:<CommandID>").
+// runs the steps given after the project file ("select:<name>[,<name>...]", "command:<CommandID>", also as
+// "command:<CommandID>:<object name>" and "command:<CommandID>?<key>=<value>&...").
 using System;
 using System.Windows.Forms;
 using Siemens.Welrator.Hmi.Utah.Common.Base;
@@ -17,7 +18,7 @@ namespace Example
         {
             if (args.Length == 0)
             {
-                Console.Error.WriteLine("usage: Example.exe <project.xml> [select:<name>[,<name>...]] [command:<CommandID>] ...");
+                Console.Error.WriteLine("usage: Example.exe <project.xml> [select:<name>[,<name>...]] [command:<CommandID>[:<object name>|?<key>=<value>&...]] ...");
                 return 2;
             }
             Application.EnableVisualStyles();

@@ -40,7 +40,7 @@ namespace Siemens.Welrator.Hmi.Utah.Common.UI.UITypeControl
             Height = editBox.PreferredHeight;
             errorProvider.BlinkStyle = ErrorBlinkStyle.NeverBlink;
             // The mark goes inside the right end of the edit box, beside the button: a mark outside
-            // the control would be clipped.
+            // the control would be clipped (see ShowValidity).
             errorProvider.SetIconPadding(editBox, -errorProvider.Icon.Width - 2);
         }
 
@@ -157,6 +157,12 @@ namespace Siemens.Welrator.Hmi.Utah.Common.UI.UITypeControl
             if (!valid)
                 reason = invalidReason != null ? invalidReason.ToString() : propertyName;
             errorProvider.SetError(editBox, reason);
+            // The provider puts its mark behind the edit box; it is brought to the front.
+            foreach (Control mark in new System.Collections.ArrayList(Controls))
+            {
+                if (mark != editBox && mark != editorButton)
+                    mark.BringToFront();
+            }
             return valid;
         }
 
