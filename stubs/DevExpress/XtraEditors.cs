@@ -16,6 +16,7 @@ namespace DevExpress.XtraEditors
     {
         private readonly RepositoryItemComboBox properties;
         private BorderStyles borderStyle;
+        private string reportedText = string.Empty;
 
         public ComboBoxEdit() : this(new RepositoryItemComboBox())
         {
@@ -73,11 +74,6 @@ namespace DevExpress.XtraEditors
                 RaiseMissedTextChanged();
             }
         }
-
-        /// <summary>
-        /// The text last reported by TextChanged.
-        /// </summary>
-        private string reportedText = string.Empty;
 
         protected override void OnTextChanged(EventArgs e)
         {
