@@ -4942,9 +4942,9 @@ namespace Siemens.Welrator.Hmi.Utah.FindReplace
                         {
                             string target = stringToSearch.Substring(0, position);
 
-                            if (position < stringToSearch.Length - 1)
+                            if (position < stringToSearch.Length)
                             {
-                                rChar = stringToSearch.Substring(position + 1, 1);
+                                rChar = stringToSearch.Substring(position, 1);
                             }
 
                             position = FindStringPosition(target, rChar,

@@ -455,6 +455,7 @@ namespace Siemens.Welrator.Hmi.Utah.FindReplace
             }
 
 			InitStrings1(g);
+			g.Dispose();
 
             foreach (Control control in this.Controls)
 			{
@@ -1116,7 +1117,7 @@ namespace Siemens.Welrator.Hmi.Utah.FindReplace
             this.recordsPerPage.DisplayMember = "DisplayName";
             this.recordsPerPage.ValueMember = "Value";
 
-            this.recordsPerPage.SelectedItem = index;
+            this.recordsPerPage.SelectedIndex = index;
         }
 
 		private void buttonOpenClose_Click(object sender, System.EventArgs eventArgs)
@@ -1448,10 +1449,11 @@ namespace Siemens.Welrator.Hmi.Utah.FindReplace
 			int oldPageSize = this.currentPageSize;
 			this.currentSearchOption.NumberOfVisibleRowsPerPage = ((RecordsPerPageItem)this.recordsPerPage.SelectedItem).Value;
 			this.currentPageSize = currentSearchOption.NumberOfVisibleRowsPerPage;
-			// Keeps the view near the same place in the result list when the page size changes.
-			// Example: page 3 at 50 rows per page, switched to 100, gives 3 * 50 / 100 - 1 = 0.
+			// Keeps the view near the same place in the result list when the page size changes:
+			// the new page holds the old page's first item. Example: page 3 (items 150-199) at 50
+			// rows per page, switched to 100, gives 3 * 50 / 100 = 1 (items 100-199).
 			// Math.Max stops the page number from going below 0.
-			currentPageNo = Math.Max(0, oldPageNo * oldPageSize / currentSearchOption.NumberOfVisibleRowsPerPage - 1);
+			currentPageNo = Math.Max(0, oldPageNo * oldPageSize / currentSearchOption.NumberOfVisibleRowsPerPage);
             InitPageNumber();
             this.objectFindView.ShowResult(
                 this.GetPageItems(objectFindView.foundObjectList, currentSearchOption.NumberOfVisibleRowsPerPage));

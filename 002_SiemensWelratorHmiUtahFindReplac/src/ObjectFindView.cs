@@ -438,13 +438,13 @@ namespace Siemens.Welrator.Hmi.Utah.FindReplace
                     }
                 }
             }
+            // Runs before the finish label is built, so that its count leaves the archived tags
+            // out, and also after an aborted search. It works on the final foundObjectList only.
+            EliminateArchivedTags(searchOptions);
             if (!searchAborted)
             {
                 ShowFinishInfo(maxNumberOfSteps);
             }
-            // Runs after the finish label is queued and also after an aborted search. It works on
-            // the final foundObjectList only.
-            EliminateArchivedTags(searchOptions);
             searchFinished = true;
             hashHandleToHmiObject.Clear();
             Cursor.Current = currentCursor;
@@ -552,7 +552,8 @@ namespace Siemens.Welrator.Hmi.Utah.FindReplace
                             if (objectFindOption.NameToTypeNameHash.ContainsValue(objectToShow.HmiType.FullName)
                                 || objectToShow.HmiType.FullName == TypeResolver.TextImageRange.FullName)
                             {
-                                objectList.Add(objectToShow.BaseHmiObject);
+                                if (!objectList.Contains(objectToShow.BaseHmiObject))
+                                    objectList.Add(objectToShow.BaseHmiObject);
                             }
                         }
                     }
@@ -1066,7 +1067,8 @@ namespace Siemens.Welrator.Hmi.Utah.FindReplace
         }
 
         /// <summary>
-        /// Both bounds are inclusive and dateTo is always compared here.
+        /// Both bounds are inclusive; with IgnoreDateTo the range is open at the upper end, as in
+        /// the filter string.
         /// </summary>
         bool SatisfyDateOption(IHmiObject hmiObject, SearchingOptions searchOptions)
         {
@@ -1076,13 +1078,13 @@ namespace Siemens.Welrator.Hmi.Utah.FindReplace
             if (searchOptions.objectCreatedModified == ObjectCreateModifiedDate.ObjectCreated)
             {
                 if (hmiObject.CreateTime >= searchOptions.dateFrom
-                    && hmiObject.CreateTime <= searchOptions.dateTo)
+                    && (searchOptions.IgnoreDateTo || hmiObject.CreateTime <= searchOptions.dateTo))
                     return true;
             }
             else
             {
                 if (hmiObject.LastModified >= searchOptions.dateFrom
-                    && hmiObject.LastModified <= searchOptions.dateTo)
+                    && (searchOptions.IgnoreDateTo || hmiObject.LastModified <= searchOptions.dateTo))
                     return true;
             }
 
@@ -1179,6 +1181,7 @@ namespace Siemens.Welrator.Hmi.Utah.FindReplace
                         }
                     }
                 }
+                enumerator.Dispose();
             }
             return usedByCertainType;
         }

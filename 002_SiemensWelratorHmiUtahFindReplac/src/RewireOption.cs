@@ -168,6 +168,7 @@ namespace Siemens.Welrator.Hmi.Utah.FindReplace
             // Runs after the resource positions are applied, because it overrides widths and tops
             // with values measured for the current font and text.
             InitStrings1(graphic);
+            graphic.Dispose();
 
             // Re-calculate max right position
             maxRight = 0;

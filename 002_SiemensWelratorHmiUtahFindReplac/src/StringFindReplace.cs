@@ -256,6 +256,7 @@ namespace Siemens.Welrator.Hmi.Utah.FindReplace
             side = (int)Math.Max(theSize.Width, side);
             theSize = graph.MeasureString(this.buttonClose.Text, this.buttonClose.Font);
             side = (int)Math.Max(theSize.Width, side);
+            graph.Dispose();
             // All four buttons share one column right of the combo boxes. They get one width, from
             // the widest caption plus 18 pixels.
             this.buttonClose.Left = this.buttonFindNext.Left = this.buttonReplace.Left = this.buttonReplaceAll.Left =
