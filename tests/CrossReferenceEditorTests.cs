@@ -92,6 +92,21 @@ namespace Tests
         }
 
         [Fact]
+        public void AnObjectCreatedInTheShownFolderIsReportedAsChanged()
+        {
+            using (Workbench workbench = TestProject.OpenWithSnapIns())
+            {
+                TestProject.Run(workbench, "DoCrossReference", "Tags");
+                CrossRefGridView view = View(workbench);
+                bool changed = false;
+                view.DataChanged += (s, e) => changed = true;
+                workbench.Data.Create("Tag", "Valve_Open", workbench.Data.FindByName("Tags").Handle);
+                Assert.True(TestProject.WaitFor(() => view.CrossRefObject.ItemList.Count == 5));
+                Assert.True(changed);
+            }
+        }
+
+        [Fact]
         public void DroppedObjectsJoinTheShownOnesOnce()
         {
             using (Workbench workbench = TestProject.OpenWithSnapIns())

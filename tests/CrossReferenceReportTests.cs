@@ -2,7 +2,9 @@ using System.IO;
 using System.Linq;
 using System.Windows.Forms;
 using System.Xml.Linq;
+using Siemens.Welrator.Hmi.Utah.CrossReference;
 using Siemens.Welrator.Hmi.Utah.Framework;
+using Siemens.Welrator.Hmi.Utah.Framework.Resources;
 using Siemens.Welrator.Hmi.Utah.Reports.Documentation;
 using Xunit;
 
@@ -61,6 +63,20 @@ namespace Tests
                 XElement report = XElement.Load(DocumentationSnapIn.ReportPath);
                 Assert.Equal(new[] { "Yes:Motor_Speed", ":SpeedField", "Yes:Motor_Temp", ":TempBar", ":Overheat" }, Entries(report));
                 Assert.Equal("Cross-reference for TestProject", (string)report.Element("Locale").Element("SubTitle").Attribute("DN"));
+            }
+        }
+
+        [Fact]
+        public void ClosingTheEditorOpenedAfterAReportLetsTheNextRunOpenItAgain()
+        {
+            using (Workbench workbench = TestProject.OpenWithSnapIns())
+            {
+                workbench.DispatchCommand(workbench, new CommandArgs("OnPrintViewID", typeof(DocumentationSnapIn).FullName, true, null));
+                TestProject.Run(workbench, "DoCrossReference", "Motor_Temp");
+                ((EditFrame)workbench.EditorTabs.SelectedTab).Release();
+                TestProject.Run(workbench, "DoCrossReference", "Motor_Speed");
+                EditFrame frame = (EditFrame)workbench.EditorTabs.SelectedTab;
+                Assert.Equal("Motor_Speed", ((CrossRefItem)((CrossRefGridView)frame.View).CrossRefObject.ItemList[0]).Name);
             }
         }
 

@@ -445,7 +445,8 @@ namespace Siemens.Welrator.Hmi.Utah.CrossReference
           this.viewHeadline = new SnapInBackground();
           this.viewHeadline.BackColor = this.BackColor; // should not be White!
           this.viewHeadline.Dock = System.Windows.Forms.DockStyle.Fill;
-          headLineHeight = Convert.ToInt32(System.Drawing.Graphics.FromHwnd(this.viewHeadline.Handle).MeasureString(this.viewHeadline.HeadLineText, this.viewHeadline.HeadLineFont).Height);
+          using (System.Drawing.Graphics graphics = System.Drawing.Graphics.FromHwnd(this.viewHeadline.Handle))
+            headLineHeight = Convert.ToInt32(graphics.MeasureString(this.viewHeadline.HeadLineText, this.viewHeadline.HeadLineFont).Height);
 
           this.labelInfo = new Label();
           this.labelInfo.TextAlign = ContentAlignment.MiddleLeft;
@@ -2813,6 +2814,8 @@ namespace Siemens.Welrator.Hmi.Utah.CrossReference
           Cursor.Current = currentCursor;
         }
       }
+      else if (timerToClearObjectEventBuffer != null)
+        timerToClearObjectEventBuffer.Start();
     }
 
     private void OnDelete(object sender, EventArgs eventArgs)

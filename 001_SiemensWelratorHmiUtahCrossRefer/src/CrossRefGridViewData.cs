@@ -161,48 +161,53 @@ namespace Siemens.Welrator.Hmi.Utah.CrossReference
             // Suppresses the incremental create and delete handlers while reference info is loaded
             // and rows are inserted. Otherwise each change would also be inserted a second time.
             this.inFillData = true;
-
-            if (crossRefGridView.checkBoxShowEmptyRef != null)
+            try
             {
-                if (crossRefGridView.checkBoxShowEmptyRef.Checked == false)
+                if (crossRefGridView.checkBoxShowEmptyRef != null)
                 {
-                    // In order to optimize performance in case the user only wants to show the cross references of the root object.
-                    foreach (CrossRefParentItem item in crossRefGridView.CrossRefObject.ItemList)
+                    if (crossRefGridView.checkBoxShowEmptyRef.Checked == false)
                     {
-                        // With empty references hidden, child lists must be loaded up front so
-                        // that the SubItems.Count test below can drop parents with no references.
-                        item.GetCrossReferenceInfo();
+                        // In order to optimize performance in case the user only wants to show the cross references of the root object.
+                        foreach (CrossRefParentItem item in crossRefGridView.CrossRefObject.ItemList)
+                        {
+                            // With empty references hidden, child lists must be loaded up front so
+                            // that the SubItems.Count test below can drop parents with no references.
+                            item.GetCrossReferenceInfo();
+                        }
                     }
                 }
-            }
 
-            foreach (CrossRefParentItem parent in crossRefGridView.CrossRefObject.ItemList)
-            {
-                if ((crossRefGridView.checkBoxShowEmptyRef == null) || crossRefGridView.checkBoxShowEmptyRef.Checked == true || parent.SubItems.Count != 0)
+                foreach (CrossRefParentItem parent in crossRefGridView.CrossRefObject.ItemList)
                 {
-                    // For the icon
-                    GetIconIndex(parent);
-
-                    // Each insert goes after the previous row, so rows come out in list order: a
-                    // parent followed by its children.
-                    rowIdent = ((object[])InsertRow(rowIdent, true, parent, null).ContainedArea.RowIdentifiers)[0];
-                    ArrayList rowobjects = (ArrayList)this.RowCellAssoc[parent];
-                    if (rowobjects != null)
-                        rowobjects.Add(parent);
-
-                    foreach (CrossRefChildItem child in parent.SubItems)
+                    if ((crossRefGridView.checkBoxShowEmptyRef == null) || crossRefGridView.checkBoxShowEmptyRef.Checked == true || parent.SubItems.Count != 0)
                     {
                         // For the icon
-                        GetIconIndex(child);
+                        GetIconIndex(parent);
 
-                        rowIdent = ((object[])InsertRow(rowIdent, true, child, null).ContainedArea.RowIdentifiers)[0];
-                        rowobjects = (ArrayList)this.RowCellAssoc[child];
+                        // Each insert goes after the previous row, so rows come out in list order: a
+                        // parent followed by its children.
+                        rowIdent = ((object[])InsertRow(rowIdent, true, parent, null).ContainedArea.RowIdentifiers)[0];
+                        ArrayList rowobjects = (ArrayList)this.RowCellAssoc[parent];
                         if (rowobjects != null)
-                            rowobjects.Add(child);
+                            rowobjects.Add(parent);
+
+                        foreach (CrossRefChildItem child in parent.SubItems)
+                        {
+                            // For the icon
+                            GetIconIndex(child);
+
+                            rowIdent = ((object[])InsertRow(rowIdent, true, child, null).ContainedArea.RowIdentifiers)[0];
+                            rowobjects = (ArrayList)this.RowCellAssoc[child];
+                            if (rowobjects != null)
+                                rowobjects.Add(child);
+                        }
                     }
                 }
             }
-            this.inFillData = false;
+            finally
+            {
+                this.inFillData = false;
+            }
 
         }
         #endregion
@@ -240,6 +245,11 @@ namespace Siemens.Welrator.Hmi.Utah.CrossReference
                 // the object shown to the user. The cache key below is then that object's type.
                 if (item is CrossRefChildItem && item.ObjectType != obj.HmiType.FullName)
                     obj = CrossRefObject.GetObjectToShowUser(obj, context);
+                if (typeToImageHash.ContainsKey(obj.HmiType.FullName))
+                {
+                    item.Icon = (int)typeToImageHash[obj.HmiType.FullName];
+                    return;
+                }
                 IHmiObjectResources hmiObjectResources = obj.BaseHmiObject as IHmiObjectResources;
                 if (hmiObjectResources != null)
                 {
@@ -276,7 +286,8 @@ namespace Siemens.Welrator.Hmi.Utah.CrossReference
                 {
                     // Scaled to the system small icon size, typically 16x16, so that theme icons
                     // with larger images fit the row.
-                    image = new Bitmap(icon.ToBitmap(), SystemInformation.SmallIconSize);
+                    using (Bitmap iconBitmap = icon.ToBitmap())
+                        image = new Bitmap(iconBitmap, SystemInformation.SmallIconSize);
                     // Indices run from 1 upward: with 3 images stored, the new one gets 4, and 4
                     // is then cached for the type and set on the item.
                     imageItemHash.Add(image, imageItemHash.Count + 1);
@@ -457,6 +468,10 @@ namespace Siemens.Welrator.Hmi.Utah.CrossReference
                         ArrayList rowobjects = (ArrayList)this.RowCellAssoc[parentItem];
                         if (rowobjects != null)
                             rowobjects.Add(parentItem);
+
+                        FireOnMatrixChangeEvent(argsMatrix);
+                        if (DataChanged != null)
+                            DataChanged(this, new EventArgs());
                     }
                 }
                 return;
