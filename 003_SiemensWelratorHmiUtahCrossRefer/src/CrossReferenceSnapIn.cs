@@ -352,147 +352,145 @@ namespace Siemens.Welrator.Hmi.Utah.CrossReference
         public bool ProvideXml(string Filename, IList objectHandles)
         {
             // The file is opened with overwrite (append false), so an existing report file is
-            // replaced.
+            // replaced. The writer is closed on the normal path and when the project scan below
+            // fails; another exception thrown after this line leaves the stream open.
             XmlTextWriter xmlTextWriter = new XmlTextWriter(new StreamWriter(Filename,false));
 			xmlTextWriter.Formatting = Formatting.Indented;
-            try
+            
+            xmlTextWriter.WriteStartElement("HmiCrossRef");
+
+            // A live editor frame means the grid already holds results, so the export writes them
+            // as they are. The whole project is scanned only when no frame exists.
+            crossRefFrame = this.ResourceManager.GetResource("CrossReferenceEditor", this.GetType()) as IEditFrame;
+            if (crossRefFrame == null && ManagerHost != null)
             {
-                xmlTextWriter.WriteStartElement("HmiCrossRef");
-
-                // A live editor frame means the grid already holds results, so the export writes them
-                // as they are. The whole project is scanned only when no frame exists.
-                crossRefFrame = this.ResourceManager.GetResource("CrossReferenceEditor", this.GetType()) as IEditFrame;
-                if (crossRefFrame == null && ManagerHost != null)
+                IProjectManager projectManager = ManagerHost[TypeResolver.Project] as IProjectManager;
+                if (projectManager != null)
                 {
-                    IProjectManager projectManager = ManagerHost[TypeResolver.Project] as IProjectManager;
-                    if (projectManager != null)
+                    IHmiProject ncProject = projectManager.GetMainProject() as IHmiProject;
+                    if (ncProject != null)
                     {
-                        IHmiProject ncProject = projectManager.GetMainProject() as IHmiProject;
-                        if (ncProject != null)
+                        // Starts from the project's start folder, so a report run without an open
+                        // editor covers the whole project.
+                        IHmiObject project = ManagerHost[TypeResolver.Folder].GetHmiObject(ncProject.GuidOfStartFolder);
+
+                        if (progressService == null)
                         {
-                            // Starts from the project's start folder, so a report run without an open
-                            // editor covers the whole project.
-                            IHmiObject project = ManagerHost[TypeResolver.Folder].GetHmiObject(ncProject.GuidOfStartFolder);
-
-                            if (progressService == null)
+                            progressService = this.Context.Parent.GetService(typeof(IProgressDialogService)) as IProgressDialogService;
+                        }
+                        if (progressService != null)
+                        {
+                            progressService.Create(internalNameProgressBar, crossRefProgressFrameText);
+                            // Uses the same 9-step layout as DoCrossReference, because the shared
+                            // progress handlers post to steps 2 to 8.
+                            progressService.Init(internalNameProgressBar, 9);
+                            progressService.Update(internalNameProgressBar, 1, strFindSelectedObj);
+                        }
+                        try
+                        {
+                            if (crossReferenceManager == null)
                             {
-                                progressService = this.Context.Parent.GetService(typeof(IProgressDialogService)) as IProgressDialogService;
+                                crossReferenceManager = ManagerHost[typeof(CrossRefObject)] as CrossReferenceManager;
                             }
-                            if (progressService != null)
+                            if (crossRefObject == null)
                             {
-                                progressService.Create(internalNameProgressBar, crossRefProgressFrameText);
-                                // Uses the same 9-step layout as DoCrossReference, because the shared
-                                // progress handlers post to steps 2 to 8.
-                                progressService.Init(internalNameProgressBar, 9);
-                                progressService.Update(internalNameProgressBar, 1, strFindSelectedObj);
+                                crossRefObject = crossReferenceManager.CreateHmiObject(@"CrossReferenceFolder\") as CrossRefObject;
                             }
-                            try
+                            crossRefObject.CrossReferenceProgress += new CrossReferenceProgressEventHandler(OnCrossReferenceProgress);
+
+                            // If the user closed the grid, the grid was disposed and must be
+                            // rebuilt. A disposed control cannot be reused or shown again.
+                            if (crossRefGridView == null || (crossRefGridView != null && crossRefGridView.IsDisposed))
                             {
-                                if (crossReferenceManager == null)
-                                {
-                                    crossReferenceManager = ManagerHost[typeof(CrossRefObject)] as CrossReferenceManager;
-                                }
-                                if (crossRefObject == null)
-                                {
-                                    crossRefObject = crossReferenceManager.CreateHmiObject(@"CrossReferenceFolder\") as CrossRefObject;
-                                }
-                                crossRefObject.CrossReferenceProgress += new CrossReferenceProgressEventHandler(OnCrossReferenceProgress);
-
-                                // If the user closed the grid, the grid was disposed and must be
-                                // rebuilt. A disposed control cannot be reused or shown again.
-                                if (crossRefGridView == null || (crossRefGridView != null && crossRefGridView.IsDisposed))
-                                {
-                                    crossRefGridView = new CrossRefGridView(Context, this, crossRefObject);
-                                    crossRefGridView.Disposed += new EventHandler(crossRefGridView_Disposed);
-                                }
-                                crossRefGridView.Clear();
-                                crossRefGridView.FindChildObjectsProgress += new FindChildObjectsProgressEventHandler(OnFindChildObjectsProgress);
-
-                                ArrayList selectedObject = new ArrayList();
-                                selectedObject.Add(project);
-                                DoCrossReferenceUseObject(selectedObject);
-
-                                // The progress handlers are removed after the run. Otherwise later
-                                // edits that fire these events would update a progress dialog that has
-                                // already been closed.
-                                crossRefObject.CrossReferenceProgress -= new CrossReferenceProgressEventHandler(OnCrossReferenceProgress);
-                                crossRefGridView.FindChildObjectsProgress -= new FindChildObjectsProgressEventHandler(OnFindChildObjectsProgress);
-
-                                //hook up the events, necessary for deletion, insertion, ...
-                                DoMyHookEvents();
+                                crossRefGridView = new CrossRefGridView(Context, this, crossRefObject);
+                                crossRefGridView.Disposed += new EventHandler(crossRefGridView_Disposed);
                             }
-                            catch (OutOfMemoryException)
-                            {
-                                throw;
-                            }
-                            catch (Exception e)
-                            {
-                                HandleException(this, e);
-                                if ( progressService != null)
-                                {
-                                    progressService.Close(internalNameProgressBar);
-                                }
-                                return false;
-                            }
+                            crossRefGridView.Clear();
+                            crossRefGridView.FindChildObjectsProgress += new FindChildObjectsProgressEventHandler(OnFindChildObjectsProgress);
 
+                            ArrayList selectedObject = new ArrayList();
+                            selectedObject.Add(project);
+                            DoCrossReferenceUseObject(selectedObject);
+
+                            // The progress handlers are removed after the run. Otherwise later
+                            // edits that fire these events would update a progress dialog that has
+                            // already been closed.
+                            crossRefObject.CrossReferenceProgress -= new CrossReferenceProgressEventHandler(OnCrossReferenceProgress);
+                            crossRefGridView.FindChildObjectsProgress -= new FindChildObjectsProgressEventHandler(OnFindChildObjectsProgress);
+
+                            //hook up the events, necessary for deletion, insertion, ...
+                            DoMyHookEvents();
+                        }
+                        catch (OutOfMemoryException)
+                        {
+                            throw;
+                        }
+                        catch (Exception e)
+                        {
+                            HandleException(this, e);
                             if ( progressService != null)
                             {
                                 progressService.Close(internalNameProgressBar);
                             }
+                            // An incomplete scan is no report: the file is closed and the caller told.
+                            xmlTextWriter.Close();
+                            return false;
                         }
-                    }
-                }
 
-                // Unreferenced objects are exported only when the visible grid is set to show them.
-                // With no active grid view, the export omits them.
-                bool bShowUnreferencedObjects = false;
-                if (crossRefGridView != null && currentView != null && crossRefGridView == currentView.Control as CrossRefGridView)
-                {
-                    bShowUnreferencedObjects = crossRefGridView.IsShowingUnreferencedObjects;
-                }
-
-                // This assumes crossRefObject was set up here or by an earlier run. If the project
-                // lookup above fails and no run has happened yet, this is still null.
-                foreach (CrossRefParentItem parentItem in crossRefObject.ItemList)
-                {
-                    //update if update necessary
-                    //
-                    if (!parentItem.CrossRefDone)
-                    {
-                        parentItem.Update();
-                    }
-                    else if (!parentItem.PropertyFilled)
-                    {
-                        parentItem.GetCrossReferenceInfo();
-                    }
-
-                    // A parent item with no usages is written only when unreferenced objects are being
-                    // shown. When it is written, its children follow it directly, so a reader can
-                    // group rows by the Root attribute.
-                    if (parentItem.SubItems.Count > 0 ||
-                        (parentItem.SubItems.Count == 0 && bShowUnreferencedObjects == true))
-                    {
-                        WriteOneCrossRefItem(parentItem, xmlTextWriter);
-
-                        foreach (CrossRefChildItem item in parentItem.SubItems)
+                        if ( progressService != null)
                         {
-                            WriteOneCrossRefItem(item, xmlTextWriter);
+                            progressService.Close(internalNameProgressBar);
                         }
                     }
                 }
-
-                WriteLocaleInfo(xmlTextWriter);
-
-                xmlTextWriter.WriteEndElement();
-
-                xmlTextWriter.Flush();
-
-                return true;
             }
-            finally
+
+            // Unreferenced objects are exported only when the visible grid is set to show them.
+            // With no active grid view, the export omits them.
+            bool bShowUnreferencedObjects = false;
+            if (crossRefGridView != null && currentView != null && crossRefGridView == currentView.Control as CrossRefGridView)
             {
-                xmlTextWriter.Close();
+                bShowUnreferencedObjects = crossRefGridView.IsShowingUnreferencedObjects;
             }
+
+            // This assumes crossRefObject was set up here or by an earlier run. If the project
+            // lookup above fails and no run has happened yet, this is still null.
+            foreach (CrossRefParentItem parentItem in crossRefObject.ItemList)
+            {
+                //update if update necessary
+                //
+                if (!parentItem.CrossRefDone)
+                {
+                    parentItem.Update();
+                }
+                else if (!parentItem.PropertyFilled)
+                {
+                    parentItem.GetCrossReferenceInfo();
+                }
+
+                // A parent item with no usages is written only when unreferenced objects are being
+                // shown. When it is written, its children follow it directly, so a reader can
+                // group rows by the Root attribute.
+                if (parentItem.SubItems.Count > 0 ||
+                    (parentItem.SubItems.Count == 0 && bShowUnreferencedObjects == true))
+                {
+                    WriteOneCrossRefItem(parentItem, xmlTextWriter);
+
+                    foreach (CrossRefChildItem item in parentItem.SubItems)
+                    {
+                        WriteOneCrossRefItem(item, xmlTextWriter);
+                    }
+                }
+            }
+
+            WriteLocaleInfo(xmlTextWriter);
+
+            xmlTextWriter.WriteEndElement();
+
+            xmlTextWriter.Flush();
+            xmlTextWriter.Close();
+
+            return true;
         }
 
         /// <summary>
