@@ -280,23 +280,22 @@ namespace Siemens.Welrator.Hmi.Utah.CrossReference
                     returnValue = true;
                     break;
                 case "ExpandAll":
-                    // Grid commands act only when the active view is this snap-in's grid. This
-                    // assumes currentView has been set by an earlier ViewSelected event.
-                    if(crossRefGridView != null && crossRefGridView == currentView.Control as CrossRefGridView)
+                    // Grid commands act only when the active view is this snap-in's grid.
+                    if(crossRefGridView != null && currentView != null && crossRefGridView == currentView.Control as CrossRefGridView)
                     {
                         crossRefGridView.ExpandAll();
                         returnValue = true;
                     }
                     break;
                 case "CollapseAll":
-                    if(crossRefGridView != null && crossRefGridView == currentView.Control as CrossRefGridView)
+                    if(crossRefGridView != null && currentView != null && crossRefGridView == currentView.Control as CrossRefGridView)
                     {
                         crossRefGridView.CollapseAll();
                         returnValue = true;
                     }
                     break;
                 case "GotoUsage":
-                    if(crossRefGridView != null && crossRefGridView == currentView.Control as CrossRefGridView)
+                    if(crossRefGridView != null && currentView != null && crossRefGridView == currentView.Control as CrossRefGridView)
                     {
                         crossRefGridView.GotoUsage();
                         returnValue = true;
@@ -306,7 +305,7 @@ namespace Siemens.Welrator.Hmi.Utah.CrossReference
 
                     //if report objects were build from CR, then find the Parent (selected object)
 
-                        if (crossRefGridView != null && crossRefGridView == currentView.Control as CrossRefGridView)
+                        if (crossRefGridView != null && currentView != null && crossRefGridView == currentView.Control as CrossRefGridView)
                         {
                             // Selects the object the cross-reference started from, because the
                             // documentation snap-in prints the current global selection.
@@ -353,8 +352,8 @@ namespace Siemens.Welrator.Hmi.Utah.CrossReference
         public bool ProvideXml(string Filename, IList objectHandles)
         {
             // The file is opened with overwrite (append false), so an existing report file is
-            // replaced. The writer is only closed on the normal path; an exception thrown after
-            // this line leaves the stream open.
+            // replaced. The writer is closed on the normal path and when the project scan below
+            // fails; another exception thrown after this line leaves the stream open.
             XmlTextWriter xmlTextWriter = new XmlTextWriter(new StreamWriter(Filename,false));
 			xmlTextWriter.Formatting = Formatting.Indented;
             
@@ -404,8 +403,9 @@ namespace Siemens.Welrator.Hmi.Utah.CrossReference
                             if (crossRefGridView == null || (crossRefGridView != null && crossRefGridView.IsDisposed))
                             {
                                 crossRefGridView = new CrossRefGridView(Context, this, crossRefObject);
-                                crossRefGridView.Clear();
+                                crossRefGridView.Disposed += new EventHandler(crossRefGridView_Disposed);
                             }
+                            crossRefGridView.Clear();
                             crossRefGridView.FindChildObjectsProgress += new FindChildObjectsProgressEventHandler(OnFindChildObjectsProgress);
 
                             ArrayList selectedObject = new ArrayList();
@@ -432,6 +432,9 @@ namespace Siemens.Welrator.Hmi.Utah.CrossReference
                             {
                                 progressService.Close(internalNameProgressBar);
                             }
+                            // An incomplete scan is no report: the file is closed and the caller told.
+                            xmlTextWriter.Close();
+                            return false;
                         }
 
                         if ( progressService != null)
