@@ -158,6 +158,28 @@ namespace Tests
         }
 
         [Fact]
+        public void WildcardSearchTakesCaretAndBarLiterally()
+        {
+            using (Workbench workbench = Open())
+            {
+                ObjectTableEditor editor = OpenTags(workbench);
+                using (MessageBoxes boxes = new MessageBoxes(DialogResult.Yes))
+                {
+                    SnapIn(workbench).comboBoxEditItem.EditValue = "speed|x";
+                    Find(workbench, editor);
+                    Assert.Contains("The text was not found.", boxes.Seen);
+                }
+            }
+        }
+
+        [Fact]
+        public void UpwardSearchOverTextPiecesReachesEarlierPieces()
+        {
+            string found = string.Empty;
+            Assert.Equal(1, FindReplaceSnapIn.FindStringPosition(new System.Collections.ArrayList { "abc", "def" }, 4, string.Empty, "b", ref found, false, false, false, false));
+        }
+
+        [Fact]
         public void FindAfterReplaceAllWithEmptyTextStillWrapsAndSaysNotFound()
         {
             using (Workbench workbench = Open())

@@ -42,6 +42,26 @@ namespace Tests
         }
 
         [Fact]
+        public void O1_FindNowGivesTheOptionsBackOnTheUIThread()
+        {
+            // Controls touched from the search thread throw, as they do under a debugger.
+            Control.CheckForIllegalCrossThreadCalls = true;
+            try
+            {
+                using (Workbench workbench = Shown(TestProject.OpenWithSnapIns()))
+                {
+                    TestProject.Run(workbench, "FindAndReplace.SimpleObjectFind");
+                    Search(Option(workbench), "Motor_*");
+                    Assert.True(Ctl<Control>(Option(workbench), "linkLabelOpenAdvancedOptions").Enabled);
+                }
+            }
+            finally
+            {
+                Control.CheckForIllegalCrossThreadCalls = false;
+            }
+        }
+
+        [Fact]
         public void O2_TypeDateAndReferenceOptionsAdmitTheRightObjects()
         {
             using (Workbench workbench = Shown(TestProject.OpenWithSnapIns()))
@@ -90,6 +110,22 @@ namespace Tests
                 Ctl<CheckBox>(option, "checkBoxUsedNotExist").Checked = true;
                 Search(option, "*");
                 Assert.Equal(new[] { "GoneField" }, Found(workbench));
+            }
+        }
+
+        [Fact]
+        public void O2_CultureChangeKeepsTheSelectedType()
+        {
+            using (Workbench workbench = Shown(TestProject.OpenWithSnapIns()))
+            {
+                TestProject.Run(workbench, "FindAndReplace.SimpleObjectFind");
+                ObjectFindOption option = Option(workbench);
+                option.ScriptUserAction("SearchOptions", true);
+                Ctl<CheckBox>(option, "checkBoxRestriction").Checked = true;
+                ComboBox type = Ctl<ComboBox>(option, "comboBoxHmiType");
+                type.SelectedIndex = type.Items.IndexOf("Tag");
+                workbench.Data.EventManager["CultureChanged"].Fire(workbench, new HmiObjectEventArgs(null));
+                Assert.Equal("Tag", type.SelectedItem);
             }
         }
 

@@ -2871,9 +2871,16 @@ namespace Siemens.Welrator.Hmi.Utah.FindReplace
                                     hmiText.Text = formattedString;
                                 }
                             }
-                            else
+                            else if (propertyValue is IHmiText)
                             {
                                 ((IHmiText)propertyValue).Text = formattedString;
+                            }
+                            else
+                            {
+                                // A value that is neither a handle nor IHmiText is written back
+                                // through the editor, as in ReplaceWholeCell.
+                                findReplaceBase.ReplaceString(new SearchPosition(currentPosition.CurrentObjectIndex,
+                                    currentPosition.CurrentPropertyIndex, 0), textToSearch.Length, formattedString);
                             }
                             if (utahRedoUndo != null)
                             {
@@ -3617,15 +3624,22 @@ namespace Siemens.Welrator.Hmi.Utah.FindReplace
                     {
                         throw;
                     }
-                    catch (Exception)
+                    catch (Exception ex)
                     {
-                        return;
+                        HandleException("Rewire", this, ex);
                     }
                     finally
                     {
                         Cursor.Current = currentCursor;
                         ResumeUpdateUi();
                     }
+                }
+                else
+                {
+                    wizardDialog = null;
+                    rewireWizard.Dispose(); rewireWizard = null;
+                    rewireViewWithLabel.Dispose(); rewireViewWithLabel = null;
+                    previewGridView.Dispose(); previewGridView = null;
                 }
             }
         }
@@ -4304,7 +4318,7 @@ namespace Siemens.Welrator.Hmi.Utah.FindReplace
                 {
                     endIndex = startIndex;
                 }
-                total = searchObjectArray.Length;
+                total = (searchObjectArray != null) ? searchObjectArray.Length : 0;
 
                 // The data-change handler is attached only once per view; SelectView clears the
                 // flag when the view changes.
@@ -5123,7 +5137,7 @@ namespace Siemens.Welrator.Hmi.Utah.FindReplace
                     {
                         edgeChar = stringList[i] as string;
 
-                        pos = FindStringPosition(target, leftEdgeChar,
+                        pos = FindStringPosition(edgeChar ?? string.Empty, leftEdgeChar,
                                 rightEdgeChar, pattern, ref strFound,
                                 searchWholeWord, matchCase, wildCard, false);
 
@@ -5790,6 +5804,8 @@ namespace Siemens.Welrator.Hmi.Utah.FindReplace
             result = result.Replace("+", "\\+");
             result = result.Replace("$", "\\$");
             result = result.Replace(".", "\\.");
+            result = result.Replace("^", "\\^");
+            result = result.Replace("|", "\\|");
 
             // wildcards
             result = result.Replace("?", ".{1}");

@@ -180,8 +180,8 @@ namespace Siemens.Welrator.Hmi.Utah.FindReplace
 						// whole day are included.
 						currentSearchOption.dateTo = currentSearchOption.dateTo.AddDays(1);
 						currentSearchOption.dateTo = currentSearchOption.dateTo.AddSeconds(-1); //the last second of the day
-						currentSearchOption.dateFrom.ToUniversalTime();
-						currentSearchOption.dateTo.ToUniversalTime();
+						currentSearchOption.dateFrom = currentSearchOption.dateFrom.ToUniversalTime();
+						currentSearchOption.dateTo = currentSearchOption.dateTo.ToUniversalTime();
 						currentSearchOption.IgnoreDateTo = false;
 					}
 					else
@@ -1074,11 +1074,14 @@ namespace Siemens.Welrator.Hmi.Utah.FindReplace
 			}
 			finally
 			{
-				// This runs as soon as the call returns; when the search was queued with
-				// BeginInvoke, that is right after queueing, not after the search finishes.
-				buttonStopSearch.Enabled = false;
-				EnableAllOptions();
-				buttonFindNow.Enabled = true;
+				// Posted to the UI thread, so the options come back after buttonFindNow_Click has
+				// disabled them, and after a search that was queued there with BeginInvoke.
+				BeginInvoke(new Action(() =>
+				{
+					buttonStopSearch.Enabled = false;
+					EnableAllOptions();
+					buttonFindNow.Enabled = true;
+				}));
 			}
 		}
 
@@ -1536,9 +1539,15 @@ namespace Siemens.Welrator.Hmi.Utah.FindReplace
 				finally
 				{
 					// The cursor is restored before the cancellation check, because that check may
-					// throw.
+					// throw; a stopped search then ends the tick, as in the branch below.
 					System.Windows.Forms.Cursor.Current = oldCursor;
-					this.searchThreadCancellationTokenSource.Token.ThrowIfCancellationRequested();
+					try
+					{
+						this.searchThreadCancellationTokenSource.Token.ThrowIfCancellationRequested();
+					}
+					catch (OperationCanceledException)
+					{
+					}
 				}
 
 				onePageShown = false;
@@ -1619,7 +1628,7 @@ namespace Siemens.Welrator.Hmi.Utah.FindReplace
 				InitStrings();
 				if(hmiTypeUI.Length>0)
 				{
-					foreach(ComboBoxItem item in comboBoxHmiType.Items)
+					foreach(string item in comboBoxHmiType.Items)
 					{
 						if(((string)(nameToTypeNameHash[item]))==hmiTypeUI)
 						{

@@ -934,7 +934,7 @@ namespace Siemens.Welrator.Hmi.Utah.FindReplace
 
                 foreach (IHmiObject screen in screenList)
                 {
-                    SearchOneTypeUnderParent(TypeResolver.ScreenItem.FullName, screen, filterString, searchOption, recipeList);
+                    SearchOneTypeUnderParent(TypeResolver.ScreenItem.FullName, screen, "Deleted=0 AND Internal=0", tempSearchingOptions, recipeList);
                 }
             }
 

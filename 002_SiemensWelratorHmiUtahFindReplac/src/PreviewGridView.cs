@@ -222,7 +222,9 @@ namespace Siemens.Welrator.Hmi.Utah.FindReplace {
 		/// </summary>
 		protected override void Dispose( bool disposing )
 		{
-			if( disposing ) {
+			// A second call (the wizard disposes its pages before the snap-in does) finds the
+			// grid already released.
+			if( disposing && previewGrid != null ) {
 
 				if (previewGrid.ColumnHeaders[0] != null && columnHeaderContextMenu != null)
 				{
