@@ -3627,6 +3627,7 @@ namespace Siemens.Welrator.Hmi.Utah.FindReplace
                     catch (Exception ex)
                     {
                         HandleException("Rewire", this, ex);
+                        ShowMessage(strRewire, ex.Message);
                     }
                     finally
                     {
