@@ -76,6 +76,9 @@ namespace Tests
                 type.SelectedIndex = type.Items.IndexOf("Tag");
                 Search(option, "*");
                 Assert.Equal(new[] { "Motor_Speed", "Motor_Temp", "Pump_Speed", "Unused" }, Found(workbench));
+                // A culture change keeps the selected type.
+                workbench.Data.EventManager["CultureChanged"].Fire(workbench, new HmiObjectEventArgs(null));
+                Assert.Equal("Tag", type.SelectedItem);
 
                 // Created between two dates: the filter text's date literals evaluated by the manager.
                 Ctl<CheckBox>(option, "checkBoxByDate").Checked = true;
@@ -110,22 +113,6 @@ namespace Tests
                 Ctl<CheckBox>(option, "checkBoxUsedNotExist").Checked = true;
                 Search(option, "*");
                 Assert.Equal(new[] { "GoneField" }, Found(workbench));
-            }
-        }
-
-        [Fact]
-        public void O2_CultureChangeKeepsTheSelectedType()
-        {
-            using (Workbench workbench = Shown(TestProject.OpenWithSnapIns()))
-            {
-                TestProject.Run(workbench, "FindAndReplace.SimpleObjectFind");
-                ObjectFindOption option = Option(workbench);
-                option.ScriptUserAction("SearchOptions", true);
-                Ctl<CheckBox>(option, "checkBoxRestriction").Checked = true;
-                ComboBox type = Ctl<ComboBox>(option, "comboBoxHmiType");
-                type.SelectedIndex = type.Items.IndexOf("Tag");
-                workbench.Data.EventManager["CultureChanged"].Fire(workbench, new HmiObjectEventArgs(null));
-                Assert.Equal("Tag", type.SelectedItem);
             }
         }
 

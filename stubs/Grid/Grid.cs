@@ -163,9 +163,6 @@ namespace Siemens.Welrator.Hmi.Utah.Common.UI.GridControl
         #region IGrid
 
         /// <summary>
-        /// The control to place in a form.
-        /// </summary>
-        /// <summary>
         /// The grid's frame: invalidating it repaints the body and the header too (a repaint of the view
         /// shows the current cell values).
         /// </summary>
@@ -179,6 +176,9 @@ namespace Siemens.Welrator.Hmi.Utah.Common.UI.GridControl
             }
         }
 
+        /// <summary>
+        /// The control to place in a form.
+        /// </summary>
         public Control BaseControl
         {
             get { return baseControl; }
