@@ -128,9 +128,9 @@ namespace Siemens.Welrator.Hmi.Utah.CrossReference
                 ArrayList list = rowCellAssoc[RowIdent] as ArrayList;
                 if (list != null)
                 {
-                    object obj = list[0];
-                    if (obj is CrossRefChildItem)
-                        return (obj as CrossRefChildItem).Parent;
+                    object rowObject = list[0];
+                    if (rowObject is CrossRefChildItem)
+                        return (rowObject as CrossRefChildItem).Parent;
                 }
             }
             return null;
@@ -144,9 +144,9 @@ namespace Siemens.Welrator.Hmi.Utah.CrossReference
             // present and skip it.
             if (!(imageItemHash.ContainsValue(1)) && (this.crossRefGridView != null) && this.crossRefGridView.myResourceManager != null)
             {
-                object o = crossRefGridView.myResourceManager.GetObject("TypeIcon");
-                if (o != null)
-                    imageItemHash.Add(o, 1);
+                object typeIcon = crossRefGridView.myResourceManager.GetObject("TypeIcon");
+                if (typeIcon != null)
+                    imageItemHash.Add(typeIcon, 1);
             }
         }
         internal void FillDataFromCrossRefObj()
@@ -238,19 +238,19 @@ namespace Siemens.Welrator.Hmi.Utah.CrossReference
                 item.Icon = (int)typeToImageHash[item.ObjectType];
                 return;
             }
-            IHmiObject obj = handle.GetHmiObject(context);
-            if (obj != null)
+            IHmiObject hmiObject = handle.GetHmiObject(context);
+            if (hmiObject != null)
             {
                 // For a child whose recorded type differs from the object's, the icon comes from
                 // the object shown to the user. The cache key below is then that object's type.
-                if (item is CrossRefChildItem && item.ObjectType != obj.HmiType.FullName)
-                    obj = CrossRefObject.GetObjectToShowUser(obj, context);
-                if (typeToImageHash.ContainsKey(obj.HmiType.FullName))
+                if (item is CrossRefChildItem && item.ObjectType != hmiObject.HmiType.FullName)
+                    hmiObject = CrossRefObject.GetObjectToShowUser(hmiObject, context);
+                if (typeToImageHash.ContainsKey(hmiObject.HmiType.FullName))
                 {
-                    item.Icon = (int)typeToImageHash[obj.HmiType.FullName];
+                    item.Icon = (int)typeToImageHash[hmiObject.HmiType.FullName];
                     return;
                 }
-                IHmiObjectResources hmiObjectResources = obj.BaseHmiObject as IHmiObjectResources;
+                IHmiObjectResources hmiObjectResources = hmiObject.BaseHmiObject as IHmiObjectResources;
                 if (hmiObjectResources != null)
                 {
                     try
@@ -275,7 +275,7 @@ namespace Siemens.Welrator.Hmi.Utah.CrossReference
                 {
                     item.Icon = 1;
                     // Caching the fallback keeps types without an icon from being queried again.
-                    typeToImageHash.Add(obj.HmiType.FullName, 1);
+                    typeToImageHash.Add(hmiObject.HmiType.FullName, 1);
                     return;
                 }
 
@@ -291,7 +291,7 @@ namespace Siemens.Welrator.Hmi.Utah.CrossReference
                     // Indices run from 1 upward: with 3 images stored, the new one gets 4, and 4
                     // is then cached for the type and set on the item.
                     imageItemHash.Add(image, imageItemHash.Count + 1);
-                    typeToImageHash.Add(obj.HmiType.FullName, imageItemHash.Count);
+                    typeToImageHash.Add(hmiObject.HmiType.FullName, imageItemHash.Count);
                     item.Icon = imageItemHash.Count;
                 }
             }
@@ -334,7 +334,7 @@ namespace Siemens.Welrator.Hmi.Utah.CrossReference
             // hidden.
             int parentIndex = IndexFromRow(parentItem);
 
-            ArrayList al = new ArrayList();
+            ArrayList addedRows = new ArrayList();
 
             object rowIdentifier = parentItem;
             if (parentIndex < 0)
@@ -352,11 +352,11 @@ namespace Siemens.Welrator.Hmi.Utah.CrossReference
                         top = item;
                 }
 
-                IAreaData moreData = InsertRow(top, true, parentItem);
+                IAreaData insertedArea = InsertRow(top, true, parentItem);
                 argsMatrix.NumOfElements = 1;
-                al.Add(parentItem);
+                addedRows.Add(parentItem);
 
-                rowIdentifier = ((IAreaData)moreData).ContainedArea.RowIdentifiers[0];
+                rowIdentifier = ((IAreaData)insertedArea).ContainedArea.RowIdentifiers[0];
 
                 ArrayList rowobjects = (ArrayList)this.RowCellAssoc[parentItem];
                 if (rowobjects != null)
@@ -365,7 +365,7 @@ namespace Siemens.Welrator.Hmi.Utah.CrossReference
             foreach (CrossRefChildItem item in eventArgs.ChildItems)
             {
                 GetIconIndex(item);
-                al.Add(item);
+                addedRows.Add(item);
                 rowIdentifier = ((object[])InsertRow(rowIdentifier, true, item).ContainedArea.RowIdentifiers)[0];
                 ArrayList rowobjects = (ArrayList)this.RowCellAssoc[item];
                 if (rowobjects != null)
@@ -373,9 +373,9 @@ namespace Siemens.Welrator.Hmi.Utah.CrossReference
             }
 
             // Reported count is the children plus the parent row, if one was added.
-            argsMatrix.NumOfElements = al.Count;
-            argsMatrix.Identifiers = new Object[al.Count];
-            al.CopyTo(argsMatrix.Identifiers);
+            argsMatrix.NumOfElements = addedRows.Count;
+            argsMatrix.Identifiers = new Object[addedRows.Count];
+            addedRows.CopyTo(argsMatrix.Identifiers);
             FireOnMatrixChangeEvent(argsMatrix);
 
             if (DataChanged != null)
@@ -418,7 +418,7 @@ namespace Siemens.Welrator.Hmi.Utah.CrossReference
 
         private void HandleItemCreated(ChildItemChangedEventArgs eventArgs)
         {
-            IAreaData moreData = null;
+            IAreaData insertedArea = null;
 
             CrossRefParentItem parentItem = eventArgs.ParentItem;
             CrossRefChildItem childItem = eventArgs.ChildItem;
@@ -459,11 +459,11 @@ namespace Siemens.Welrator.Hmi.Utah.CrossReference
                             else
                                 top = item;
                         }
-                        moreData = InsertRow(top, true, parentItem);
+                        insertedArea = InsertRow(top, true, parentItem);
                         argsMatrix.NumOfElements = 1;
                         argsMatrix.Identifiers = new Object[] { parentItem };
 
-                        object rowIdentifier = ((IAreaData)moreData).ContainedArea.RowIdentifiers[0];
+                        object rowIdentifier = ((IAreaData)insertedArea).ContainedArea.RowIdentifiers[0];
 
                         ArrayList rowobjects = (ArrayList)this.RowCellAssoc[parentItem];
                         if (rowobjects != null)
@@ -487,11 +487,11 @@ namespace Siemens.Welrator.Hmi.Utah.CrossReference
             if (index >= 0)
             {
                 CrossRefChildItem insertAfterItem = (CrossRefChildItem)parentItem.SubItems[index];
-                moreData = InsertRow(insertAfterItem, true, childItem);
+                insertedArea = InsertRow(insertAfterItem, true, childItem);
                 argsMatrix.NumOfElements = 1;
                 argsMatrix.Identifiers = new Object[] { childItem };
 
-                object rowIdentifier = ((IAreaData)moreData).ContainedArea.RowIdentifiers[0];
+                object rowIdentifier = ((IAreaData)insertedArea).ContainedArea.RowIdentifiers[0];
 
                 ArrayList rowobjects = (ArrayList)this.RowCellAssoc[childItem];
                 if (rowobjects != null)
@@ -501,19 +501,19 @@ namespace Siemens.Welrator.Hmi.Utah.CrossReference
             {
                 if (crossRefGridView.checkBoxShowEmptyRef.Checked == false)
                 {
-                    int index1 = IndexFromRow(parentItem);
+                    int parentIndex = IndexFromRow(parentItem);
 
-                    object rowIdentifier2 = AreaDescription.TopRow;
+                    object rowIdentifier = AreaDescription.TopRow;
                     ArrayList rowobjects;
                     // The parent may be hidden because it had no references, so its row is added
                     // first and both rows are reported.
-                    if (index1 < 0)
+                    if (parentIndex < 0)
                     {
                         GetIconIndex(parentItem);
                         // The parent row goes at the top here, unlike the end-of-list placement
                         // used elsewhere.
-                        moreData = InsertRow(rowIdentifier2, false, parentItem);
-                        rowIdentifier2 = ((IAreaData)moreData).ContainedArea.RowIdentifiers[0];
+                        insertedArea = InsertRow(rowIdentifier, false, parentItem);
+                        rowIdentifier = ((IAreaData)insertedArea).ContainedArea.RowIdentifiers[0];
                         rowobjects = (ArrayList)this.RowCellAssoc[parentItem];
                         if (rowobjects != null)
                             rowobjects.Add(parentItem);
@@ -526,8 +526,8 @@ namespace Siemens.Welrator.Hmi.Utah.CrossReference
                         argsMatrix.NumOfElements = 1;
                         argsMatrix.Identifiers = new Object[] { childItem };
                     }
-                    moreData = InsertRow(parentItem, true, childItem);
-                    rowIdentifier2 = ((IAreaData)moreData).ContainedArea.RowIdentifiers[0];
+                    insertedArea = InsertRow(parentItem, true, childItem);
+                    rowIdentifier = ((IAreaData)insertedArea).ContainedArea.RowIdentifiers[0];
                     rowobjects = (ArrayList)this.RowCellAssoc[childItem];
                     if (rowobjects != null)
                         rowobjects.Add(childItem);
@@ -535,11 +535,11 @@ namespace Siemens.Welrator.Hmi.Utah.CrossReference
                 }
                 else
                 {
-                    moreData = InsertRow(parentItem, true, childItem);
+                    insertedArea = InsertRow(parentItem, true, childItem);
                     argsMatrix.NumOfElements = 1;
                     argsMatrix.Identifiers = new Object[] { childItem };
 
-                    object rowIdentifier = ((IAreaData)moreData).ContainedArea.RowIdentifiers[0];
+                    object rowIdentifier = ((IAreaData)insertedArea).ContainedArea.RowIdentifiers[0];
 
                     ArrayList rowobjects = (ArrayList)this.RowCellAssoc[childItem];
                     if (rowobjects != null)
@@ -549,11 +549,11 @@ namespace Siemens.Welrator.Hmi.Utah.CrossReference
             }
             else
             {
-                moreData = InsertRow(parentItem, true, childItem);
+                insertedArea = InsertRow(parentItem, true, childItem);
                 argsMatrix.NumOfElements = 1;
                 argsMatrix.Identifiers = new Object[] { childItem };
 
-                object rowIdentifier = ((IAreaData)moreData).ContainedArea.RowIdentifiers[0];
+                object rowIdentifier = ((IAreaData)insertedArea).ContainedArea.RowIdentifiers[0];
 
                 ArrayList rowobjects = (ArrayList)this.RowCellAssoc[childItem];
                 if (rowobjects != null)
