@@ -120,7 +120,7 @@ namespace Siemens.Welrator.Hmi.Utah.CrossReference
     {
       get 
       {
-        inServiceProvider = this as IServiceProvider;
+        inServiceProvider = this;
         return inServiceProvider; 
       }
     }
@@ -799,7 +799,7 @@ namespace Siemens.Welrator.Hmi.Utah.CrossReference
 
       this.crossRefGrid = new Siemens.Welrator.Hmi.Utah.Common.UI.GridControl.Grid();
 
-      this.crossRefGrid.BaseControl.Anchor = (AnchorStyles)(AnchorStyles.Top | AnchorStyles.Bottom | AnchorStyles.Left | AnchorStyles.Right);
+      this.crossRefGrid.BaseControl.Anchor = AnchorStyles.Top | AnchorStyles.Bottom | AnchorStyles.Left | AnchorStyles.Right;
       this.crossRefGrid.BaseControl.Font = this.Font;
       this.crossRefGrid.GridData = null;
       this.crossRefGrid.BaseControl.TabIndex = 0;
@@ -1474,7 +1474,7 @@ namespace Siemens.Welrator.Hmi.Utah.CrossReference
 
     protected void OnGridDoubleClick(object sender, EventArgs eventArgs)
     {
-      if ((int)mouseButton == (int)MouseButtons.Left)
+      if (mouseButton == MouseButtons.Left)
       {
         this.GotoUsage();
       }
@@ -1497,7 +1497,7 @@ namespace Siemens.Welrator.Hmi.Utah.CrossReference
 
     private void OnGridMouseUp(object sender, MouseEventArgs eventArgs)
     {
-      if ((int)eventArgs.Button == (int)MouseButtons.Left)
+      if (eventArgs.Button == MouseButtons.Left)
       {
         Siemens.Welrator.Hmi.Utah.Common.UI.GridControl.Cell cell = this.crossRefGrid.Bodies[0].HitTest(new System.Drawing.Point(eventArgs.X, eventArgs.Y));
         if (cell != null && cell.CellData.Content.ReferringObject != null && cell.CellData.Content.MemberName.Length > 0)
@@ -1518,7 +1518,7 @@ namespace Siemens.Welrator.Hmi.Utah.CrossReference
 
     protected void OnGridColumnHeaderMouseDown(object sender, MouseEventArgs eventArgs)
     {
-      if ((int)eventArgs.Button == (int)MouseButtons.Right)
+      if (eventArgs.Button == MouseButtons.Right)
       {
         this.AddColumnHideMenuItems();
         this.columnHeaderContextMenu.Show(sender as Control, (sender as Control).PointToScreen(new Point(eventArgs.X, eventArgs.Y)));

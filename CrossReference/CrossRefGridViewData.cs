@@ -186,7 +186,7 @@ namespace Siemens.Welrator.Hmi.Utah.CrossReference
 
                         // Each insert goes after the previous row, so rows come out in list order: a
                         // parent followed by its children.
-                        rowIdent = ((object[])InsertRow(rowIdent, true, parent, null).ContainedArea.RowIdentifiers)[0];
+                        rowIdent = InsertRow(rowIdent, true, parent, null).ContainedArea.RowIdentifiers[0];
                         ArrayList rowobjects = (ArrayList)this.RowCellAssoc[parent];
                         if (rowobjects != null)
                             rowobjects.Add(parent);
@@ -196,7 +196,7 @@ namespace Siemens.Welrator.Hmi.Utah.CrossReference
                             // For the icon
                             GetIconIndex(child);
 
-                            rowIdent = ((object[])InsertRow(rowIdent, true, child, null).ContainedArea.RowIdentifiers)[0];
+                            rowIdent = InsertRow(rowIdent, true, child, null).ContainedArea.RowIdentifiers[0];
                             rowobjects = (ArrayList)this.RowCellAssoc[child];
                             if (rowobjects != null)
                                 rowobjects.Add(child);
@@ -356,7 +356,7 @@ namespace Siemens.Welrator.Hmi.Utah.CrossReference
                 argsMatrix.NumOfElements = 1;
                 addedRows.Add(parentItem);
 
-                rowIdentifier = ((IAreaData)insertedArea).ContainedArea.RowIdentifiers[0];
+                rowIdentifier = insertedArea.ContainedArea.RowIdentifiers[0];
 
                 ArrayList rowobjects = (ArrayList)this.RowCellAssoc[parentItem];
                 if (rowobjects != null)
@@ -366,7 +366,7 @@ namespace Siemens.Welrator.Hmi.Utah.CrossReference
             {
                 GetIconIndex(item);
                 addedRows.Add(item);
-                rowIdentifier = ((object[])InsertRow(rowIdentifier, true, item).ContainedArea.RowIdentifiers)[0];
+                rowIdentifier = InsertRow(rowIdentifier, true, item).ContainedArea.RowIdentifiers[0];
                 ArrayList rowobjects = (ArrayList)this.RowCellAssoc[item];
                 if (rowobjects != null)
                     rowobjects.Add(item);
@@ -463,7 +463,7 @@ namespace Siemens.Welrator.Hmi.Utah.CrossReference
                         argsMatrix.NumOfElements = 1;
                         argsMatrix.Identifiers = new Object[] { parentItem };
 
-                        object rowIdentifier = ((IAreaData)insertedArea).ContainedArea.RowIdentifiers[0];
+                        object rowIdentifier = insertedArea.ContainedArea.RowIdentifiers[0];
 
                         ArrayList rowobjects = (ArrayList)this.RowCellAssoc[parentItem];
                         if (rowobjects != null)
@@ -491,7 +491,7 @@ namespace Siemens.Welrator.Hmi.Utah.CrossReference
                 argsMatrix.NumOfElements = 1;
                 argsMatrix.Identifiers = new Object[] { childItem };
 
-                object rowIdentifier = ((IAreaData)insertedArea).ContainedArea.RowIdentifiers[0];
+                object rowIdentifier = insertedArea.ContainedArea.RowIdentifiers[0];
 
                 ArrayList rowobjects = (ArrayList)this.RowCellAssoc[childItem];
                 if (rowobjects != null)
@@ -513,7 +513,7 @@ namespace Siemens.Welrator.Hmi.Utah.CrossReference
                         // The parent row goes at the top here, unlike the end-of-list placement
                         // used elsewhere.
                         insertedArea = InsertRow(rowIdentifier, false, parentItem);
-                        rowIdentifier = ((IAreaData)insertedArea).ContainedArea.RowIdentifiers[0];
+                        rowIdentifier = insertedArea.ContainedArea.RowIdentifiers[0];
                         rowobjects = (ArrayList)this.RowCellAssoc[parentItem];
                         if (rowobjects != null)
                             rowobjects.Add(parentItem);
@@ -527,7 +527,7 @@ namespace Siemens.Welrator.Hmi.Utah.CrossReference
                         argsMatrix.Identifiers = new Object[] { childItem };
                     }
                     insertedArea = InsertRow(parentItem, true, childItem);
-                    rowIdentifier = ((IAreaData)insertedArea).ContainedArea.RowIdentifiers[0];
+                    rowIdentifier = insertedArea.ContainedArea.RowIdentifiers[0];
                     rowobjects = (ArrayList)this.RowCellAssoc[childItem];
                     if (rowobjects != null)
                         rowobjects.Add(childItem);
@@ -539,7 +539,7 @@ namespace Siemens.Welrator.Hmi.Utah.CrossReference
                     argsMatrix.NumOfElements = 1;
                     argsMatrix.Identifiers = new Object[] { childItem };
 
-                    object rowIdentifier = ((IAreaData)insertedArea).ContainedArea.RowIdentifiers[0];
+                    object rowIdentifier = insertedArea.ContainedArea.RowIdentifiers[0];
 
                     ArrayList rowobjects = (ArrayList)this.RowCellAssoc[childItem];
                     if (rowobjects != null)
@@ -553,7 +553,7 @@ namespace Siemens.Welrator.Hmi.Utah.CrossReference
                 argsMatrix.NumOfElements = 1;
                 argsMatrix.Identifiers = new Object[] { childItem };
 
-                object rowIdentifier = ((IAreaData)insertedArea).ContainedArea.RowIdentifiers[0];
+                object rowIdentifier = insertedArea.ContainedArea.RowIdentifiers[0];
 
                 ArrayList rowobjects = (ArrayList)this.RowCellAssoc[childItem];
                 if (rowobjects != null)
