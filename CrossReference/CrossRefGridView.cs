@@ -134,9 +134,9 @@ namespace Siemens.Welrator.Hmi.Utah.CrossReference
 
       if(serviceContainer != null)
       {
-        object obj = serviceContainer.GetService(serviceType);
-        if(obj != null)
-          return obj;
+        object service = serviceContainer.GetService(serviceType);
+        if(service != null)
+          return service;
       }
       
       return base.GetService(serviceType);
@@ -277,8 +277,8 @@ namespace Siemens.Welrator.Hmi.Utah.CrossReference
             System.Drawing.Icon newIcon = null;
             if (oldIcon != null)
             {
-              IntPtr intptr = oldIcon.GetHicon();
-              newIcon = System.Drawing.Icon.FromHandle(intptr);
+              IntPtr iconHandle = oldIcon.GetHicon();
+              newIcon = System.Drawing.Icon.FromHandle(iconHandle);
             }
             IMenuItemResource newMenuItem = resourceManager.CreateResource(menuItem.Text, "menuExpandAll." + autoTestID, "", "menuExpandAll." + autoTestID, newIcon, ResourceType.MenuItem, null, false, false, context) as IMenuItemResource;
             if (newMenuItem != null)
@@ -304,8 +304,8 @@ namespace Siemens.Welrator.Hmi.Utah.CrossReference
             System.Drawing.Icon newIcon = null;
             if (oldIcon != null)
             {
-              IntPtr intptr = oldIcon.GetHicon();
-              newIcon = System.Drawing.Icon.FromHandle(intptr);
+              IntPtr iconHandle = oldIcon.GetHicon();
+              newIcon = System.Drawing.Icon.FromHandle(iconHandle);
             }
             IMenuItemResource newMenuItem = resourceManager.CreateResource(menuItem.Text, "menuCollapseAll." + autoTestID, "", "menuCollapseAll." + autoTestID, newIcon, ResourceType.MenuItem, null, false, false, context) as IMenuItemResource;
             if (newMenuItem != null)
@@ -330,8 +330,8 @@ namespace Siemens.Welrator.Hmi.Utah.CrossReference
             System.Drawing.Icon newIcon = null;
             if (oldIcon != null)
             {
-              IntPtr intptr = oldIcon.GetHicon();
-              newIcon = System.Drawing.Icon.FromHandle(intptr);
+              IntPtr iconHandle = oldIcon.GetHicon();
+              newIcon = System.Drawing.Icon.FromHandle(iconHandle);
             }
             IMenuItemResource newMenuItem = resourceManager.CreateResource(menuItem.Text, "menuGotoUsage." + autoTestID, "", "menuGotoUsage." + autoTestID, newIcon, ResourceType.MenuItem, null, false, false, context) as IMenuItemResource;
             if (newMenuItem != null)
@@ -357,8 +357,8 @@ namespace Siemens.Welrator.Hmi.Utah.CrossReference
           System.Drawing.Icon newIcon = null;
           if (oldIcon != null)
           {
-            IntPtr intptr = oldIcon.GetHicon();
-            newIcon = System.Drawing.Icon.FromHandle(intptr);
+            IntPtr iconHandle = oldIcon.GetHicon();
+            newIcon = System.Drawing.Icon.FromHandle(iconHandle);
           }
 
           IMenuItemResource newMenuItem = resourceManager.CreateResource(menuItem.Text, "menuDelete." + autoTestID, "", "menuDelete." + autoTestID, newIcon, 
@@ -387,18 +387,18 @@ namespace Siemens.Welrator.Hmi.Utah.CrossReference
       crossRefGrid.Bodies[0].GridData = crossRefGridViewData;
 
       ColumnDescription[] columnDescriptions = null;
-      StringCellPainter painter1 = new StringCellPainter();
-      painter1.IndentLineColor = Colors.GridIndentLineColor;
-      painter1.IndentRectColor = Colors.GridIndentRectColor;
-      painter1.ExpandCollapseImageColor = System.Drawing.Color.Blue;
-      ImageCellPainter painter2 = new ImageCellPainter();
-      painter2.Alignment = ImageCellPainter.ImageAlignment.Center;
+      StringCellPainter namePainter = new StringCellPainter();
+      namePainter.IndentLineColor = Colors.GridIndentLineColor;
+      namePainter.IndentRectColor = Colors.GridIndentRectColor;
+      namePainter.ExpandCollapseImageColor = System.Drawing.Color.Blue;
+      ImageCellPainter iconPainter = new ImageCellPainter();
+      iconPainter.Alignment = ImageCellPainter.ImageAlignment.Center;
 
       if (ForRewire)
       {
         columnDescriptions = new ColumnDescription[7];
-        columnDescriptions[0] = new ColumnDescription("Name", painter1, null, 100, true);
-        columnDescriptions[1] = new ColumnDescription("Icon", painter2, null, 38, false);
+        columnDescriptions[0] = new ColumnDescription("Name", namePainter, null, 100, true);
+        columnDescriptions[1] = new ColumnDescription("Icon", iconPainter, null, 38, false);
         columnDescriptions[2] = new ColumnDescription("NameOfProperty", new StringCellPainter(), null, 120, false);
         columnDescriptions[3] = new ColumnDescription("RewireTo", new UITypeCellPainter(context), new UITypeCellEditor(context), 100, false);
         columnDescriptions[4] = new ColumnDescription("Path", new StringCellPainter(), null, 100, false);
@@ -413,11 +413,11 @@ namespace Siemens.Welrator.Hmi.Utah.CrossReference
 
         // name
         if (crossRefGridViewType == CrossRefGridViewTypes.SourceView)
-          columnDescriptions[0] = new ColumnDescription("Name", painter1, new StringCellEditor(), 100, true);
+          columnDescriptions[0] = new ColumnDescription("Name", namePainter, new StringCellEditor(), 100, true);
         else
-          columnDescriptions[0] = new ColumnDescription("Name", painter1, null, 100, true);
+          columnDescriptions[0] = new ColumnDescription("Name", namePainter, null, 100, true);
 
-        columnDescriptions[1] = new ColumnDescription("Icon", painter2, null, 38, false);
+        columnDescriptions[1] = new ColumnDescription("Icon", iconPainter, null, 38, false);
 
         columnDescriptions[2] = new ColumnDescription("NameOfProperty", new StringCellPainter(), null, 120, false);
 
@@ -528,10 +528,10 @@ namespace Siemens.Welrator.Hmi.Utah.CrossReference
       painter.Alignment = UtahColumnImageHeaderPainter.ImageAlignment.Center;
       this.crossRefGrid.ColumnHeaders[0].Columns["Icon"].Painter = painter;
 
-      CellDescription c = crossRefGrid.ColumnHeaders[0].CaptionItems["Icon", 0];
-      c.ItemHash = CrossRefGridViewData.imageItemHash;
-      c.Content.WriteAttribute(1);
-      crossRefGrid.ColumnHeaders[0].CaptionItems["Icon", 0] = c;
+      CellDescription iconCaption = crossRefGrid.ColumnHeaders[0].CaptionItems["Icon", 0];
+      iconCaption.ItemHash = CrossRefGridViewData.imageItemHash;
+      iconCaption.Content.WriteAttribute(1);
+      crossRefGrid.ColumnHeaders[0].CaptionItems["Icon", 0] = iconCaption;
 
       this.AddContextMenu();
     }
@@ -769,10 +769,10 @@ namespace Siemens.Welrator.Hmi.Utah.CrossReference
       if (parent != null)
       {
 
-        bool temporaryStatus = parent.Visible;
+        bool wasVisible = parent.Visible;
 
         // wenn diese Komponente nicht Visible ist, müssen wir diese durchschalten ...
-        if (!temporaryStatus)
+        if (!wasVisible)
         {
           parent.Visible = true;
         }
@@ -780,9 +780,9 @@ namespace Siemens.Welrator.Hmi.Utah.CrossReference
         // rekusive aufruf der Funktion
         SafeRemove(parent.Parent, container, removeControl);
 
-        if (parent.Visible != temporaryStatus)
+        if (parent.Visible != wasVisible)
         {
-          parent.Visible = temporaryStatus;
+          parent.Visible = wasVisible;
         }
       }
       else
@@ -999,18 +999,18 @@ namespace Siemens.Welrator.Hmi.Utah.CrossReference
     private string GetDisplayNameForFolder(IHmiFolder folder)
     {
       string name = "";
-      IHmiObjectManagerResources ior = null;
+      IHmiObjectManagerResources managerResources = null;
       if (folder != null && folder.FolderType == Welrator.Hmi.Utah.Common.Base.FolderTypes.RootFolder)
       {
         if (this.ManagerHost != null)
         {
-          ior = ManagerHost[folder.SourceHmiType] as IHmiObjectManagerResources;
+          managerResources = ManagerHost[folder.SourceHmiType] as IHmiObjectManagerResources;
         }
-        if (ior != null && folder.FolderType != FolderTypes.TypedFolder)
+        if (managerResources != null && folder.FolderType != FolderTypes.TypedFolder)
         {
           try
           {
-            name = ior.GetString(folder.Name);
+            name = managerResources.GetString(folder.Name);
           }
           catch (OutOfMemoryException)
           {
@@ -1107,7 +1107,7 @@ namespace Siemens.Welrator.Hmi.Utah.CrossReference
         // nun kümmern wir uns um die gewünschte Spalte selbst
         if (column.Identifier == "Name" || column.Identifier == "Icon" || column.Identifier == "Path")
         {
-          SortOrder newWay = SortOrder.FolderFirst;
+          SortOrder newOrder = SortOrder.FolderFirst;
 
           switch (column.SortOrder)
           {
@@ -1117,7 +1117,7 @@ namespace Siemens.Welrator.Hmi.Utah.CrossReference
             case Column.ColumnSortOrder.Ascending:
               {
                 column.SortOrder = Column.ColumnSortOrder.Descending;
-                newWay = SortOrder.FolderLast;
+                newOrder = SortOrder.FolderLast;
               }
               break;
             case Column.ColumnSortOrder.Descending:
@@ -1132,17 +1132,17 @@ namespace Siemens.Welrator.Hmi.Utah.CrossReference
           {
             case "Name":
               {
-                crossRefObject.Sort(SortByColumn.ColumnNames, newWay);
+                crossRefObject.Sort(SortByColumn.ColumnNames, newOrder);
               }
               break;
             case "Icon":
               {
-                crossRefObject.Sort(SortByColumn.ColumnIcon, newWay);
+                crossRefObject.Sort(SortByColumn.ColumnIcon, newOrder);
               }
               break;
             case "Path":
               {
-                crossRefObject.Sort(SortByColumn.ColumnPath, newWay);
+                crossRefObject.Sort(SortByColumn.ColumnPath, newOrder);
               }
               break;
           }
@@ -1216,8 +1216,8 @@ namespace Siemens.Welrator.Hmi.Utah.CrossReference
         ICommandRouter commandRouter = (ICommandRouter)context.GetService(typeof(ICommandRouter));
         if (commandRouter != null)
         {
-          ObjectEditCommandArgs oeca = new ObjectEditCommandArgs("Project.ObjectEdit", objToShow.BaseHmiObject, null);
-          commandRouter.DispatchCommand(sender, oeca);
+          ObjectEditCommandArgs editArgs = new ObjectEditCommandArgs("Project.ObjectEdit", objToShow.BaseHmiObject, null);
+          commandRouter.DispatchCommand(sender, editArgs);
         }
       }
     }
@@ -1572,11 +1572,11 @@ namespace Siemens.Welrator.Hmi.Utah.CrossReference
           if (this.context != null)
           {
             string displayName = ident.Identifier;
-            Siemens.Welrator.Hmi.Utah.Common.UI.GridControl.DataBinding.CellDescription c = this.ColumnHeader.CaptionItems[ident.Identifier, 0];
-            if (c != null)
+            Siemens.Welrator.Hmi.Utah.Common.UI.GridControl.DataBinding.CellDescription caption = this.ColumnHeader.CaptionItems[ident.Identifier, 0];
+            if (caption != null)
             {
-              if (c.Content.ReadAttribute() is string)
-                displayName = c.Content.ReadAttribute() as string;
+              if (caption.Content.ReadAttribute() is string)
+                displayName = caption.Content.ReadAttribute() as string;
 
               if (ident.Identifier == "Icon")
                 // XRef workaround
@@ -1666,28 +1666,28 @@ namespace Siemens.Welrator.Hmi.Utah.CrossReference
 
         foreach (HmiObjectHandle handle in handleList)
         {
-          IHmiObject obj = handle.GetHmiBaseObject(context);
+          IHmiObject hmiObject = handle.GetHmiBaseObject(context);
 
-          if (Siemens.Welrator.Hmi.Utah.CrossReference.CrossRefObject.CanAddObjectHandleToCrossReferenceList(obj, context))
+          if (Siemens.Welrator.Hmi.Utah.CrossReference.CrossRefObject.CanAddObjectHandleToCrossReferenceList(hmiObject, context))
           {
             if (TypeResolver.IsFolder(handle.HmiType))
             {
-              IHmiFolder folder = obj as IHmiFolder;
+              IHmiFolder folder = hmiObject as IHmiFolder;
               this.GetHmiObjectsInFolder(folder, objectsToXRef); // adds all objects of this folder to objectsToXRef
               RecordSelectedObject(folder);
             }
             else
             {
-              RecordSelectedObject(obj);
-              objectsToXRef.Add(obj);
+              RecordSelectedObject(hmiObject);
+              objectsToXRef.Add(hmiObject);
             }
           }
         }
         // new Cross Referencing
         crossRefObject.DoCrossReference(objectsToXRef);
 
-        MultiLanguageString str = new MultiLanguageString("CrossRefForInfo", typeof(CrossRefGridView), new object[] { this.StartingObjectsString });
-        InfoText = str.ToString(); 
+        MultiLanguageString infoText = new MultiLanguageString("CrossRefForInfo", typeof(CrossRefGridView), new object[] { this.StartingObjectsString });
+        InfoText = infoText.ToString(); 
       }
       finally
       {
@@ -1752,8 +1752,8 @@ namespace Siemens.Welrator.Hmi.Utah.CrossReference
               object managerInfo = managerInformations[typeName];
               if (managerInfo != null)
               {
-                bool val = (bool)managerInfo;
-                if (val)
+                bool isCrossReferenceable = (bool)managerInfo;
+                if (isCrossReferenceable)
                 {
                   this.typeNameList.Add(typeName);
                 }
@@ -1788,8 +1788,8 @@ namespace Siemens.Welrator.Hmi.Utah.CrossReference
 
       foreach (string typeName in typeNameList)
       {
-        IHmiObjectManagerDataAccess ida = ManagerHost[typeName] as IHmiObjectManagerDataAccess;
-        if (ida != null)
+        IHmiObjectManagerDataAccess dataAccess = ManagerHost[typeName] as IHmiObjectManagerDataAccess;
+        if (dataAccess != null)
         {
           // calling LoadObjects via the ThreadSynchronizer causes the called function to be called using the correct thread
           ThreadSynchronizer sync = new ThreadSynchronizer(null,
@@ -1800,16 +1800,16 @@ namespace Siemens.Welrator.Hmi.Utah.CrossReference
 
           // we want to have a delegate of the loadobjects function of the manager. 
           LoadObjectsPrototype caller =
-              new LoadObjectsPrototype(ida.LoadObjects);
+              new LoadObjectsPrototype(dataAccess.LoadObjects);
 
-          IList tempList = sync.Invoke(
-              (IHmiObjects)ida,
+          IList loadedObjects = sync.Invoke(
+              (IHmiObjects)dataAccess,
               caller,
               new object[] { 0, 0, memberSelector, false, false, true }) as IList;
 
-          if (tempList != null)
+          if (loadedObjects != null)
           {
-            foreach (IHmiObject hmiObject in tempList)
+            foreach (IHmiObject hmiObject in loadedObjects)
             {
               // should be a summary or the realObject; if summary is XRefAble - add summary; xref Target can handle this.
               if (hmiObject != null && CanAddObjectToList(hmiObject.BaseHmiObject, this.context) && !objectList.Contains(hmiObject.BaseHmiObject))
@@ -1826,8 +1826,8 @@ namespace Siemens.Welrator.Hmi.Utah.CrossReference
     {
       MemberSelector memberSelector = new MemberSelector(new ExcludeFilter(true, true, true));
 
-      IHmiObjectManagerDataAccess ida = ManagerHost[hmiTypeName] as IHmiObjectManagerDataAccess;
-      if (ida != null)
+      IHmiObjectManagerDataAccess dataAccess = ManagerHost[hmiTypeName] as IHmiObjectManagerDataAccess;
+      if (dataAccess != null)
       {
         // calling LoadObjects via the ThreadSynchronizer causes the called function to be called using the correct thread
         ThreadSynchronizer sync = new ThreadSynchronizer(null,
@@ -1838,16 +1838,16 @@ namespace Siemens.Welrator.Hmi.Utah.CrossReference
 
         // we want to have a delegate of the loadobjects function of the manager. 
         LoadObjectsPrototype caller =
-            new LoadObjectsPrototype(ida.LoadObjects);
+            new LoadObjectsPrototype(dataAccess.LoadObjects);
 
-        IList tempList = sync.Invoke(
-            (IHmiObjects)ida,
+        IList loadedObjects = sync.Invoke(
+            (IHmiObjects)dataAccess,
             caller,
             new object[] { 0, 0, memberSelector, false, false, true }) as IList;
 
-        if (tempList != null)
+        if (loadedObjects != null)
         {
-          foreach (IHmiObject hmiObject in tempList)
+          foreach (IHmiObject hmiObject in loadedObjects)
           {
             objectList.Add(hmiObject.BaseHmiObject);
           }
@@ -1902,8 +1902,8 @@ namespace Siemens.Welrator.Hmi.Utah.CrossReference
 
           if (Siemens.Welrator.Hmi.Utah.CrossReference.CrossRefObject.IsCrossReferenceableType(type, this.context) == true)
           {
-            IHmiObjectManagerDataAccess ida = ManagerHost[type] as IHmiObjectManagerDataAccess;
-            if (ida != null)
+            IHmiObjectManagerDataAccess dataAccess = ManagerHost[type] as IHmiObjectManagerDataAccess;
+            if (dataAccess != null)
             {
               MemberSelector memberSelector = new MemberSelector(
                   new ExcludeFilter(true, true, true),
@@ -1918,16 +1918,16 @@ namespace Siemens.Welrator.Hmi.Utah.CrossReference
 
               // we want to have a delegate of the loadobjects function of the manager. 
               LoadObjectsPrototype caller =
-                  new LoadObjectsPrototype(ida.LoadObjects);
+                  new LoadObjectsPrototype(dataAccess.LoadObjects);
 
-              IList tempList = sync.Invoke(
-                  (IHmiObjects)ida,
+              IList loadedObjects = sync.Invoke(
+                  (IHmiObjects)dataAccess,
                   caller,
                   new object[] { 0, 0, memberSelector, false, false, true }) as IList;
 
-              if (tempList != null)
+              if (loadedObjects != null)
               {
-                foreach (IHmiObject ihmiObject in tempList)
+                foreach (IHmiObject ihmiObject in loadedObjects)
                 {
                   if (ihmiObject != null && ihmiObject.BaseHmiObject != null)
                   {
@@ -1974,16 +1974,16 @@ namespace Siemens.Welrator.Hmi.Utah.CrossReference
         // test screen usability
       else if (TypeResolver.IsScreen(handle.HmiType))
       {
-        IHmiObject hmiBaseOb = handle.GetHmiObject(context).BaseHmiObject;
-        IHmiScreen screen = hmiBaseOb as IHmiScreen;
+        IHmiObject baseObject = handle.GetHmiObject(context).BaseHmiObject;
+        IHmiScreen screen = baseObject as IHmiScreen;
         if (screen != null)
         {
           if (screen.IsTemplate == true)
             return true;
-          else if ((hmiBaseOb.Internal == false && screen.Number >= 1))
+          else if ((baseObject.Internal == false && screen.Number >= 1))
             return true;
           // because of report views
-          if (TypeResolver.IsReportsView(hmiBaseOb.SubType) || TypeResolver.IsWebReportsView(hmiBaseOb.SubType))
+          if (TypeResolver.IsReportsView(baseObject.SubType) || TypeResolver.IsWebReportsView(baseObject.SubType))
             return true;
         }
 
@@ -2246,10 +2246,10 @@ namespace Siemens.Welrator.Hmi.Utah.CrossReference
 
     protected virtual void OnCultureChanged(object sender, HmiObjectEventArgs args)
     {
-      CellDescription c = crossRefGrid.ColumnHeaders[0].CaptionItems["Icon", 0];
-      c.ItemHash = CrossRefGridViewData.imageItemHash;
-      c.Content.WriteAttribute(1);
-      crossRefGrid.ColumnHeaders[0].CaptionItems["Icon", 0] = c;
+      CellDescription iconCaption = crossRefGrid.ColumnHeaders[0].CaptionItems["Icon", 0];
+      iconCaption.ItemHash = CrossRefGridViewData.imageItemHash;
+      iconCaption.Content.WriteAttribute(1);
+      crossRefGrid.ColumnHeaders[0].CaptionItems["Icon", 0] = iconCaption;
 
       if (crossRefGridViewType != CrossRefGridViewTypes.TargetView)
       {
@@ -2282,12 +2282,12 @@ namespace Siemens.Welrator.Hmi.Utah.CrossReference
       if (this.labelInfo != null)
       {
         this.selectedObjectSb = new StringBuilder();
-        foreach (IHmiObject obj in crossRefObject.StartingObjects)
-          UpdateSelectedObjectString(obj);
+        foreach (IHmiObject startingObject in crossRefObject.StartingObjects)
+          UpdateSelectedObjectString(startingObject);
 
-        MultiLanguageString str = new MultiLanguageString("CrossRefForInfo", typeof(CrossRefGridView), new object[] { this.StartingObjectsString });
+        MultiLanguageString infoText = new MultiLanguageString("CrossRefForInfo", typeof(CrossRefGridView), new object[] { this.StartingObjectsString });
 
-        InfoText = str.ToString();        
+        InfoText = infoText.ToString();        
       }
       if (this.checkBoxShowEmptyRef != null)
       {
@@ -2316,29 +2316,29 @@ namespace Siemens.Welrator.Hmi.Utah.CrossReference
 
     private void SetColumnHeaderCaption()
     {
-      string buftext;
+      string caption;
 
       // name
-      buftext = GetMultiLanguageString("Name");
-      this.ColumnHeader.CaptionItems["Name", 0].Content.WriteAttribute(buftext);
+      caption = GetMultiLanguageString("Name");
+      this.ColumnHeader.CaptionItems["Name", 0].Content.WriteAttribute(caption);
       // name of property
-      buftext = GetMultiLanguageString("NameOfProperty");
-      this.ColumnHeader.CaptionItems["NameOfProperty", 0].Content.WriteAttribute(buftext);
+      caption = GetMultiLanguageString("NameOfProperty");
+      this.ColumnHeader.CaptionItems["NameOfProperty", 0].Content.WriteAttribute(caption);
       // Comment
-      buftext = GetMultiLanguageString("Comment");
-      this.ColumnHeader.CaptionItems["Comment", 0].Content.WriteAttribute(buftext);
+      caption = GetMultiLanguageString("Comment");
+      this.ColumnHeader.CaptionItems["Comment", 0].Content.WriteAttribute(caption);
       // InfoText
-      buftext = GetMultiLanguageString("InfoText");
-      this.ColumnHeader.CaptionItems["InfoText", 0].Content.WriteAttribute(buftext);
+      caption = GetMultiLanguageString("InfoText");
+      this.ColumnHeader.CaptionItems["InfoText", 0].Content.WriteAttribute(caption);
       // Path
-      buftext = GetMultiLanguageString("Path");
-      this.ColumnHeader.CaptionItems["Path", 0].Content.WriteAttribute(buftext);
+      caption = GetMultiLanguageString("Path");
+      this.ColumnHeader.CaptionItems["Path", 0].Content.WriteAttribute(caption);
 
       if (ForRewire)
       {
         // RewireTo
-        buftext = GetMultiLanguageString("RewireTo");
-        this.ColumnHeader.CaptionItems["RewireTo", 0].Content.WriteAttribute(buftext);
+        caption = GetMultiLanguageString("RewireTo");
+        this.ColumnHeader.CaptionItems["RewireTo", 0].Content.WriteAttribute(caption);
       }
     }
 
@@ -2536,15 +2536,15 @@ namespace Siemens.Welrator.Hmi.Utah.CrossReference
     private string GetKey(Hashtable myHash, object hashValue)
     {
       string key = "";
-      IDictionaryEnumerator Enumerator = myHash.GetEnumerator();
+      IDictionaryEnumerator enumerator = myHash.GetEnumerator();
       if (myHash.ContainsValue(hashValue))
       {
-        Enumerator.Reset();
-        while (Enumerator.MoveNext())
+        enumerator.Reset();
+        while (enumerator.MoveNext())
         {
-          if (hashValue.Equals(Enumerator.Value))
+          if (hashValue.Equals(enumerator.Value))
           {
-            key = Enumerator.Key as string;
+            key = enumerator.Key as string;
             break;
           }
         }
