@@ -1567,23 +1567,23 @@ namespace Siemens.Welrator.Hmi.Utah.CrossReference
         int visibleCols = 0;
         IMenuItemResource lastVisibleMenuItem = null;
         bool isFirstInContextMenu = true;
-        foreach (Column ident in this.ColumnHeader.Columns)
+        foreach (Column column in this.ColumnHeader.Columns)
         {
           if (this.context != null)
           {
-            string displayName = ident.Identifier;
-            Siemens.Welrator.Hmi.Utah.Common.UI.GridControl.DataBinding.CellDescription caption = this.ColumnHeader.CaptionItems[ident.Identifier, 0];
+            string displayName = column.Identifier;
+            Siemens.Welrator.Hmi.Utah.Common.UI.GridControl.DataBinding.CellDescription caption = this.ColumnHeader.CaptionItems[column.Identifier, 0];
             if (caption != null)
             {
               if (caption.Content.ReadAttribute() is string)
                 displayName = caption.Content.ReadAttribute() as string;
 
-              if (ident.Identifier == "Icon")
+              if (column.Identifier == "Icon")
                 // XRef workaround
                 displayName = this.GetMultiLanguageString("Icon");
             }
             IMenuItemResource mirCol = this.resourceManager.CreateResource
-              (displayName, ident.Identifier + ".ColumnHide", "", (ident.Visible ? "ColumnHide." : "ColumnUnhide.") + ident.Identifier, null,
+              (displayName, column.Identifier + ".ColumnHide", "", (column.Visible ? "ColumnHide." : "ColumnUnhide.") + column.Identifier, null,
               ResourceType.MenuItem, null, false, isFirstInContextMenu, this.context) as IMenuItemResource;
 
             // for some reason, the obj could be null
@@ -1593,17 +1593,17 @@ namespace Siemens.Welrator.Hmi.Utah.CrossReference
 
               mirCol.Style = IMenuItemResourceIDs.ToggleButtonString;
 
-              if (ident.Identifier == "Name")
+              if (column.Identifier == "Name")
               {
                 enableMenuItem = false;
               }
 
-              mirCol.Enabled = enableMenuItem & !ident.Lock;
-              mirCol.Checked = ident.Visible;
+              mirCol.Enabled = enableMenuItem & !column.Lock;
+              mirCol.Checked = column.Visible;
               columnHeaderContextMenu.AddItem(mirCol);
               isFirstInContextMenu = false;
 
-              if (ident.Visible)
+              if (column.Visible)
               {
                 ++visibleCols;
                 if (mirCol.Enabled)
@@ -2084,7 +2084,7 @@ namespace Siemens.Welrator.Hmi.Utah.CrossReference
       // get the selected
       crossRefGridViewData.FillDataFromCrossRefObj();
 
-      CrossRefItem selectedItemChild = null;
+      CrossRefItem selectedRowItem = null;
       CrossRefParentItem parentItem = null;
       string ident = "Name";
 
@@ -2095,9 +2095,9 @@ namespace Siemens.Welrator.Hmi.Utah.CrossReference
         {
           if (ad.RowIdentifiers.Length > 0)
           {
-            selectedItemChild = ad.RowIdentifiers[0] as CrossRefItem;
-            if (selectedItemChild is CrossRefChildItem)
-              parentItem = (selectedItemChild as CrossRefChildItem).Parent;
+            selectedRowItem = ad.RowIdentifiers[0] as CrossRefItem;
+            if (selectedRowItem is CrossRefChildItem)
+              parentItem = (selectedRowItem as CrossRefChildItem).Parent;
           }
           if (ad.ColumnIdentifiers.Length > 0)
           {
@@ -2114,22 +2114,22 @@ namespace Siemens.Welrator.Hmi.Utah.CrossReference
       {
         if (this.checkBoxShowEmptyRef == null || (this.checkBoxShowEmptyRef != null && this.checkBoxShowEmptyRef.Checked == true))
         {
-          if (selectedItemChild != null)
+          if (selectedRowItem != null)
           {
-            if (selectedItemChild is CrossRefParentItem)
+            if (selectedRowItem is CrossRefParentItem)
             {
-              if (crossRefObject.ItemList.Contains(selectedItemChild))
+              if (crossRefObject.ItemList.Contains(selectedRowItem))
               {
                 foundRestoreSelection = true;
-                crossRefGrid.Bodies[0].CreateSelection(new string[] { ident }, new object[] { selectedItemChild });
+                crossRefGrid.Bodies[0].CreateSelection(new string[] { ident }, new object[] { selectedRowItem });
               }
             }
             else
             {
-              if (crossRefObject.ItemList.Contains(parentItem) && parentItem.SubItems.Contains(selectedItemChild))
+              if (crossRefObject.ItemList.Contains(parentItem) && parentItem.SubItems.Contains(selectedRowItem))
               {
                 foundRestoreSelection = true;
-                crossRefGrid.Bodies[0].CreateSelection(new string[] { ident }, new object[] { selectedItemChild });
+                crossRefGrid.Bodies[0].CreateSelection(new string[] { ident }, new object[] { selectedRowItem });
               }
             }
           }
@@ -2141,33 +2141,33 @@ namespace Siemens.Welrator.Hmi.Utah.CrossReference
         }
         else
         {
-          if (selectedItemChild != null)
+          if (selectedRowItem != null)
           {
-            if (selectedItemChild is CrossRefParentItem)
+            if (selectedRowItem is CrossRefParentItem)
             {
-              if (crossRefObject.ItemList.Contains(selectedItemChild) && (selectedItemChild as CrossRefParentItem).SubItems.Count > 0)
+              if (crossRefObject.ItemList.Contains(selectedRowItem) && (selectedRowItem as CrossRefParentItem).SubItems.Count > 0)
               {
                 foundRestoreSelection = true;
-                crossRefGrid.Bodies[0].CreateSelection(new string[] { ident }, new object[] { selectedItemChild });
+                crossRefGrid.Bodies[0].CreateSelection(new string[] { ident }, new object[] { selectedRowItem });
               }
             }
             else
             {
-              if (crossRefObject.ItemList.Contains(parentItem) && parentItem.SubItems.Contains(selectedItemChild))
+              if (crossRefObject.ItemList.Contains(parentItem) && parentItem.SubItems.Contains(selectedRowItem))
               {
                 foundRestoreSelection = true;
-                crossRefGrid.Bodies[0].CreateSelection(new string[] { ident }, new object[] { selectedItemChild });
+                crossRefGrid.Bodies[0].CreateSelection(new string[] { ident }, new object[] { selectedRowItem });
               }
             }
           }
 
           if (!foundRestoreSelection)
           {
-            foreach (CrossRefParentItem parentItemNected in crossRefObject.ItemList)
+            foreach (CrossRefParentItem listedParent in crossRefObject.ItemList)
             {
-              if (parentItemNected.SubItems.Count > 0)
+              if (listedParent.SubItems.Count > 0)
               {
-                crossRefGrid.Bodies[0].CreateSelection(new string[] { "Name" }, new object[] { parentItemNected });
+                crossRefGrid.Bodies[0].CreateSelection(new string[] { "Name" }, new object[] { listedParent });
                 break;
               }
             }
