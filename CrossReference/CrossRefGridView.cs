@@ -2637,7 +2637,7 @@ namespace Siemens.Welrator.Hmi.Utah.CrossReference
         }
 
         if (crossRefGridViewType == CrossRefGridViewTypes.SourceView)
-          GetFindOutputFrame();
+          LookUpFindOutputFrame();
 
         if (crossRefGridViewType == CrossRefGridViewTypes.TargetView ||
             (crossRefGridViewType == CrossRefGridViewTypes.SourceView && findOutputFrame != null &&
@@ -2720,7 +2720,7 @@ namespace Siemens.Welrator.Hmi.Utah.CrossReference
       }
     }
 
-    private void GetFindOutputFrame()
+    private void LookUpFindOutputFrame()
     {
       if (findOutputFrame == null)
       {
@@ -2749,7 +2749,7 @@ namespace Siemens.Welrator.Hmi.Utah.CrossReference
         return;
 
       if (crossRefGridViewType == CrossRefGridViewTypes.SourceView)
-        GetFindOutputFrame();
+        LookUpFindOutputFrame();
 
       if (crossRefGridViewType == CrossRefGridViewTypes.TargetView ||
           (crossRefGridViewType == CrossRefGridViewTypes.SourceView && findOutputFrame != null &&

@@ -182,7 +182,7 @@ namespace Siemens.Welrator.Hmi.Utah.CrossReference
                     if ((crossRefGridView.checkBoxShowEmptyRef == null) || crossRefGridView.checkBoxShowEmptyRef.Checked == true || parent.SubItems.Count != 0)
                     {
                         // For the icon
-                        GetIconIndex(parent);
+                        FillIconIndex(parent);
 
                         // Each insert goes after the previous row, so rows come out in list order: a
                         // parent followed by its children.
@@ -194,7 +194,7 @@ namespace Siemens.Welrator.Hmi.Utah.CrossReference
                         foreach (CrossRefChildItem child in parent.SubItems)
                         {
                             // For the icon
-                            GetIconIndex(child);
+                            FillIconIndex(child);
 
                             rowIdent = InsertRow(rowIdent, true, child, null).ContainedArea.RowIdentifiers[0];
                             rowobjects = (ArrayList)this.RowCellAssoc[child];
@@ -213,7 +213,7 @@ namespace Siemens.Welrator.Hmi.Utah.CrossReference
         #endregion
         #region Private methods on find Icons
 
-        internal void GetIconIndex(CrossRefItem item)
+        internal void FillIconIndex(CrossRefItem item)
         {
             // An index above 0 means an icon was already assigned, so no lookup is repeated.
             if (item.ImageIndex > 0)
@@ -364,7 +364,7 @@ namespace Siemens.Welrator.Hmi.Utah.CrossReference
             }
             foreach (CrossRefChildItem item in eventArgs.ChildItems)
             {
-                GetIconIndex(item);
+                FillIconIndex(item);
                 addedRows.Add(item);
                 rowIdentifier = InsertRow(rowIdentifier, true, item).ContainedArea.RowIdentifiers[0];
                 ArrayList rowobjects = (ArrayList)this.RowCellAssoc[item];
@@ -478,7 +478,7 @@ namespace Siemens.Welrator.Hmi.Utah.CrossReference
             }
 
             // For the icon
-            GetIconIndex(childItem);
+            FillIconIndex(childItem);
 
             // Inserts after the preceding sibling. For the first child the index is -1, and the
             // row goes directly under the parent.
@@ -509,7 +509,7 @@ namespace Siemens.Welrator.Hmi.Utah.CrossReference
                     // first and both rows are reported.
                     if (parentIndex < 0)
                     {
-                        GetIconIndex(parentItem);
+                        FillIconIndex(parentItem);
                         // The parent row goes at the top here, unlike the end-of-list placement
                         // used elsewhere.
                         insertedArea = InsertRow(rowIdentifier, false, parentItem);
