@@ -2663,9 +2663,9 @@ namespace Siemens.Welrator.Hmi.Utah.CrossReference
             {
               throw;
             }
-            catch (Exception exTemp)
+            catch (Exception ex)
             {
-              CrossRefGridView.HandleException(this, exTemp);
+              CrossRefGridView.HandleException(this, ex);
             }
             finally
             {
@@ -2774,9 +2774,9 @@ namespace Siemens.Welrator.Hmi.Utah.CrossReference
           {
             throw;
           }
-          catch (Exception exTemp)
+          catch (Exception ex)
           {
-            CrossRefGridView.HandleException(this, exTemp);
+            CrossRefGridView.HandleException(this, ex);
           }
           finally
           {

@@ -34,7 +34,7 @@ namespace Siemens.Welrator.Hmi.Utah.CrossReference
         {
             // Counts live instances because the image tables are static and shared; they are
             // disposed only when the last instance goes away.
-            count++;
+            liveInstanceCount++;
             this.context = context;
             this.crossRefGridView = crossRefGridView;
 
@@ -69,11 +69,11 @@ namespace Siemens.Welrator.Hmi.Utah.CrossReference
         #region Destructor
         public override void Dispose()
         {
-            // Guards against decrementing count twice, which would free shared images while other
+            // Guards against decrementing liveInstanceCount twice, which would free shared images while other
             // instances still use them.
             if (isDisposed)
                 return;
-            count--;
+            liveInstanceCount--;
             
             if (crossRefGridView != null)
             {
@@ -90,7 +90,7 @@ namespace Siemens.Welrator.Hmi.Utah.CrossReference
 
             // Only the last live instance clears the static tables. Clearing earlier would leave
             // other grids pointing at disposed images.
-            if (count == 0)
+            if (liveInstanceCount == 0)
             {
                 foreach (Image image in imageItemHash.Keys)
                 {
@@ -677,7 +677,7 @@ namespace Siemens.Welrator.Hmi.Utah.CrossReference
 
         #region Private memebers
 
-        private static int count = 0;
+        private static int liveInstanceCount = 0;
         internal bool inCleanUpBuffer = false;
         bool inFillData = false;
         private const UInt32 Size = 1000;
