@@ -1231,8 +1231,7 @@ namespace Siemens.Welrator.Hmi.Utah.CrossReference
     {
       if (this.ColumnHeader != null)
       {
-        Column column = null;
-        column = this.crossRefGrid.Bodies[0].Columns[columnIdent];
+        Column column = this.crossRefGrid.Bodies[0].Columns[columnIdent];
 
         if (column != null)
         {
@@ -2344,8 +2343,7 @@ namespace Siemens.Welrator.Hmi.Utah.CrossReference
 
     private string GetMultiLanguageString(string resID)
     {
-      MultiLanguageString multiResources = new MultiLanguageString(resID, typeof(CrossRefGridView));
-      return multiResources.ToString();
+      return new MultiLanguageString(resID, typeof(CrossRefGridView)).ToString();
     }
 
     private void OnShowEmptyRefCheckChange(object sender, EventArgs eventArgs)
@@ -2395,8 +2393,7 @@ namespace Siemens.Welrator.Hmi.Utah.CrossReference
           return null;
         for (int i = currentObjectIndex; i < this.crossRefGridViewData.GetRowCount() && i < currentObjectIndex + OneSection; i++)
         {
-          object objRow = crossRefGridViewData.RowFromIndex(i);
-          objectsToSearch.Add(objRow);
+          objectsToSearch.Add(crossRefGridViewData.RowFromIndex(i));
         }
         int numberOfRows = Math.Min(OneSection, rowCount - currentObjectIndex);
         object[] rows = new object[numberOfRows];
@@ -2409,8 +2406,7 @@ namespace Siemens.Welrator.Hmi.Utah.CrossReference
           currentObjectIndex = rowCount - 1;
         for (int i = currentObjectIndex; i >= 0 && i > currentObjectIndex - OneSection; i--)
         {
-          object objRow = crossRefGridViewData.RowFromIndex(i);
-          objectsToSearch.Insert(0, objRow); // cenrtral idea: the order of the objects that are found, is from bottom
+          objectsToSearch.Insert(0, crossRefGridViewData.RowFromIndex(i)); // cenrtral idea: the order of the objects that are found, is from bottom
         }
         int numberOfRows = Math.Min(OneSection, currentObjectIndex + 1);
         object[] rows = new object[numberOfRows];
@@ -2441,8 +2437,7 @@ namespace Siemens.Welrator.Hmi.Utah.CrossReference
       {
         if (col.Visible)
         {
-          string propertyName = crossRefGridViewData.MemberNameFromColumnID(col.Identifier);
-          propertyNames.Add(propertyName);
+          propertyNames.Add(crossRefGridViewData.MemberNameFromColumnID(col.Identifier));
         }
       }
 
