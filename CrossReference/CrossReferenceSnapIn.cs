@@ -230,7 +230,7 @@ namespace Siemens.Welrator.Hmi.Utah.CrossReference
                 return returnValue;
             }
 
-            ArrayList handle = null;
+            ArrayList functionHandles = null;
 
             switch (args.CommandID)
             {
@@ -252,14 +252,14 @@ namespace Siemens.Welrator.Hmi.Utah.CrossReference
                             currentSelectedComponent = globalFocusService.GetSelectedComponents();
                         }
                         //if selected is script or function -> use them
-                        handle = GetSelectedFunctions();
-                        if (handle == null)
+                        functionHandles = GetSelectedFunctions();
+                        if (functionHandles == null)
                         {
                             DoCrossReference(null);
                         }
-                        else if (handle.Count > 0)
+                        else if (functionHandles.Count > 0)
                         {
-                            DoCrossReference(handle);
+                            DoCrossReference(functionHandles);
                         }
                     }
                     catch (OutOfMemoryException)
@@ -310,13 +310,13 @@ namespace Siemens.Welrator.Hmi.Utah.CrossReference
                             // Selects the object the cross-reference started from, because the
                             // documentation snap-in prints the current global selection.
                             IHmiObject selectedItem = crossRefObject.Parent.GetHmiObject(this.Context);
-                            ArrayList arrayList = new ArrayList();
-                            arrayList.Add(selectedItem);
+                            ArrayList selection = new ArrayList();
+                            selection.Add(selectedItem);
 
                             IGlobalSelectionService globalSelectionService = this.Context.GetService(typeof(IGlobalSelectionService)) as IGlobalSelectionService;
                             if (globalSelectionService != null)
                             {
-                                globalSelectionService.SetSelectedComponents(arrayList);
+                                globalSelectionService.SetSelectedComponents(selection);
                             }
 
                             // The print command is forwarded to the documentation snap-in. The
@@ -367,12 +367,12 @@ namespace Siemens.Welrator.Hmi.Utah.CrossReference
                 IProjectManager projectManager = ManagerHost[TypeResolver.Project] as IProjectManager;
                 if (projectManager != null)
                 {
-                    IHmiProject ncProject = projectManager.GetMainProject() as IHmiProject;
-                    if (ncProject != null)
+                    IHmiProject hmiProject = projectManager.GetMainProject() as IHmiProject;
+                    if (hmiProject != null)
                     {
                         // Starts from the project's start folder, so a report run without an open
                         // editor covers the whole project.
-                        IHmiObject project = ManagerHost[TypeResolver.Folder].GetHmiObject(ncProject.GuidOfStartFolder);
+                        IHmiObject startFolder = ManagerHost[TypeResolver.Folder].GetHmiObject(hmiProject.GuidOfStartFolder);
 
                         if (progressService == null)
                         {
@@ -409,7 +409,7 @@ namespace Siemens.Welrator.Hmi.Utah.CrossReference
                             crossRefGridView.FindChildObjectsProgress += new FindChildObjectsProgressEventHandler(OnFindChildObjectsProgress);
 
                             ArrayList selectedObject = new ArrayList();
-                            selectedObject.Add(project);
+                            selectedObject.Add(startFolder);
                             DoCrossReferenceUseObject(selectedObject);
 
                             // The progress handlers are removed after the run. Otherwise later
@@ -814,14 +814,14 @@ namespace Siemens.Welrator.Hmi.Utah.CrossReference
                         }
                         else if (obj is IHmiObject)
                         {
-                            IHmiObject attribute = (IHmiObject)obj;
-                            if (CrossRefObject.IsCrossReferenceableType(attribute.BaseHmiObject.HmiType, this.Context))
+                            IHmiObject hmiObject = (IHmiObject)obj;
+                            if (CrossRefObject.IsCrossReferenceableType(hmiObject.BaseHmiObject.HmiType, this.Context))
                             {
                                 // The base object is added rather than the wrapper, so the scan
                                 // and the grid work on the same object identity.
-                                rootSelectedObjects.Add(attribute.BaseHmiObject);
-                                crossRefGridView.GetChildHmiObjects(attribute, rootSelectedObjects);
-                                crossRefGridView.RecordSelectedObject(attribute.BaseHmiObject);
+                                rootSelectedObjects.Add(hmiObject.BaseHmiObject);
+                                crossRefGridView.GetChildHmiObjects(hmiObject, rootSelectedObjects);
+                                crossRefGridView.RecordSelectedObject(hmiObject.BaseHmiObject);
                             }
                         }
                         else
@@ -990,12 +990,12 @@ namespace Siemens.Welrator.Hmi.Utah.CrossReference
             }
             // Handlers are removed by building new delegates with the same target and method.
             // Delegate equality makes this work.
-            IEvent eventViewSelected = EventManager.GetEvent("ViewSelectedEvent", false, EventPromoteFlags.Local);
-            if (eventViewSelected != null)
+            IEvent hookedEvent = EventManager.GetEvent("ViewSelectedEvent", false, EventPromoteFlags.Local);
+            if (hookedEvent != null)
             {
                 // The Targets method retrieves the multicast event handler delegate.
                 // We must cast it to the correct delegate type and remove our event handler.
-                eventViewSelected.Targets -= new ViewSelectedEventHandler(OnViewSelectedEvent);
+                hookedEvent.Targets -= new ViewSelectedEventHandler(OnViewSelectedEvent);
             }
             if (eventManager != null)
             {
@@ -1006,28 +1006,28 @@ namespace Siemens.Welrator.Hmi.Utah.CrossReference
                     eventGlobalCultureChanged.Targets -= new HmiObjectEventHandler(OnCultureChanged);
                 }
             }
-            eventViewSelected = EventManager["ObjectChanged"];
-            if (eventViewSelected != null)
+            hookedEvent = EventManager["ObjectChanged"];
+            if (hookedEvent != null)
             {
-                eventViewSelected.Targets -= new ObjectChangedEventHandler(OnObjectChanged);
+                hookedEvent.Targets -= new ObjectChangedEventHandler(OnObjectChanged);
             }
 
-            eventViewSelected = EventManager["ObjectDeleted"];
-            if (eventViewSelected != null)
+            hookedEvent = EventManager["ObjectDeleted"];
+            if (hookedEvent != null)
             {
-                eventViewSelected.Targets -= new HmiObjectEventHandler(OnObjectDeleted);
+                hookedEvent.Targets -= new HmiObjectEventHandler(OnObjectDeleted);
             }
 
-            eventViewSelected = EventManager["ObjectRenamed"];
-            if (eventViewSelected != null)
+            hookedEvent = EventManager["ObjectRenamed"];
+            if (hookedEvent != null)
             {
-                eventViewSelected.Targets -= new ObjectRenamedEventHandler(OnObjectRenamed);
+                hookedEvent.Targets -= new ObjectRenamedEventHandler(OnObjectRenamed);
             }
 
-            eventViewSelected = EventManager["ObjectCreated"];
-            if (eventViewSelected != null)
+            hookedEvent = EventManager["ObjectCreated"];
+            if (hookedEvent != null)
             {
-                eventViewSelected.Targets -= new HmiObjectEventHandler(OnObjectCreated);
+                hookedEvent.Targets -= new HmiObjectEventHandler(OnObjectCreated);
             }
         }
 
@@ -1259,7 +1259,7 @@ namespace Siemens.Welrator.Hmi.Utah.CrossReference
         /// </summary>
         private ArrayList GetSelectedFunctions()
         {
-           ArrayList arrList = null;
+           ArrayList selectedFunctions = null;
            try
            {
                 if (globalFocusService == null)
@@ -1272,7 +1272,7 @@ namespace Siemens.Welrator.Hmi.Utah.CrossReference
                 // null, which means there is no function selection.
                 if (globalFocusService.ActiveView.Control is Scheduler.JobEditorForm)
                 {
-                    arrList = ((Scheduler.JobEditorForm)globalFocusService.ActiveView.Control).GetSelectedFunctions();
+                    selectedFunctions = ((Scheduler.JobEditorForm)globalFocusService.ActiveView.Control).GetSelectedFunctions();
                 }
                 else if (globalFocusService.ActiveView.Control is PropertyView)
                 {
@@ -1281,7 +1281,7 @@ namespace Siemens.Welrator.Hmi.Utah.CrossReference
                     if ((((PropertyView)globalFocusService.ActiveView.Control).PropertyClass.PropertySheet.Controls.Count > 0) &&
                         (((PropertyView)globalFocusService.ActiveView.Control).PropertyClass.PropertySheet.Controls[0] is Scripting.FunctionListView))
                     {
-                        arrList = ((Scripting.FunctionListView)(((PropertyView)globalFocusService.ActiveView.Control).PropertyClass.PropertySheet.Controls[0])).GetSelectedFunctions();
+                        selectedFunctions = ((Scripting.FunctionListView)(((PropertyView)globalFocusService.ActiveView.Control).PropertyClass.PropertySheet.Controls[0])).GetSelectedFunctions();
                     }
                 }
             }
@@ -1298,7 +1298,7 @@ namespace Siemens.Welrator.Hmi.Utah.CrossReference
                 throw;
             }
 
-            return arrList;
+            return selectedFunctions;
         }
         
         /// <summary>
