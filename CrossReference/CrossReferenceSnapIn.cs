@@ -44,7 +44,7 @@ namespace Siemens.Welrator.Hmi.Utah.CrossReference
 
         private IGlobalFocusService globalFocusService = null;
 
-        private ICollection currentSelectedComponent = null;
+        private ICollection currentSelectedComponents = null;
         private IHmiObject focusHmiObject = null;
         
         private CrossRefGridView crossRefGridView = null;
@@ -130,7 +130,7 @@ namespace Siemens.Welrator.Hmi.Utah.CrossReference
                 // The garbage collector will take care of disposing these objects.
                 crossReferenceManager = null;
                 crossRefObject = null;
-                currentSelectedComponent = null;
+                currentSelectedComponents = null;
                 currentView = null;
                 eventManager = null;
 
@@ -239,7 +239,7 @@ namespace Siemens.Welrator.Hmi.Utah.CrossReference
                     try
                     {
                         focusHmiObject = null;
-                        currentSelectedComponent = null;
+                        currentSelectedComponents = null;
 
                         // The focus service is looked up once and cached for later commands.
                         if (globalFocusService == null)
@@ -249,7 +249,7 @@ namespace Siemens.Welrator.Hmi.Utah.CrossReference
                         if (globalFocusService != null)
                         {
                             focusHmiObject = globalFocusService.PrimarySelection as IHmiObject;
-                            currentSelectedComponent = globalFocusService.GetSelectedComponents();
+                            currentSelectedComponents = globalFocusService.GetSelectedComponents();
                         }
                         //if selected is script or function -> use them
                         functionHandles = GetSelectedFunctions();
@@ -778,7 +778,7 @@ namespace Siemens.Welrator.Hmi.Utah.CrossReference
             ICollection selectedObjects = listOfObjects;
             if (selectedObjects == null)
             {
-                selectedObjects = currentSelectedComponent;
+                selectedObjects = currentSelectedComponents;
             }
 
             ArrayList rootSelectedObjects = new ArrayList();
