@@ -152,7 +152,7 @@ namespace Siemens.Welrator.Hmi.Utah.CrossReference
                 progressService = null;
 
                 // Instruct the resource manager to disposes all of its resources
-                IResourceSet resourceSet = this.ResourceManager.GetResourceSet(this.GetType()) as IResourceSet;
+                IResourceSet resourceSet = this.ResourceManager.GetResourceSet(this.GetType());
                 if (resourceSet != null)
                 {
                     resourceSet.ReleaseAll();
@@ -394,7 +394,7 @@ namespace Siemens.Welrator.Hmi.Utah.CrossReference
                             }
                             if (crossRefObject == null)
                             {
-                                crossRefObject = crossReferenceManager.CreateHmiObject(@"CrossReferenceFolder\") as CrossRefObject;
+                                crossRefObject = crossReferenceManager.CreateHmiObject(@"CrossReferenceFolder\");
                             }
                             crossRefObject.CrossReferenceProgress += new CrossReferenceProgressEventHandler(OnCrossReferenceProgress);
 
@@ -653,7 +653,7 @@ namespace Siemens.Welrator.Hmi.Utah.CrossReference
 
             if (crossRefObject == null)
             {
-                crossRefObject = crossReferenceManager.CreateHmiObject(@"CrossReferenceFolder\") as CrossRefObject;
+                crossRefObject = crossReferenceManager.CreateHmiObject(@"CrossReferenceFolder\");
             }
             crossRefObject.CrossReferenceProgress += new CrossReferenceProgressEventHandler(OnCrossReferenceProgress);
 
