@@ -937,19 +937,12 @@ namespace Siemens.Welrator.Hmi.Utah.CrossReference
                 eventViewSelected.Targets += new ViewSelectedEventHandler(OnViewSelectedEvent);
             }
 
-            ObjectChangedEventHandler objectChangedHandler;
-            HmiObjectEventHandler objectDeletedHandler;
-            ObjectRenamedEventHandler objectRenamedHandler;
-            HmiObjectEventHandler objectCreatedHandler;
-            
-
             if (eventManager == null)
             {
                 // The event manager is taken from the parent context, because CultureChanged is a
                 // global event promoted to ancestors. The object events use the local EventManager
                 // property.
-                IContext context = this.Context.Parent;
-                eventManager = (IEventManager)context.GetService(typeof(IEventManager));
+                eventManager = (IEventManager)this.Context.Parent.GetService(typeof(IEventManager));
             }
 
             if (eventManager != null)
@@ -962,17 +955,13 @@ namespace Siemens.Welrator.Hmi.Utah.CrossReference
                 }
             }
 
-            objectChangedHandler = new ObjectChangedEventHandler(this.OnObjectChanged);
-            EventManager["ObjectChanged"].Targets += objectChangedHandler;
+            EventManager["ObjectChanged"].Targets += new ObjectChangedEventHandler(this.OnObjectChanged);
 
-            objectDeletedHandler = new HmiObjectEventHandler(this.OnObjectDeleted);
-            EventManager["ObjectDeleted"].Targets += objectDeletedHandler;
+            EventManager["ObjectDeleted"].Targets += new HmiObjectEventHandler(this.OnObjectDeleted);
 
-            objectRenamedHandler = new ObjectRenamedEventHandler(this.OnObjectRenamed);
-            EventManager["ObjectRenamed"].Targets += objectRenamedHandler;
+            EventManager["ObjectRenamed"].Targets += new ObjectRenamedEventHandler(this.OnObjectRenamed);
 
-            objectCreatedHandler = new HmiObjectEventHandler(this.OnObjectCreated);
-            EventManager["ObjectCreated"].Targets += objectCreatedHandler;
+            EventManager["ObjectCreated"].Targets += new HmiObjectEventHandler(this.OnObjectCreated);
 
             eventHooked = true;
         }
