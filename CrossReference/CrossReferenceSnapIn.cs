@@ -323,10 +323,10 @@ namespace Siemens.Welrator.Hmi.Utah.CrossReference
                             // report content comes back through ProvideXml.
                             CommandArgs docuArgs = new CommandArgs("OnPrintViewID", "Siemens.Welrator.Hmi.Utah.Reports.Documentation.DocumentationSnapIn", true, null);
 
-                            ICommandRouter commandSender = this.Context.GetService(typeof(ICommandRouter)) as ICommandRouter;
-                            if (commandSender != null)
+                            ICommandRouter commandRouter = this.Context.GetService(typeof(ICommandRouter)) as ICommandRouter;
+                            if (commandRouter != null)
                             {
-                                commandSender.DispatchCommand(sender, docuArgs);
+                                commandRouter.DispatchCommand(sender, docuArgs);
                             }
 
                             returnValue = true;
