@@ -308,7 +308,7 @@ namespace Siemens.Welrator.Hmi.Utah.FindReplace
                     rewireItem = null;
                 }
 
-                IResourceSet resSet = ResourceManager.GetResourceSet(GetType()) as IResourceSet;
+                IResourceSet resSet = ResourceManager.GetResourceSet(GetType());
 
                 if (resSet != null)
                 {
@@ -519,7 +519,7 @@ namespace Siemens.Welrator.Hmi.Utah.FindReplace
                     {
                         if (stringFindReplaceDialog == null || stringFindReplaceDialog.IsDisposed)
                         {
-                            stringFindReplaceDialog = new StringFindReplace(this.Context, this, SnapInHost as ISnapInHost);
+                            stringFindReplaceDialog = new StringFindReplace(this.Context, this, SnapInHost);
                         }
                         stringFindReplaceDialog.ShowFindDialog();
 
@@ -531,7 +531,7 @@ namespace Siemens.Welrator.Hmi.Utah.FindReplace
                     {
                         if (stringFindReplaceDialog == null || stringFindReplaceDialog.IsDisposed)
                         {
-                            stringFindReplaceDialog = new StringFindReplace(this.Context, this, SnapInHost as ISnapInHost);
+                            stringFindReplaceDialog = new StringFindReplace(this.Context, this, SnapInHost);
                         }
 
                         stringFindReplaceDialog.ShowReplaceDialog();
@@ -2111,7 +2111,7 @@ namespace Siemens.Welrator.Hmi.Utah.FindReplace
                 TextFragment frag = (TextFragment)listOfFrag[i];
                 if (frag.GetType() == typeof(TextFragment))
                 {
-                    sb.Append((string)frag.Text);
+                    sb.Append(frag.Text);
                 }
                 else
                 {
@@ -2120,7 +2120,7 @@ namespace Siemens.Welrator.Hmi.Utah.FindReplace
                         listOfPlainText.Add(sb.ToString());
                         sb.Length = 0;
                     }
-                    listOfPlainText.Add((string)frag.GetPlainText(Context));
+                    listOfPlainText.Add(frag.GetPlainText(Context));
                 }
             }
             if (sb.Length > 0)
@@ -3470,7 +3470,7 @@ namespace Siemens.Welrator.Hmi.Utah.FindReplace
         {
 
             rewireWizard = new WizardDialog();
-            wizardDialog = (IWizardDialog)rewireWizard;
+            wizardDialog = rewireWizard;
             wizardDialog.ForceMinSize = (DEFAULT_SIZE);
             ICustomizationService custSrv =
                 Context.GetService(typeof(ICustomizationService)) as ICustomizationService;
@@ -4056,7 +4056,7 @@ namespace Siemens.Welrator.Hmi.Utah.FindReplace
                 HmiObjectHandle handle = (HmiObjectHandle)obj;
                 if (handle.HmiType == TypeResolver.Tag)
                 {
-                    IHmiObject foundObj = handle.GetHmiBaseObject(this.Context) as IHmiObject;
+                    IHmiObject foundObj = handle.GetHmiBaseObject(this.Context);
 
                     if (foundObj != null && foundObj.BackReferences.Count > 0 &&
                             !listOfTagObjects.Contains(foundObj))
@@ -4074,7 +4074,7 @@ namespace Siemens.Welrator.Hmi.Utah.FindReplace
 
                     if (handle.HmiType == TypeResolver.Tag)
                     {
-                        IHmiObject foundObj = handle.GetHmiBaseObject(this.Context) as IHmiObject;
+                        IHmiObject foundObj = handle.GetHmiBaseObject(this.Context);
 
                         if (foundObj != null && foundObj.BackReferences.Count > 0 &&
                                 !listOfTagObjects.Contains(foundObj))
