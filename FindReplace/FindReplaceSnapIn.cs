@@ -715,8 +715,7 @@ namespace Siemens.Welrator.Hmi.Utah.FindReplace
 
             if (eventManager == null)
             {
-                IContext parent = Context.Parent;
-                eventManager = (IEventManager)parent.GetService(typeof(IEventManager));
+                eventManager = (IEventManager)Context.Parent.GetService(typeof(IEventManager));
             }
             if (eventManager != null)
             {
@@ -1849,7 +1848,6 @@ namespace Siemens.Welrator.Hmi.Utah.FindReplace
                     if (!String.IsNullOrEmpty(currentSearchString))
                     {
                         string strFound = string.Empty;
-                        string rightEdgeChar = currentSearchString;
                         currentPosition.CurrentStringPosition = SearchProperty(propertyValue,
                             ref strFound, searchString, searchWholeWord,
                             matchCase, wildCard);
@@ -1864,7 +1862,7 @@ namespace Siemens.Welrator.Hmi.Utah.FindReplace
                             }
                             else
                             {
-                                currentPosition.CurrentStringPosition = FindStringPosition(rightEdgeChar,
+                                currentPosition.CurrentStringPosition = FindStringPosition(currentSearchString,
                                     string.Empty, searchString, ref strFound,
                                     searchWholeWord, matchCase, wildCard, true);
                             }
@@ -3505,8 +3503,7 @@ namespace Siemens.Welrator.Hmi.Utah.FindReplace
                     "SplitPosition");
                 if (settingValue != null)
                 {
-                    int splitPosition = (int)settingValue;
-                    rewireViewWithLabel.rewireView.SplitPosition = splitPosition;
+                    rewireViewWithLabel.rewireView.SplitPosition = (int)settingValue;
                 }
 
                 wizardDialog.Add(new System.Windows.Forms.Control[] { rewireViewWithLabel, previewGridView });
