@@ -1607,16 +1607,16 @@ namespace Siemens.Welrator.Hmi.Utah.FindReplace
                         // One character before the caret is used as the edge for whole-word
                         // checks.
                         int pos = currentPosition.CurrentStringPosition - 1;
-                        string rightEdgeText = string.Empty;
+                        string leftEdgeText = string.Empty;
                         if (pos > 0)
                         {
-                            rightEdgeText = currentSearchString.Substring(pos - 1, 1);
+                            leftEdgeText = currentSearchString.Substring(pos - 1, 1);
                         }
 
-                        string strAtTheEnd = string.Empty;
+                        string strFound = string.Empty;
                         int position = SearchProperty(propertyValue,
-                            ref strAtTheEnd,
-                            rightEdgeText,
+                            ref strFound,
+                            leftEdgeText,
                             pos,
                             searchString,
                             searchWholeWord, matchCase,
@@ -1626,7 +1626,7 @@ namespace Siemens.Welrator.Hmi.Utah.FindReplace
                             if (IsFormattedText(obj, searchPropertyNamesArray[j]))
                             {
                                 position = FindStringPosition(GetListOfPlainText(currentSearchString),
-                                    pos, rightEdgeText, searchString, ref strAtTheEnd,
+                                    pos, leftEdgeText, searchString, ref strFound,
                                     searchWholeWord, matchCase, wildCard, true);
                             }
                             else
@@ -1634,11 +1634,11 @@ namespace Siemens.Welrator.Hmi.Utah.FindReplace
                                 pos = Math.Max(0, pos);
                                 position = FindStringPosition(currentSearchString.Substring(pos,
                                     currentSearchString.Length - pos),
-                                    rightEdgeText, searchString, ref strAtTheEnd,
+                                    leftEdgeText, searchString, ref strFound,
                                     searchWholeWord, matchCase, wildCard, true);
                             }
                         }
-                        selectTextLen = strAtTheEnd.Length;
+                        selectTextLen = strFound.Length;
                         if (position >= 0)
                         {
                             numberOfStringFound++;
@@ -1676,7 +1676,7 @@ namespace Siemens.Welrator.Hmi.Utah.FindReplace
 
                             UpdateReplaceButton(obj, j);
 
-                            return strAtTheEnd;
+                            return strFound;
                         }
                         else
                         {
@@ -2276,7 +2276,7 @@ namespace Siemens.Welrator.Hmi.Utah.FindReplace
                                 bool endFound = false;
                                 bool startFound = false;
                                 string totalString = String.Empty;
-                                string ptnString = String.Empty;
+                                string leftEdgeChar = String.Empty;
                                 bool isRefAffected = false;
                                 // Locates the hit in the fragment list. eAt is the fragment where
                                 // the hit starts, startPos the fragment where it ends, and
@@ -2359,7 +2359,7 @@ namespace Siemens.Welrator.Hmi.Utah.FindReplace
                                         {
                                             string targetString = leftString;
                                             string refText = String.Empty;
-                                            refText = ptnString = String.Empty;
+                                            refText = leftEdgeChar = String.Empty;
                                             // diffpos is the distance from the start of the merged
                                             // fragment text to the previous resume point. Text
                                             // before it has already been handled and is kept as it
@@ -2367,14 +2367,14 @@ namespace Siemens.Welrator.Hmi.Utah.FindReplace
                                             int diffpos = startPos2 - iRef;
                                             if (diffpos > 0)
                                             {
-                                                ptnString = totalString.Substring(diffpos - 1, 1);
+                                                leftEdgeChar = totalString.Substring(diffpos - 1, 1);
                                                 targetString =
                                             leftString.Substring(diffpos, leftString.Length - diffpos);
                                                 refText = leftString.Substring(0, diffpos);
                                                 iRef += diffpos;
                                             }
 
-                                            int pos2 = FindStringPosition(targetString, ptnString, pattern,
+                                            int pos2 = FindStringPosition(targetString, leftEdgeChar, pattern,
                                             ref strFound, searchWholeWord, matchCase, wildCard, true);
                                             if (pos2 > 0)
                                             {
@@ -4923,13 +4923,13 @@ namespace Siemens.Welrator.Hmi.Utah.FindReplace
                         {
                             string target = stringToSearch.Substring(position,
                                     stringToSearch.Length - position);
-                            string rightEdgeChar2 = string.Empty;
+                            string leftEdgeChar2 = string.Empty;
 
                             if (position - 1 >= 0)
                             {
-                                rightEdgeChar2 = stringToSearch.Substring(position - 1, 1);
+                                leftEdgeChar2 = stringToSearch.Substring(position - 1, 1);
                             }
-                            int pos = FindStringPosition(target, rightEdgeChar2, pattern, ref strFound,
+                            int pos = FindStringPosition(target, leftEdgeChar2, pattern, ref strFound,
                                     searchWholeWord, matchCase, wildCard, searchDown);
                             if (pos >= 0)
                             {
@@ -5090,7 +5090,7 @@ namespace Siemens.Welrator.Hmi.Utah.FindReplace
             {
                 // Searching up finds chkIndex, the piece that contains startPos, and startLength,
                 // the combined length of all earlier pieces.
-                string edgeChar = string.Empty;
+                string piece = string.Empty;
                 int chkIndex = 0;
                 foreach (string s in stringList)
                 {
@@ -5105,20 +5105,20 @@ namespace Siemens.Welrator.Hmi.Utah.FindReplace
                 int startLength = 0;
                 for (int i = 0; i < chkIndex; i++)
                 {
-                    edgeChar = stringList[i] as string;
-                    if (edgeChar != null)
+                    piece = stringList[i] as string;
+                    if (piece != null)
                     {
-                        startLength += edgeChar.Length;
+                        startLength += piece.Length;
                     }
                 }
 
-                edgeChar = stringList[chkIndex] as string;
+                piece = stringList[chkIndex] as string;
 
                 if (startPos - startLength > 0)
                 {
                     // Only the part of that piece before startPos is searched, so a hit ending at
                     // or after the caret is not returned again.
-                    string target = edgeChar?.Substring(0, startPos - startLength) ?? string.Empty;
+                    string target = piece?.Substring(0, startPos - startLength) ?? string.Empty;
 
                     int pos = FindStringPosition(target, leftEdgeChar,
                             rightEdgeChar, pattern, ref strFound,
@@ -5133,9 +5133,9 @@ namespace Siemens.Welrator.Hmi.Utah.FindReplace
                     // rebased by the lengths of the pieces before piece i.
                     for (int i = chkIndex - 1; i >= 0; i--)
                     {
-                        edgeChar = stringList[i] as string;
+                        piece = stringList[i] as string;
 
-                        pos = FindStringPosition(edgeChar ?? string.Empty, leftEdgeChar,
+                        pos = FindStringPosition(piece ?? string.Empty, leftEdgeChar,
                                 rightEdgeChar, pattern, ref strFound,
                                 searchWholeWord, matchCase, wildCard, false);
 
