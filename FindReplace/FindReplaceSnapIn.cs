@@ -2714,7 +2714,7 @@ namespace Siemens.Welrator.Hmi.Utah.FindReplace
                             ArrayList listOfFrag = GetTextFragmentList(textToSearch);
                             ArrayList newListOfFrag = new ArrayList();
 
-                            int startPos = 0, endPos = 0, iRef = 0;
+                            int startPos = 0, startFragIndex = 0, endFragIndex = 0;
                             int kRef = 0;
                             bool endFound = false;
 
@@ -2723,7 +2723,7 @@ namespace Siemens.Welrator.Hmi.Utah.FindReplace
                             {
                                 if (position >= startPos && position < startPos + frag.Text.Length)
                                 {
-                                    endPos = kRef;
+                                    startFragIndex = kRef;
                                 }
                                 startPos += frag.Text.Length;
                                 totalString += frag.Text;
@@ -2731,7 +2731,7 @@ namespace Siemens.Welrator.Hmi.Utah.FindReplace
                                 if ((position + selectTextLen <= startPos) &&
                                     !endFound)
                                 {
-                                    iRef = kRef;
+                                    endFragIndex = kRef;
                                     endFound = true;
                                 }
                                 kRef++;
@@ -2752,17 +2752,17 @@ namespace Siemens.Welrator.Hmi.Utah.FindReplace
                             kRef = 0;
                             newPos = 0;
 
-                            for (kRef = 0; kRef < endPos; kRef++)
+                            for (kRef = 0; kRef < startFragIndex; kRef++)
                             {
                                 TextFragment textFrag = (TextFragment)listOfFrag[kRef];
                                 newListOfFrag.Add(textFrag);
                                 newPos += textFrag.Text.Length;
                             }
 
-                            for (kRef = endPos; kRef <= iRef; kRef++)
+                            for (kRef = startFragIndex; kRef <= endFragIndex; kRef++)
                             {
                                 TextFragment textFrag = (TextFragment)listOfFrag[kRef];
-                                if (kRef == endPos)
+                                if (kRef == startFragIndex)
                                 {
                                     // May have string append in the text
                                     if (textFrag.Format != Formats.None ||
@@ -2776,7 +2776,7 @@ namespace Siemens.Welrator.Hmi.Utah.FindReplace
 
                                 leftString += textFrag.Text;
 
-                                if (kRef == iRef)
+                                if (kRef == endFragIndex)
                                 {
                                     string targetString = leftString;
                                     string refText = String.Empty;
@@ -2816,7 +2816,7 @@ namespace Siemens.Welrator.Hmi.Utah.FindReplace
                                         rightString = string.Empty;
                                     }
 
-                                    if (endPos == iRef)
+                                    if (startFragIndex == endFragIndex)
                                     {
                                         refText += rightString;
                                     }
@@ -2825,7 +2825,7 @@ namespace Siemens.Welrator.Hmi.Utah.FindReplace
                                 }
                             }
 
-                            for (kRef = endPos + 1; kRef < iRef; kRef++)
+                            for (kRef = startFragIndex + 1; kRef < endFragIndex; kRef++)
                             {
                                 TextFragment textFrag = (TextFragment)listOfFrag[kRef];
                                 // May have string append in the text
@@ -2838,15 +2838,15 @@ namespace Siemens.Welrator.Hmi.Utah.FindReplace
                                 }
                             }
 
-                            if (endPos != iRef)
+                            if (startFragIndex != endFragIndex)
                             {
-                                TextFragment textFrag = (TextFragment)listOfFrag[iRef];
+                                TextFragment textFrag = (TextFragment)listOfFrag[endFragIndex];
                                 TextFragment newTextFrag =
                                     new TextFragment(textFrag.Format, textFrag.FormatTags, rightString);
                                 newListOfFrag.Add(newTextFrag);
                             }
 
-                            for (kRef = iRef + 1; kRef < listOfFrag.Count; kRef++)
+                            for (kRef = endFragIndex + 1; kRef < listOfFrag.Count; kRef++)
                             {
                                 TextFragment textFrag = (TextFragment)listOfFrag[kRef];
                                 newListOfFrag.Add(textFrag);
