@@ -3284,8 +3284,8 @@ namespace Siemens.Welrator.Hmi.Utah.FindReplace
                 {
                     globalFocusService =
                         Context.GetService(typeof(IGlobalFocusService)) as IGlobalFocusService;
-                    IHmiObject obj = globalFocusService.PrimarySelection as IHmiObject;
-                    ICollection col = globalFocusService.GetSelectedComponents();
+                    IHmiObject primarySelection = globalFocusService.PrimarySelection as IHmiObject;
+                    ICollection selectedComponents = globalFocusService.GetSelectedComponents();
 
                     ArrayList objectList = new ArrayList();
                     StringBuilder selectedObjectSb = new StringBuilder();
@@ -3295,9 +3295,9 @@ namespace Siemens.Welrator.Hmi.Utah.FindReplace
                         progressService.Update(internalNameProgressBar, 2, strFindChildrenObj);
                     }
 
-                    if (col != null && col.Count > 0)
+                    if (selectedComponents != null && selectedComponents.Count > 0)
                     {
-                        IEnumerator iEnum = col.GetEnumerator();
+                        IEnumerator iEnum = selectedComponents.GetEnumerator();
                         if (iEnum != null)
                         {
                             iEnum.Reset();
@@ -3310,7 +3310,7 @@ namespace Siemens.Welrator.Hmi.Utah.FindReplace
                     }
                     else
                     {
-                        HandleOneObject(obj, objectList, selectedObjectSb);
+                        HandleOneObject(primarySelection, objectList, selectedObjectSb);
                     }
 
                     string rewireInfoText = string.Empty;
@@ -3405,8 +3405,8 @@ namespace Siemens.Welrator.Hmi.Utah.FindReplace
                             {
                                 if (handleManager != null)
                                 {
-                                    IHmiObject obj2 = handleManager.GetHmiObject(hmiGuid);
-                                    objectList.Add(obj2.BaseHmiObject);
+                                    IHmiObject screenItem = handleManager.GetHmiObject(hmiGuid);
+                                    objectList.Add(screenItem.BaseHmiObject);
                                 }
                             }
                         }
@@ -3752,11 +3752,11 @@ namespace Siemens.Welrator.Hmi.Utah.FindReplace
                     {
                         foreach (Guid hmiGuid in screenItems)
                         {
-                            IHmiObject obj2 = handleManager.GetHmiObject(hmiGuid);
+                            IHmiObject screenItem = handleManager.GetHmiObject(hmiGuid);
 
-                            if (obj2 != null)
+                            if (screenItem != null)
                             {
-                                this.FindForwardReference(obj2.BaseHmiObject, listOfTagObjects);
+                                this.FindForwardReference(screenItem.BaseHmiObject, listOfTagObjects);
                             }
                         }
                     }
@@ -3776,8 +3776,8 @@ namespace Siemens.Welrator.Hmi.Utah.FindReplace
                     {
                         for (int i = 0; i < refObjList.Count; i++)
                         {
-                            IHmiObject obj1 = refObjList[i] as IHmiObject;
-                            this.FindForwardReference(obj1, listOfTagObjects);
+                            IHmiObject dynamicObject = refObjList[i] as IHmiObject;
+                            this.FindForwardReference(dynamicObject, listOfTagObjects);
                         }
                     }
                 }
@@ -3788,11 +3788,11 @@ namespace Siemens.Welrator.Hmi.Utah.FindReplace
                 {
                     string[] propertyNames = new string[propTable.Names.Count];
                     propTable.Names.CopyTo(propertyNames, 0);
-                    object type = propTable["Recipe"];
+                    object recipe = propTable["Recipe"];
                     //for finding the recipe/recipeentry reference
-                    if (type != null)
+                    if (recipe != null)
                     {
-                        FindRecipeReference(type, listOfTagObjects);
+                        FindRecipeReference(recipe, listOfTagObjects);
                     }
 
                     foreach (string propertyName in propertyNames)
@@ -3814,12 +3814,12 @@ namespace Siemens.Welrator.Hmi.Utah.FindReplace
 
                     // Properties also present in the extended table were already visited above, so
                     // they are skipped here to avoid counting twice.
-                    object type = propertyTable["Recipe"];
+                    object recipe = propertyTable["Recipe"];
                     //make sure no multiple counting
-                    if (type != null && !propTable.Contains("Recipe"))
+                    if (recipe != null && !propTable.Contains("Recipe"))
                     {
                         //for finding the recipe/recipeentry reference
-                        FindRecipeReference(type, listOfTagObjects);
+                        FindRecipeReference(recipe, listOfTagObjects);
                     }
 
                     foreach (string propertyName in propertyNames)
@@ -3846,9 +3846,9 @@ namespace Siemens.Welrator.Hmi.Utah.FindReplace
                                     handleManager.GetHmiObjectCollection(null,
                                         hmiObject.BaseHmiObject.Handle, "Name ASC"))
                         {
-                            foreach (IHmiObject obj2 in list)
+                            foreach (IHmiObject childObject in list)
                             {
-                                this.FindForwardReference(obj2.BaseHmiObject, listOfTagObjects);
+                                this.FindForwardReference(childObject.BaseHmiObject, listOfTagObjects);
                             }
                         }
                     }
@@ -3865,9 +3865,9 @@ namespace Siemens.Welrator.Hmi.Utah.FindReplace
                                     handleManager.GetHmiObjectCollection(null,
                                         hmiObject.BaseHmiObject.Handle, "Name ASC"))
                         {
-                            foreach (IHmiObject obj2 in list)
+                            foreach (IHmiObject childObject in list)
                             {
-                                this.FindForwardReference(obj2.BaseHmiObject, listOfTagObjects);
+                                this.FindForwardReference(childObject.BaseHmiObject, listOfTagObjects);
                             }
                         }
                     }
@@ -3880,9 +3880,9 @@ namespace Siemens.Welrator.Hmi.Utah.FindReplace
                                     handleManager.GetHmiObjectCollection(null,
                                         hmiObject.BaseHmiObject.Handle, "Name ASC"))
                         {
-                            foreach (IHmiObject obj2 in list)
+                            foreach (IHmiObject childObject in list)
                             {
-                                this.FindForwardReference(obj2.BaseHmiObject, listOfTagObjects);
+                                this.FindForwardReference(childObject.BaseHmiObject, listOfTagObjects);
                             }
                         }
                     }
@@ -3900,9 +3900,9 @@ namespace Siemens.Welrator.Hmi.Utah.FindReplace
                                     handleManager.GetHmiObjectCollection(null,
                                         hmiObject.BaseHmiObject.Handle, "Name ASC"))
                         {
-                            foreach (IHmiObject obj2 in list)
+                            foreach (IHmiObject childObject in list)
                             {
-                                this.FindForwardReference(obj2.BaseHmiObject, listOfTagObjects);
+                                this.FindForwardReference(childObject.BaseHmiObject, listOfTagObjects);
                             }
                         }
                     }
@@ -3918,9 +3918,9 @@ namespace Siemens.Welrator.Hmi.Utah.FindReplace
                                     handleManager.GetHmiObjectCollection(null,
                                         hmiObject.BaseHmiObject.Handle, "Name ASC"))
                         {
-                            foreach (IHmiObject obj2 in list)
+                            foreach (IHmiObject childObject in list)
                             {
-                                this.FindForwardReference(obj2.BaseHmiObject, listOfTagObjects);
+                                this.FindForwardReference(childObject.BaseHmiObject, listOfTagObjects);
                             }
                         }
                     }
