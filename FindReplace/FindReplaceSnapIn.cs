@@ -5342,18 +5342,18 @@ namespace Siemens.Welrator.Hmi.Utah.FindReplace
             }
 
             int pos = newString.IndexOf(specialChar);
-            string leftPart = string.Empty;
+            string newStringWithoutFirst = string.Empty;
             if (pos > 0)
             {
-                leftPart = newString.Substring(0, pos);
+                newStringWithoutFirst = newString.Substring(0, pos);
             }
 
             if (pos < newString.Length - 1)
             {
-                leftPart += newString.Substring(pos + 1, newString.Length - pos - 1);
+                newStringWithoutFirst += newString.Substring(pos + 1, newString.Length - pos - 1);
             }
 
-            if (leftPart.IndexOf(specialChar) >= 0)
+            if (newStringWithoutFirst.IndexOf(specialChar) >= 0)
             {
                 string[] list = newString.Split(new char[] { specialChar });
                 newString = list[0];
@@ -5450,49 +5450,49 @@ namespace Siemens.Welrator.Hmi.Utah.FindReplace
                 return str;
             }
 
-            string starChar = new string(specialChar, 1);
+            string specialCharString = new string(specialChar, 1);
 
             // Leading wildcard: the captured text is whatever comes before the last occurrence of
             // the fixed tail. A search pattern that is only the wildcard appends the rest of the
             // replacement to the whole text.
-            if (searchPattern.StartsWith(starChar))
+            if (searchPattern.StartsWith(specialCharString))
             {
-                string str1 = searchPattern.Substring(1, searchPattern.Length - 1);
-                if (str1 == String.Empty)
+                string fixedPart = searchPattern.Substring(1, searchPattern.Length - 1);
+                if (fixedPart == String.Empty)
                 {
                     str = stringToReplace + replacePattern.Substring(1, replacePattern.Length - 1);
                     return str;
                 }
-                int pos = stringToReplace.ToLower().LastIndexOf(str1.ToLower());
+                int pos = stringToReplace.ToLower().LastIndexOf(fixedPart.ToLower());
                 string tmpString = string.Empty;
                 if (pos > 0)
                 {
                     tmpString = stringToReplace.Substring(0, pos);
                 }
 
-                if (replacePattern.StartsWith(starChar))
+                if (replacePattern.StartsWith(specialCharString))
                 {
                     str = tmpString + replacePattern.Substring(1, replacePattern.Length - 1);
                     return str;
                 }
-                else if (replacePattern.EndsWith(starChar))
+                else if (replacePattern.EndsWith(specialCharString))
                 {
                     str = replacePattern.Substring(0, replacePattern.Length - 1) + tmpString;
                     return str;
                 }
                 else
                 {
-                    int rp = replacePattern.IndexOf(starChar);
+                    int rp = replacePattern.IndexOf(specialCharString);
                     str = replacePattern.Substring(0, rp) + tmpString +
                         replacePattern.Substring(rp + 1, replacePattern.Length - rp - 1);
                     return str;
                 }
             }
-            else if (searchPattern.EndsWith(starChar))
+            else if (searchPattern.EndsWith(specialCharString))
             {
-                string str1 = searchPattern.Substring(0, searchPattern.Length - 1);
-                int pos = stringToReplace.ToLower().IndexOf(str1.ToLower());
-                int endPos = pos + str1.Length - 1;
+                string fixedPart = searchPattern.Substring(0, searchPattern.Length - 1);
+                int pos = stringToReplace.ToLower().IndexOf(fixedPart.ToLower());
+                int endPos = pos + fixedPart.Length - 1;
                 string tmpString = string.Empty;
 
                 if (endPos >= 0 && endPos < stringToReplace.Length - 1)
@@ -5501,12 +5501,12 @@ namespace Siemens.Welrator.Hmi.Utah.FindReplace
                         stringToReplace.Length - endPos - 1);
                 }
 
-                if (replacePattern.StartsWith(starChar))
+                if (replacePattern.StartsWith(specialCharString))
                 {
                     str = tmpString + replacePattern.Substring(1, replacePattern.Length - 1);
                     return str;
                 }
-                else if (replacePattern.EndsWith(starChar))
+                else if (replacePattern.EndsWith(specialCharString))
                 {
                     str = replacePattern.Substring(0, replacePattern.Length - 1) + tmpString;
                     return str;
@@ -5518,7 +5518,7 @@ namespace Siemens.Welrator.Hmi.Utah.FindReplace
                     {
                         str = stringToReplace.Substring(0, pos);
                     }
-                    int rp = replacePattern.IndexOf(starChar);
+                    int rp = replacePattern.IndexOf(specialCharString);
                     str = str + replacePattern.Substring(0, rp) + tmpString +
                          replacePattern.Substring(rp + 1, replacePattern.Length - rp - 1);
                     return str;
@@ -5533,19 +5533,19 @@ namespace Siemens.Welrator.Hmi.Utah.FindReplace
                 string target = stringToReplace.Substring(list[0].Length,
                     stringToReplace.Length - list[0].Length - list[1].Length);
 
-                if (replacePattern.StartsWith(starChar))
+                if (replacePattern.StartsWith(specialCharString))
                 {
                     str = target + replacePattern.Substring(1, replacePattern.Length - 1);
                     return str;
                 }
-                else if (replacePattern.EndsWith(starChar))
+                else if (replacePattern.EndsWith(specialCharString))
                 {
                     str = replacePattern.Substring(0, replacePattern.Length - 1) + target;
                     return str;
                 }
                 else
                 {
-                    int rp = replacePattern.IndexOf(starChar);
+                    int rp = replacePattern.IndexOf(specialCharString);
                     str = replacePattern.Substring(0, rp) + target +
                         replacePattern.Substring(rp + 1, replacePattern.Length - rp - 1);
                     return str;
