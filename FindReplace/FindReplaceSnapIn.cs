@@ -553,10 +553,10 @@ namespace Siemens.Welrator.Hmi.Utah.FindReplace
                         ShowObjectFindView(null,
                             SearchOption.Simple);
                         ObjectFindOption option = objectFindViewWithLabel.objectFindView.objectFindOption;
-                        Hashtable ht = ((object[])args.Arguments)[0] as Hashtable;
-                        foreach (string key in ht.Keys)
+                        Hashtable userActions = ((object[])args.Arguments)[0] as Hashtable;
+                        foreach (string key in userActions.Keys)
                         {
-                            option.ScriptUserAction(key, ht[key]);
+                            option.ScriptUserAction(key, userActions[key]);
                         }
                         option.ScriptUserAction("FindNow", null);
                         commandHandled = true;
@@ -5615,13 +5615,13 @@ namespace Siemens.Welrator.Hmi.Utah.FindReplace
             else
             {
                 int index = 0;
-                string obj = null;
+                string foundItem = null;
 
-                foreach (string o in comboBox.Items)
+                foreach (string item in comboBox.Items)
                 {
-                    if (o == text)
+                    if (item == text)
                     {
-                        obj = o;
+                        foundItem = item;
                         break;
                     }
                     index++;
@@ -5634,9 +5634,9 @@ namespace Siemens.Welrator.Hmi.Utah.FindReplace
                         comboBox.Items.RemoveAt(index);
                     }
 
-                    if (obj != null)
+                    if (foundItem != null)
                     {
-                        comboBox.Items.Insert(0, obj);
+                        comboBox.Items.Insert(0, foundItem);
                         comboBox.SelectedIndex = 0;
                     }
 
