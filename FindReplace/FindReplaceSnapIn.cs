@@ -754,22 +754,16 @@ namespace Siemens.Welrator.Hmi.Utah.FindReplace
                 return;
             }
 
-            ObjectChangedEventHandler objectChangedEventHandler = new
+            EventManager["ObjectChanged"].Targets += new
                 ObjectChangedEventHandler(OnObjectChanged);
 
-            EventManager["ObjectChanged"].Targets += objectChangedEventHandler;
+            EventManager["ObjectDeleted"].Targets += new HmiObjectEventHandler(OnObjectDeleted);
 
-            HmiObjectEventHandler objectDeletedEventHandler = new HmiObjectEventHandler(OnObjectDeleted);
-            EventManager["ObjectDeleted"].Targets += objectDeletedEventHandler;
-
-            ObjectRenamedEventHandler objectRenamedeventHandler
-                = new ObjectRenamedEventHandler(OnObjectRenamed);
             EventManager["ObjectRenamed"].Targets +=
-                objectRenamedeventHandler;
+                new ObjectRenamedEventHandler(OnObjectRenamed);
 
-            HmiObjectEventHandler objectCreatedEventHandler = new
+            EventManager["ObjectCreated"].Targets += new
                 HmiObjectEventHandler(OnObjectCreated);
-            EventManager["ObjectCreated"].Targets += objectCreatedEventHandler;
 
 
             objectEventsHooked = true;
