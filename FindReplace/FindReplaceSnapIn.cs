@@ -308,7 +308,7 @@ namespace Siemens.Welrator.Hmi.Utah.FindReplace
                     rewireItem = null;
                 }
 
-                IResourceSet resSet = ResourceManager.GetResourceSet(GetType()) as IResourceSet;
+                IResourceSet resSet = ResourceManager.GetResourceSet(GetType());
 
                 if (resSet != null)
                 {
@@ -519,7 +519,7 @@ namespace Siemens.Welrator.Hmi.Utah.FindReplace
                     {
                         if (stringFindReplaceDialog == null || stringFindReplaceDialog.IsDisposed)
                         {
-                            stringFindReplaceDialog = new StringFindReplace(this.Context, this, SnapInHost as ISnapInHost);
+                            stringFindReplaceDialog = new StringFindReplace(this.Context, this, SnapInHost);
                         }
                         stringFindReplaceDialog.ShowFindDialog();
 
@@ -531,7 +531,7 @@ namespace Siemens.Welrator.Hmi.Utah.FindReplace
                     {
                         if (stringFindReplaceDialog == null || stringFindReplaceDialog.IsDisposed)
                         {
-                            stringFindReplaceDialog = new StringFindReplace(this.Context, this, SnapInHost as ISnapInHost);
+                            stringFindReplaceDialog = new StringFindReplace(this.Context, this, SnapInHost);
                         }
 
                         stringFindReplaceDialog.ShowReplaceDialog();
@@ -553,10 +553,10 @@ namespace Siemens.Welrator.Hmi.Utah.FindReplace
                         ShowObjectFindView(null,
                             SearchOption.Simple);
                         ObjectFindOption option = objectFindViewWithLabel.objectFindView.objectFindOption;
-                        Hashtable ht = ((object[])args.Arguments)[0] as Hashtable;
-                        foreach (string key in ht.Keys)
+                        Hashtable userActions = ((object[])args.Arguments)[0] as Hashtable;
+                        foreach (string key in userActions.Keys)
                         {
-                            option.ScriptUserAction(key, ht[key]);
+                            option.ScriptUserAction(key, userActions[key]);
                         }
                         option.ScriptUserAction("FindNow", null);
                         commandHandled = true;
@@ -715,8 +715,7 @@ namespace Siemens.Welrator.Hmi.Utah.FindReplace
 
             if (eventManager == null)
             {
-                IContext parent = Context.Parent;
-                eventManager = (IEventManager)parent.GetService(typeof(IEventManager));
+                eventManager = (IEventManager)Context.Parent.GetService(typeof(IEventManager));
             }
             if (eventManager != null)
             {
@@ -755,22 +754,16 @@ namespace Siemens.Welrator.Hmi.Utah.FindReplace
                 return;
             }
 
-            ObjectChangedEventHandler objectChangedEventHandler = new
+            EventManager["ObjectChanged"].Targets += new
                 ObjectChangedEventHandler(OnObjectChanged);
 
-            EventManager["ObjectChanged"].Targets += objectChangedEventHandler;
+            EventManager["ObjectDeleted"].Targets += new HmiObjectEventHandler(OnObjectDeleted);
 
-            HmiObjectEventHandler objectDeletedEventHandler = new HmiObjectEventHandler(OnObjectDeleted);
-            EventManager["ObjectDeleted"].Targets += objectDeletedEventHandler;
-
-            ObjectRenamedEventHandler objectRenamedeventHandler
-                = new ObjectRenamedEventHandler(OnObjectRenamed);
             EventManager["ObjectRenamed"].Targets +=
-                objectRenamedeventHandler;
+                new ObjectRenamedEventHandler(OnObjectRenamed);
 
-            HmiObjectEventHandler objectCreatedEventHandler = new
+            EventManager["ObjectCreated"].Targets += new
                 HmiObjectEventHandler(OnObjectCreated);
-            EventManager["ObjectCreated"].Targets += objectCreatedEventHandler;
 
 
             objectEventsHooked = true;
@@ -1608,16 +1601,16 @@ namespace Siemens.Welrator.Hmi.Utah.FindReplace
                         // One character before the caret is used as the edge for whole-word
                         // checks.
                         int pos = currentPosition.CurrentStringPosition - 1;
-                        string rightEdgeText = string.Empty;
+                        string leftEdgeText = string.Empty;
                         if (pos > 0)
                         {
-                            rightEdgeText = currentSearchString.Substring(pos - 1, 1);
+                            leftEdgeText = currentSearchString.Substring(pos - 1, 1);
                         }
 
-                        string strAtTheEnd = string.Empty;
+                        string strFound = string.Empty;
                         int position = SearchProperty(propertyValue,
-                            ref strAtTheEnd,
-                            rightEdgeText,
+                            ref strFound,
+                            leftEdgeText,
                             pos,
                             searchString,
                             searchWholeWord, matchCase,
@@ -1627,7 +1620,7 @@ namespace Siemens.Welrator.Hmi.Utah.FindReplace
                             if (IsFormattedText(obj, searchPropertyNamesArray[j]))
                             {
                                 position = FindStringPosition(GetListOfPlainText(currentSearchString),
-                                    pos, rightEdgeText, searchString, ref strAtTheEnd,
+                                    pos, leftEdgeText, searchString, ref strFound,
                                     searchWholeWord, matchCase, wildCard, true);
                             }
                             else
@@ -1635,11 +1628,11 @@ namespace Siemens.Welrator.Hmi.Utah.FindReplace
                                 pos = Math.Max(0, pos);
                                 position = FindStringPosition(currentSearchString.Substring(pos,
                                     currentSearchString.Length - pos),
-                                    rightEdgeText, searchString, ref strAtTheEnd,
+                                    leftEdgeText, searchString, ref strFound,
                                     searchWholeWord, matchCase, wildCard, true);
                             }
                         }
-                        selectTextLen = strAtTheEnd.Length;
+                        selectTextLen = strFound.Length;
                         if (position >= 0)
                         {
                             numberOfStringFound++;
@@ -1677,7 +1670,7 @@ namespace Siemens.Welrator.Hmi.Utah.FindReplace
 
                             UpdateReplaceButton(obj, j);
 
-                            return strAtTheEnd;
+                            return strFound;
                         }
                         else
                         {
@@ -1849,7 +1842,6 @@ namespace Siemens.Welrator.Hmi.Utah.FindReplace
                     if (!String.IsNullOrEmpty(currentSearchString))
                     {
                         string strFound = string.Empty;
-                        string rightEdgeChar = currentSearchString;
                         currentPosition.CurrentStringPosition = SearchProperty(propertyValue,
                             ref strFound, searchString, searchWholeWord,
                             matchCase, wildCard);
@@ -1864,7 +1856,7 @@ namespace Siemens.Welrator.Hmi.Utah.FindReplace
                             }
                             else
                             {
-                                currentPosition.CurrentStringPosition = FindStringPosition(rightEdgeChar,
+                                currentPosition.CurrentStringPosition = FindStringPosition(currentSearchString,
                                     string.Empty, searchString, ref strFound,
                                     searchWholeWord, matchCase, wildCard, true);
                             }
@@ -2111,7 +2103,7 @@ namespace Siemens.Welrator.Hmi.Utah.FindReplace
                 TextFragment frag = (TextFragment)listOfFrag[i];
                 if (frag.GetType() == typeof(TextFragment))
                 {
-                    sb.Append((string)frag.Text);
+                    sb.Append(frag.Text);
                 }
                 else
                 {
@@ -2120,7 +2112,7 @@ namespace Siemens.Welrator.Hmi.Utah.FindReplace
                         listOfPlainText.Add(sb.ToString());
                         sb.Length = 0;
                     }
-                    listOfPlainText.Add((string)frag.GetPlainText(Context));
+                    listOfPlainText.Add(frag.GetPlainText(Context));
                 }
             }
             if (sb.Length > 0)
@@ -2278,7 +2270,7 @@ namespace Siemens.Welrator.Hmi.Utah.FindReplace
                                 bool endFound = false;
                                 bool startFound = false;
                                 string totalString = String.Empty;
-                                string ptnString = String.Empty;
+                                string leftEdgeChar = String.Empty;
                                 bool isRefAffected = false;
                                 // Locates the hit in the fragment list. eAt is the fragment where
                                 // the hit starts, startPos the fragment where it ends, and
@@ -2361,7 +2353,7 @@ namespace Siemens.Welrator.Hmi.Utah.FindReplace
                                         {
                                             string targetString = leftString;
                                             string refText = String.Empty;
-                                            refText = ptnString = String.Empty;
+                                            refText = leftEdgeChar = String.Empty;
                                             // diffpos is the distance from the start of the merged
                                             // fragment text to the previous resume point. Text
                                             // before it has already been handled and is kept as it
@@ -2369,14 +2361,14 @@ namespace Siemens.Welrator.Hmi.Utah.FindReplace
                                             int diffpos = startPos2 - iRef;
                                             if (diffpos > 0)
                                             {
-                                                ptnString = totalString.Substring(diffpos - 1, 1);
+                                                leftEdgeChar = totalString.Substring(diffpos - 1, 1);
                                                 targetString =
                                             leftString.Substring(diffpos, leftString.Length - diffpos);
                                                 refText = leftString.Substring(0, diffpos);
                                                 iRef += diffpos;
                                             }
 
-                                            int pos2 = FindStringPosition(targetString, ptnString, pattern,
+                                            int pos2 = FindStringPosition(targetString, leftEdgeChar, pattern,
                                             ref strFound, searchWholeWord, matchCase, wildCard, true);
                                             if (pos2 > 0)
                                             {
@@ -2716,7 +2708,7 @@ namespace Siemens.Welrator.Hmi.Utah.FindReplace
                             ArrayList listOfFrag = GetTextFragmentList(textToSearch);
                             ArrayList newListOfFrag = new ArrayList();
 
-                            int startPos = 0, endPos = 0, iRef = 0;
+                            int startPos = 0, startFragIndex = 0, endFragIndex = 0;
                             int kRef = 0;
                             bool endFound = false;
 
@@ -2725,7 +2717,7 @@ namespace Siemens.Welrator.Hmi.Utah.FindReplace
                             {
                                 if (position >= startPos && position < startPos + frag.Text.Length)
                                 {
-                                    endPos = kRef;
+                                    startFragIndex = kRef;
                                 }
                                 startPos += frag.Text.Length;
                                 totalString += frag.Text;
@@ -2733,7 +2725,7 @@ namespace Siemens.Welrator.Hmi.Utah.FindReplace
                                 if ((position + selectTextLen <= startPos) &&
                                     !endFound)
                                 {
-                                    iRef = kRef;
+                                    endFragIndex = kRef;
                                     endFound = true;
                                 }
                                 kRef++;
@@ -2754,17 +2746,17 @@ namespace Siemens.Welrator.Hmi.Utah.FindReplace
                             kRef = 0;
                             newPos = 0;
 
-                            for (kRef = 0; kRef < endPos; kRef++)
+                            for (kRef = 0; kRef < startFragIndex; kRef++)
                             {
                                 TextFragment textFrag = (TextFragment)listOfFrag[kRef];
                                 newListOfFrag.Add(textFrag);
                                 newPos += textFrag.Text.Length;
                             }
 
-                            for (kRef = endPos; kRef <= iRef; kRef++)
+                            for (kRef = startFragIndex; kRef <= endFragIndex; kRef++)
                             {
                                 TextFragment textFrag = (TextFragment)listOfFrag[kRef];
-                                if (kRef == endPos)
+                                if (kRef == startFragIndex)
                                 {
                                     // May have string append in the text
                                     if (textFrag.Format != Formats.None ||
@@ -2778,7 +2770,7 @@ namespace Siemens.Welrator.Hmi.Utah.FindReplace
 
                                 leftString += textFrag.Text;
 
-                                if (kRef == iRef)
+                                if (kRef == endFragIndex)
                                 {
                                     string targetString = leftString;
                                     string refText = String.Empty;
@@ -2818,7 +2810,7 @@ namespace Siemens.Welrator.Hmi.Utah.FindReplace
                                         rightString = string.Empty;
                                     }
 
-                                    if (endPos == iRef)
+                                    if (startFragIndex == endFragIndex)
                                     {
                                         refText += rightString;
                                     }
@@ -2827,7 +2819,7 @@ namespace Siemens.Welrator.Hmi.Utah.FindReplace
                                 }
                             }
 
-                            for (kRef = endPos + 1; kRef < iRef; kRef++)
+                            for (kRef = startFragIndex + 1; kRef < endFragIndex; kRef++)
                             {
                                 TextFragment textFrag = (TextFragment)listOfFrag[kRef];
                                 // May have string append in the text
@@ -2840,15 +2832,15 @@ namespace Siemens.Welrator.Hmi.Utah.FindReplace
                                 }
                             }
 
-                            if (endPos != iRef)
+                            if (startFragIndex != endFragIndex)
                             {
-                                TextFragment textFrag = (TextFragment)listOfFrag[iRef];
+                                TextFragment textFrag = (TextFragment)listOfFrag[endFragIndex];
                                 TextFragment newTextFrag =
                                     new TextFragment(textFrag.Format, textFrag.FormatTags, rightString);
                                 newListOfFrag.Add(newTextFrag);
                             }
 
-                            for (kRef = iRef + 1; kRef < listOfFrag.Count; kRef++)
+                            for (kRef = endFragIndex + 1; kRef < listOfFrag.Count; kRef++)
                             {
                                 TextFragment textFrag = (TextFragment)listOfFrag[kRef];
                                 newListOfFrag.Add(textFrag);
@@ -3286,8 +3278,8 @@ namespace Siemens.Welrator.Hmi.Utah.FindReplace
                 {
                     globalFocusService =
                         Context.GetService(typeof(IGlobalFocusService)) as IGlobalFocusService;
-                    IHmiObject obj = globalFocusService.PrimarySelection as IHmiObject;
-                    ICollection col = globalFocusService.GetSelectedComponents();
+                    IHmiObject primarySelection = globalFocusService.PrimarySelection as IHmiObject;
+                    ICollection selectedComponents = globalFocusService.GetSelectedComponents();
 
                     ArrayList objectList = new ArrayList();
                     StringBuilder selectedObjectSb = new StringBuilder();
@@ -3297,9 +3289,9 @@ namespace Siemens.Welrator.Hmi.Utah.FindReplace
                         progressService.Update(internalNameProgressBar, 2, strFindChildrenObj);
                     }
 
-                    if (col != null && col.Count > 0)
+                    if (selectedComponents != null && selectedComponents.Count > 0)
                     {
-                        IEnumerator iEnum = col.GetEnumerator();
+                        IEnumerator iEnum = selectedComponents.GetEnumerator();
                         if (iEnum != null)
                         {
                             iEnum.Reset();
@@ -3312,7 +3304,7 @@ namespace Siemens.Welrator.Hmi.Utah.FindReplace
                     }
                     else
                     {
-                        HandleOneObject(obj, objectList, selectedObjectSb);
+                        HandleOneObject(primarySelection, objectList, selectedObjectSb);
                     }
 
                     string rewireInfoText = string.Empty;
@@ -3407,8 +3399,8 @@ namespace Siemens.Welrator.Hmi.Utah.FindReplace
                             {
                                 if (handleManager != null)
                                 {
-                                    IHmiObject obj2 = handleManager.GetHmiObject(hmiGuid);
-                                    objectList.Add(obj2.BaseHmiObject);
+                                    IHmiObject screenItem = handleManager.GetHmiObject(hmiGuid);
+                                    objectList.Add(screenItem.BaseHmiObject);
                                 }
                             }
                         }
@@ -3470,7 +3462,7 @@ namespace Siemens.Welrator.Hmi.Utah.FindReplace
         {
 
             rewireWizard = new WizardDialog();
-            wizardDialog = (IWizardDialog)rewireWizard;
+            wizardDialog = rewireWizard;
             wizardDialog.ForceMinSize = (DEFAULT_SIZE);
             ICustomizationService custSrv =
                 Context.GetService(typeof(ICustomizationService)) as ICustomizationService;
@@ -3505,8 +3497,7 @@ namespace Siemens.Welrator.Hmi.Utah.FindReplace
                     "SplitPosition");
                 if (settingValue != null)
                 {
-                    int splitPosition = (int)settingValue;
-                    rewireViewWithLabel.rewireView.SplitPosition = splitPosition;
+                    rewireViewWithLabel.rewireView.SplitPosition = (int)settingValue;
                 }
 
                 wizardDialog.Add(new System.Windows.Forms.Control[] { rewireViewWithLabel, previewGridView });
@@ -3755,11 +3746,11 @@ namespace Siemens.Welrator.Hmi.Utah.FindReplace
                     {
                         foreach (Guid hmiGuid in screenItems)
                         {
-                            IHmiObject obj2 = handleManager.GetHmiObject(hmiGuid);
+                            IHmiObject screenItem = handleManager.GetHmiObject(hmiGuid);
 
-                            if (obj2 != null)
+                            if (screenItem != null)
                             {
-                                this.FindForwardReference(obj2.BaseHmiObject, listOfTagObjects);
+                                this.FindForwardReference(screenItem.BaseHmiObject, listOfTagObjects);
                             }
                         }
                     }
@@ -3779,8 +3770,8 @@ namespace Siemens.Welrator.Hmi.Utah.FindReplace
                     {
                         for (int i = 0; i < refObjList.Count; i++)
                         {
-                            IHmiObject obj1 = refObjList[i] as IHmiObject;
-                            this.FindForwardReference(obj1, listOfTagObjects);
+                            IHmiObject dynamicObject = refObjList[i] as IHmiObject;
+                            this.FindForwardReference(dynamicObject, listOfTagObjects);
                         }
                     }
                 }
@@ -3791,11 +3782,11 @@ namespace Siemens.Welrator.Hmi.Utah.FindReplace
                 {
                     string[] propertyNames = new string[propTable.Names.Count];
                     propTable.Names.CopyTo(propertyNames, 0);
-                    object type = propTable["Recipe"];
+                    object recipe = propTable["Recipe"];
                     //for finding the recipe/recipeentry reference
-                    if (type != null)
+                    if (recipe != null)
                     {
-                        FindRecipeReference(type, listOfTagObjects);
+                        FindRecipeReference(recipe, listOfTagObjects);
                     }
 
                     foreach (string propertyName in propertyNames)
@@ -3817,12 +3808,12 @@ namespace Siemens.Welrator.Hmi.Utah.FindReplace
 
                     // Properties also present in the extended table were already visited above, so
                     // they are skipped here to avoid counting twice.
-                    object type = propertyTable["Recipe"];
+                    object recipe = propertyTable["Recipe"];
                     //make sure no multiple counting
-                    if (type != null && !propTable.Contains("Recipe"))
+                    if (recipe != null && !propTable.Contains("Recipe"))
                     {
                         //for finding the recipe/recipeentry reference
-                        FindRecipeReference(type, listOfTagObjects);
+                        FindRecipeReference(recipe, listOfTagObjects);
                     }
 
                     foreach (string propertyName in propertyNames)
@@ -3849,9 +3840,9 @@ namespace Siemens.Welrator.Hmi.Utah.FindReplace
                                     handleManager.GetHmiObjectCollection(null,
                                         hmiObject.BaseHmiObject.Handle, "Name ASC"))
                         {
-                            foreach (IHmiObject obj2 in list)
+                            foreach (IHmiObject childObject in list)
                             {
-                                this.FindForwardReference(obj2.BaseHmiObject, listOfTagObjects);
+                                this.FindForwardReference(childObject.BaseHmiObject, listOfTagObjects);
                             }
                         }
                     }
@@ -3868,9 +3859,9 @@ namespace Siemens.Welrator.Hmi.Utah.FindReplace
                                     handleManager.GetHmiObjectCollection(null,
                                         hmiObject.BaseHmiObject.Handle, "Name ASC"))
                         {
-                            foreach (IHmiObject obj2 in list)
+                            foreach (IHmiObject childObject in list)
                             {
-                                this.FindForwardReference(obj2.BaseHmiObject, listOfTagObjects);
+                                this.FindForwardReference(childObject.BaseHmiObject, listOfTagObjects);
                             }
                         }
                     }
@@ -3883,9 +3874,9 @@ namespace Siemens.Welrator.Hmi.Utah.FindReplace
                                     handleManager.GetHmiObjectCollection(null,
                                         hmiObject.BaseHmiObject.Handle, "Name ASC"))
                         {
-                            foreach (IHmiObject obj2 in list)
+                            foreach (IHmiObject childObject in list)
                             {
-                                this.FindForwardReference(obj2.BaseHmiObject, listOfTagObjects);
+                                this.FindForwardReference(childObject.BaseHmiObject, listOfTagObjects);
                             }
                         }
                     }
@@ -3903,9 +3894,9 @@ namespace Siemens.Welrator.Hmi.Utah.FindReplace
                                     handleManager.GetHmiObjectCollection(null,
                                         hmiObject.BaseHmiObject.Handle, "Name ASC"))
                         {
-                            foreach (IHmiObject obj2 in list)
+                            foreach (IHmiObject childObject in list)
                             {
-                                this.FindForwardReference(obj2.BaseHmiObject, listOfTagObjects);
+                                this.FindForwardReference(childObject.BaseHmiObject, listOfTagObjects);
                             }
                         }
                     }
@@ -3921,9 +3912,9 @@ namespace Siemens.Welrator.Hmi.Utah.FindReplace
                                     handleManager.GetHmiObjectCollection(null,
                                         hmiObject.BaseHmiObject.Handle, "Name ASC"))
                         {
-                            foreach (IHmiObject obj2 in list)
+                            foreach (IHmiObject childObject in list)
                             {
-                                this.FindForwardReference(obj2.BaseHmiObject, listOfTagObjects);
+                                this.FindForwardReference(childObject.BaseHmiObject, listOfTagObjects);
                             }
                         }
                     }
@@ -4056,7 +4047,7 @@ namespace Siemens.Welrator.Hmi.Utah.FindReplace
                 HmiObjectHandle handle = (HmiObjectHandle)obj;
                 if (handle.HmiType == TypeResolver.Tag)
                 {
-                    IHmiObject foundObj = handle.GetHmiBaseObject(this.Context) as IHmiObject;
+                    IHmiObject foundObj = handle.GetHmiBaseObject(this.Context);
 
                     if (foundObj != null && foundObj.BackReferences.Count > 0 &&
                             !listOfTagObjects.Contains(foundObj))
@@ -4074,7 +4065,7 @@ namespace Siemens.Welrator.Hmi.Utah.FindReplace
 
                     if (handle.HmiType == TypeResolver.Tag)
                     {
-                        IHmiObject foundObj = handle.GetHmiBaseObject(this.Context) as IHmiObject;
+                        IHmiObject foundObj = handle.GetHmiBaseObject(this.Context);
 
                         if (foundObj != null && foundObj.BackReferences.Count > 0 &&
                                 !listOfTagObjects.Contains(foundObj))
@@ -4926,13 +4917,13 @@ namespace Siemens.Welrator.Hmi.Utah.FindReplace
                         {
                             string target = stringToSearch.Substring(position,
                                     stringToSearch.Length - position);
-                            string rightEdgeChar2 = string.Empty;
+                            string leftEdgeChar2 = string.Empty;
 
                             if (position - 1 >= 0)
                             {
-                                rightEdgeChar2 = stringToSearch.Substring(position - 1, 1);
+                                leftEdgeChar2 = stringToSearch.Substring(position - 1, 1);
                             }
-                            int pos = FindStringPosition(target, rightEdgeChar2, pattern, ref strFound,
+                            int pos = FindStringPosition(target, leftEdgeChar2, pattern, ref strFound,
                                     searchWholeWord, matchCase, wildCard, searchDown);
                             if (pos >= 0)
                             {
@@ -5093,7 +5084,7 @@ namespace Siemens.Welrator.Hmi.Utah.FindReplace
             {
                 // Searching up finds chkIndex, the piece that contains startPos, and startLength,
                 // the combined length of all earlier pieces.
-                string edgeChar = string.Empty;
+                string piece = string.Empty;
                 int chkIndex = 0;
                 foreach (string s in stringList)
                 {
@@ -5108,20 +5099,20 @@ namespace Siemens.Welrator.Hmi.Utah.FindReplace
                 int startLength = 0;
                 for (int i = 0; i < chkIndex; i++)
                 {
-                    edgeChar = stringList[i] as string;
-                    if (edgeChar != null)
+                    piece = stringList[i] as string;
+                    if (piece != null)
                     {
-                        startLength += edgeChar.Length;
+                        startLength += piece.Length;
                     }
                 }
 
-                edgeChar = stringList[chkIndex] as string;
+                piece = stringList[chkIndex] as string;
 
                 if (startPos - startLength > 0)
                 {
                     // Only the part of that piece before startPos is searched, so a hit ending at
                     // or after the caret is not returned again.
-                    string target = edgeChar?.Substring(0, startPos - startLength) ?? string.Empty;
+                    string target = piece?.Substring(0, startPos - startLength) ?? string.Empty;
 
                     int pos = FindStringPosition(target, leftEdgeChar,
                             rightEdgeChar, pattern, ref strFound,
@@ -5136,9 +5127,9 @@ namespace Siemens.Welrator.Hmi.Utah.FindReplace
                     // rebased by the lengths of the pieces before piece i.
                     for (int i = chkIndex - 1; i >= 0; i--)
                     {
-                        edgeChar = stringList[i] as string;
+                        piece = stringList[i] as string;
 
-                        pos = FindStringPosition(edgeChar ?? string.Empty, leftEdgeChar,
+                        pos = FindStringPosition(piece ?? string.Empty, leftEdgeChar,
                                 rightEdgeChar, pattern, ref strFound,
                                 searchWholeWord, matchCase, wildCard, false);
 
@@ -5345,18 +5336,18 @@ namespace Siemens.Welrator.Hmi.Utah.FindReplace
             }
 
             int pos = newString.IndexOf(specialChar);
-            string leftPart = string.Empty;
+            string newStringWithoutFirst = string.Empty;
             if (pos > 0)
             {
-                leftPart = newString.Substring(0, pos);
+                newStringWithoutFirst = newString.Substring(0, pos);
             }
 
             if (pos < newString.Length - 1)
             {
-                leftPart += newString.Substring(pos + 1, newString.Length - pos - 1);
+                newStringWithoutFirst += newString.Substring(pos + 1, newString.Length - pos - 1);
             }
 
-            if (leftPart.IndexOf(specialChar) >= 0)
+            if (newStringWithoutFirst.IndexOf(specialChar) >= 0)
             {
                 string[] list = newString.Split(new char[] { specialChar });
                 newString = list[0];
@@ -5453,49 +5444,49 @@ namespace Siemens.Welrator.Hmi.Utah.FindReplace
                 return str;
             }
 
-            string starChar = new string(specialChar, 1);
+            string specialCharString = new string(specialChar, 1);
 
             // Leading wildcard: the captured text is whatever comes before the last occurrence of
             // the fixed tail. A search pattern that is only the wildcard appends the rest of the
             // replacement to the whole text.
-            if (searchPattern.StartsWith(starChar))
+            if (searchPattern.StartsWith(specialCharString))
             {
-                string str1 = searchPattern.Substring(1, searchPattern.Length - 1);
-                if (str1 == String.Empty)
+                string fixedPart = searchPattern.Substring(1, searchPattern.Length - 1);
+                if (fixedPart == String.Empty)
                 {
                     str = stringToReplace + replacePattern.Substring(1, replacePattern.Length - 1);
                     return str;
                 }
-                int pos = stringToReplace.ToLower().LastIndexOf(str1.ToLower());
+                int pos = stringToReplace.ToLower().LastIndexOf(fixedPart.ToLower());
                 string tmpString = string.Empty;
                 if (pos > 0)
                 {
                     tmpString = stringToReplace.Substring(0, pos);
                 }
 
-                if (replacePattern.StartsWith(starChar))
+                if (replacePattern.StartsWith(specialCharString))
                 {
                     str = tmpString + replacePattern.Substring(1, replacePattern.Length - 1);
                     return str;
                 }
-                else if (replacePattern.EndsWith(starChar))
+                else if (replacePattern.EndsWith(specialCharString))
                 {
                     str = replacePattern.Substring(0, replacePattern.Length - 1) + tmpString;
                     return str;
                 }
                 else
                 {
-                    int rp = replacePattern.IndexOf(starChar);
+                    int rp = replacePattern.IndexOf(specialCharString);
                     str = replacePattern.Substring(0, rp) + tmpString +
                         replacePattern.Substring(rp + 1, replacePattern.Length - rp - 1);
                     return str;
                 }
             }
-            else if (searchPattern.EndsWith(starChar))
+            else if (searchPattern.EndsWith(specialCharString))
             {
-                string str1 = searchPattern.Substring(0, searchPattern.Length - 1);
-                int pos = stringToReplace.ToLower().IndexOf(str1.ToLower());
-                int endPos = pos + str1.Length - 1;
+                string fixedPart = searchPattern.Substring(0, searchPattern.Length - 1);
+                int pos = stringToReplace.ToLower().IndexOf(fixedPart.ToLower());
+                int endPos = pos + fixedPart.Length - 1;
                 string tmpString = string.Empty;
 
                 if (endPos >= 0 && endPos < stringToReplace.Length - 1)
@@ -5504,12 +5495,12 @@ namespace Siemens.Welrator.Hmi.Utah.FindReplace
                         stringToReplace.Length - endPos - 1);
                 }
 
-                if (replacePattern.StartsWith(starChar))
+                if (replacePattern.StartsWith(specialCharString))
                 {
                     str = tmpString + replacePattern.Substring(1, replacePattern.Length - 1);
                     return str;
                 }
-                else if (replacePattern.EndsWith(starChar))
+                else if (replacePattern.EndsWith(specialCharString))
                 {
                     str = replacePattern.Substring(0, replacePattern.Length - 1) + tmpString;
                     return str;
@@ -5521,7 +5512,7 @@ namespace Siemens.Welrator.Hmi.Utah.FindReplace
                     {
                         str = stringToReplace.Substring(0, pos);
                     }
-                    int rp = replacePattern.IndexOf(starChar);
+                    int rp = replacePattern.IndexOf(specialCharString);
                     str = str + replacePattern.Substring(0, rp) + tmpString +
                          replacePattern.Substring(rp + 1, replacePattern.Length - rp - 1);
                     return str;
@@ -5536,19 +5527,19 @@ namespace Siemens.Welrator.Hmi.Utah.FindReplace
                 string target = stringToReplace.Substring(list[0].Length,
                     stringToReplace.Length - list[0].Length - list[1].Length);
 
-                if (replacePattern.StartsWith(starChar))
+                if (replacePattern.StartsWith(specialCharString))
                 {
                     str = target + replacePattern.Substring(1, replacePattern.Length - 1);
                     return str;
                 }
-                else if (replacePattern.EndsWith(starChar))
+                else if (replacePattern.EndsWith(specialCharString))
                 {
                     str = replacePattern.Substring(0, replacePattern.Length - 1) + target;
                     return str;
                 }
                 else
                 {
-                    int rp = replacePattern.IndexOf(starChar);
+                    int rp = replacePattern.IndexOf(specialCharString);
                     str = replacePattern.Substring(0, rp) + target +
                         replacePattern.Substring(rp + 1, replacePattern.Length - rp - 1);
                     return str;
@@ -5618,13 +5609,13 @@ namespace Siemens.Welrator.Hmi.Utah.FindReplace
             else
             {
                 int index = 0;
-                string obj = null;
+                string foundItem = null;
 
-                foreach (string o in comboBox.Items)
+                foreach (string item in comboBox.Items)
                 {
-                    if (o == text)
+                    if (item == text)
                     {
-                        obj = o;
+                        foundItem = item;
                         break;
                     }
                     index++;
@@ -5637,9 +5628,9 @@ namespace Siemens.Welrator.Hmi.Utah.FindReplace
                         comboBox.Items.RemoveAt(index);
                     }
 
-                    if (obj != null)
+                    if (foundItem != null)
                     {
-                        comboBox.Items.Insert(0, obj);
+                        comboBox.Items.Insert(0, foundItem);
                         comboBox.SelectedIndex = 0;
                     }
 
