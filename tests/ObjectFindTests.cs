@@ -16,14 +16,14 @@ using Xunit;
 namespace Tests
 {
     /// <summary>
-    /// Find in project (O1-O5): the find frame opened by the snap-in as the start attaches it.
+    /// Find in project: the find frame opened by the snap-in as the start attaches it.
     /// </summary>
     public class ObjectFindTests
     {
         private const string ContextMenuId = ".CFF1A6FB-4A03-4118-A414-328A55C0A69E";
 
         [Fact]
-        public void O1_WildcardPatternListsMatchingObjectsWithUsagesAndCount()
+        public void WildcardPatternListsMatchingObjectsWithUsagesAndCount()
         {
             using (Workbench workbench = Shown(TestProject.OpenWithSnapIns()))
             {
@@ -42,7 +42,7 @@ namespace Tests
         }
 
         [Fact]
-        public void O1_FindNowGivesTheOptionsBackOnTheUIThread()
+        public void FindNowGivesTheOptionsBackOnTheUIThread()
         {
             // Controls touched from the search thread throw, as they do under a debugger.
             Control.CheckForIllegalCrossThreadCalls = true;
@@ -62,7 +62,7 @@ namespace Tests
         }
 
         [Fact]
-        public void O2_TypeDateAndReferenceOptionsAdmitTheRightObjects()
+        public void TypeDateAndReferenceOptionsAdmitTheRightObjects()
         {
             using (Workbench workbench = Shown(TestProject.OpenWithSnapIns()))
             {
@@ -117,7 +117,7 @@ namespace Tests
         }
 
         [Fact]
-        public void O3_ObjectFindStartRunsTheSearchWithTheHashtableOptions()
+        public void ObjectFindStartRunsTheSearchWithTheHashtableOptions()
         {
             using (Workbench workbench = Shown(TestProject.OpenWithSnapIns()))
             {
@@ -140,7 +140,7 @@ namespace Tests
         }
 
         [Fact]
-        public void O4_ContextMenuDeletesTheSelectedFoundObject()
+        public void ContextMenuDeletesTheSelectedFoundObject()
         {
             using (Workbench workbench = Shown(TestProject.OpenWithSnapIns()))
             {
@@ -157,7 +157,7 @@ namespace Tests
         }
 
         [Fact]
-        public void O5_RenameAndDeleteUpdateTheList()
+        public void RenameAndDeleteUpdateTheList()
         {
             using (Workbench workbench = Shown(TestProject.OpenWithSnapIns()))
             {
