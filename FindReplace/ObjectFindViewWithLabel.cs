@@ -90,7 +90,7 @@ namespace Siemens.Welrator.Hmi.Utah.FindReplace
 
             // The find view always starts in simple mode regardless of the searchOption passed in,
             // and shares the transaction host whether or not undo could be set up.
-            objectFindView = new ObjectFindView(context, (ISnapIn)snapIn, SearchOption.Simple, transactionHost);
+            objectFindView = new ObjectFindView(context, snapIn, SearchOption.Simple, transactionHost);
             this.Controls.Add(objectFindView);
             // The back reference lets the find view reach this composite, for example to write to
             // the info label.
