@@ -467,22 +467,22 @@ namespace Siemens.Welrator.Hmi.Utah.FindReplace
                     ArrayList tagCandidates = new ArrayList(foundObjectList.Count);
                     // Matches are collected first and removed afterwards, because removing from an
                     // ArrayList while enumerating it throws InvalidOperationException.
-                    foreach (HmiObject ho in foundObjectList)
+                    foreach (HmiObject hmiObject in foundObjectList)
                     {
-                        if (ho.HmiType == TypeResolver.Tag)
+                        if (hmiObject.HmiType == TypeResolver.Tag)
                         {
                             PropertyResults result;
-                            object property = ho.GetProperty("DataLog", out result);
+                            object property = hmiObject.GetProperty("DataLog", out result);
                             if (property is HmiObjectHandle && (HmiObjectHandle)property != HmiObjectHandle.Empty)
                             {
-                                tagCandidates.Add(ho);
+                                tagCandidates.Add(hmiObject);
                             }
                         }
                     }
 
-                    foreach (HmiObject ho in tagCandidates)
+                    foreach (HmiObject hmiObject in tagCandidates)
                     {
-                        foundObjectList.Remove(ho);
+                        foundObjectList.Remove(hmiObject);
                     }
                 }
             }
@@ -905,23 +905,23 @@ namespace Siemens.Welrator.Hmi.Utah.FindReplace
 
         void SearchEntryInCertainFolder(String hmiTypeName, IHmiObject parentHmiObject, String filterString, SearchingOptions searchOption, ArrayList objectList)
         {
-            ArrayList recipeList = new ArrayList(); //store recipe or structure
+            ArrayList containerList = new ArrayList(); //store recipes, structures, screens or screen items
             // The containers are found with a fixed filter and default options, so the user's
             // criteria apply only to the entries themselves.
-            SearchingOptions tempSearchingOptions = new SearchingOptions();
+            SearchingOptions containerSearchingOptions = new SearchingOptions();
 
-            //store into recipeList
+            //store into containerList
             if (hmiTypeName == TypeResolver.RecipeEntry.FullName)
             {
-                SearchOneTypeUnderParent(TypeResolver.Recipe.FullName, parentHmiObject, "Deleted=0 AND Internal=0", tempSearchingOptions, recipeList);
+                SearchOneTypeUnderParent(TypeResolver.Recipe.FullName, parentHmiObject, "Deleted=0 AND Internal=0", containerSearchingOptions, containerList);
             }
             else if (hmiTypeName == TypeResolver.StructureEntry.FullName)
             {
-                SearchOneTypeUnderParent(TypeResolver.Structure.FullName, parentHmiObject, "Deleted=0 AND Internal=0", tempSearchingOptions, recipeList);
+                SearchOneTypeUnderParent(TypeResolver.Structure.FullName, parentHmiObject, "Deleted=0 AND Internal=0", containerSearchingOptions, containerList);
             }
             else if (hmiTypeName == TypeResolver.ScreenItem.FullName)
             {
-                SearchOneTypeUnderParent(TypeResolver.Screen.FullName, parentHmiObject, "Deleted=0 AND Internal=0", tempSearchingOptions, recipeList);
+                SearchOneTypeUnderParent(TypeResolver.Screen.FullName, parentHmiObject, "Deleted=0 AND Internal=0", containerSearchingOptions, containerList);
             }
             else if (hmiTypeName == TypeResolver.Curve.FullName
                 || hmiTypeName == TypeResolver.XYCurve.FullName
@@ -931,17 +931,17 @@ namespace Siemens.Welrator.Hmi.Utah.FindReplace
                 // Curves, axes and table columns sit two levels down: screen, then screen item,
                 // then the entry.
                 ArrayList screenList = new ArrayList();
-                SearchOneTypeUnderParent(TypeResolver.Screen.FullName, parentHmiObject, "Deleted=0 AND Internal=0", tempSearchingOptions, screenList);
+                SearchOneTypeUnderParent(TypeResolver.Screen.FullName, parentHmiObject, "Deleted=0 AND Internal=0", containerSearchingOptions, screenList);
 
                 foreach (IHmiObject screen in screenList)
                 {
-                    SearchOneTypeUnderParent(TypeResolver.ScreenItem.FullName, screen, "Deleted=0 AND Internal=0", tempSearchingOptions, recipeList);
+                    SearchOneTypeUnderParent(TypeResolver.ScreenItem.FullName, screen, "Deleted=0 AND Internal=0", containerSearchingOptions, containerList);
                 }
             }
 
-            // recipeList holds the containers, whatever their type; each is searched for the
+            // containerList holds the containers, whatever their type; each is searched for the
             // requested type.
-            foreach (IHmiObject hmiObject in recipeList)
+            foreach (IHmiObject hmiObject in containerList)
             {
                 SearchOneTypeUnderParent(hmiTypeName, hmiObject, filterString, searchOption, objectList);
             }
@@ -1042,24 +1042,24 @@ namespace Siemens.Welrator.Hmi.Utah.FindReplace
             if (hmiObject == null)
                 return false;
 
-            IHmiObject tempObject = hmiObject;
+            IHmiObject currentObject = hmiObject;
 
-            while (tempObject != null)
+            while (currentObject != null)
             {
-                if (tempObject.Id == folder.Id)
+                if (currentObject.Id == folder.Id)
                     return true;
 
-                HmiObjectHandle parent = tempObject.Parent;
+                HmiObjectHandle parent = currentObject.Parent;
 
                 // Parent lookups are cached in hashHandleToHmiObject. The cache is shared with
                 // SatisfyRestrictionOption and IsUsedByCertainType and cleared at the start and
                 // end of each search.
                 if (hashHandleToHmiObject.ContainsKey(parent))
-                    tempObject = hashHandleToHmiObject[parent] as IHmiObject;
+                    currentObject = hashHandleToHmiObject[parent] as IHmiObject;
                 else
                 {
-                    tempObject = parent.GetHmiObject(context);
-                    hashHandleToHmiObject.Add(parent, tempObject);
+                    currentObject = parent.GetHmiObject(context);
+                    hashHandleToHmiObject.Add(parent, currentObject);
                 }
             }
 
