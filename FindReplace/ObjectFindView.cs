@@ -299,7 +299,6 @@ namespace Siemens.Welrator.Hmi.Utah.FindReplace
             // A simple search covers only existing, non-internal objects of all listed types,
             // filtered by name.
             String filterString = "Deleted=0 AND Internal=0";
-            filterString = new StringBuilder(filterString).ToString();
             // One step per listed type plus two; with 10 types this gives 12.
             int maxNumberOfSteps = objectFindOption.NameToTypeNameHash.Values.Count + 2;
 
