@@ -431,24 +431,24 @@ namespace Siemens.Welrator.Hmi.Utah.FindReplace
 				// Texts, locations and sizes are reloaded from the resources of the current
 				// culture, for each control that has them.
 				string name = item.Name + ".Text";
-				string testString = resources.GetString(name);
-				if (testString != null)
+				string resourceText = resources.GetString(name);
+				if (resourceText != null)
 				{
-					item.Text = testString;
+					item.Text = resourceText;
 				}
 				name = item.Name + ".Location";
-				object testObject = resources.GetObject(name);
-				if (testObject != null)
+				object resourceValue = resources.GetObject(name);
+				if (resourceValue != null)
 				{
-					Point testPoint = (Point)testObject;
+					Point testPoint = (Point)resourceValue;
 					item.Location = testPoint;
 				}
 
 				name = item.Name + ".Size";
-				testObject = resources.GetObject(name);
-				if (testObject != null)
+				resourceValue = resources.GetObject(name);
+				if (resourceValue != null)
 				{
-					Size testSize = (Size)testObject;
+					Size testSize = (Size)resourceValue;
 					item.Size = testSize;
 				}
                 item.Font = FontMetrics.DefaultFont;
@@ -714,13 +714,13 @@ namespace Siemens.Welrator.Hmi.Utah.FindReplace
 									if (nameToTypeNameHash.ContainsKey(name))
 									{
 										int i = 0;
-										string tempname = name;
-										while (nameToTypeNameHash.ContainsKey(tempname))
+										string uniqueName = name;
+										while (nameToTypeNameHash.ContainsKey(uniqueName))
 										{
-											tempname = name + "(" + i.ToString() + ")";
+											uniqueName = name + "(" + i.ToString() + ")";
 											i++;
 										}
-										nameToTypeNameHash.Add(tempname, type);
+										nameToTypeNameHash.Add(uniqueName, type);
 									}
 									else
 									{
@@ -746,13 +746,13 @@ namespace Siemens.Welrator.Hmi.Utah.FindReplace
 									if (nameToTypeNameHash.ContainsKey(name))
 									{
 										int i = 0;
-										string tempname = name;
-										while (nameToTypeNameHash.ContainsKey(tempname))
+										string uniqueName = name;
+										while (nameToTypeNameHash.ContainsKey(uniqueName))
 										{
-											tempname = name + "(" + i.ToString() + ")";
+											uniqueName = name + "(" + i.ToString() + ")";
 											i++;
 										}
-										nameToTypeNameHash.Add(tempname, type);
+										nameToTypeNameHash.Add(uniqueName, type);
 									}
 									else
 									{
@@ -808,13 +808,13 @@ namespace Siemens.Welrator.Hmi.Utah.FindReplace
 							if (nameToTypeNameHash.ContainsKey(name))
 							{
 								int i = 0;
-								string tempname = name;
-								while (nameToTypeNameHash.ContainsKey(tempname))
+								string uniqueName = name;
+								while (nameToTypeNameHash.ContainsKey(uniqueName))
 								{
-									tempname = name + "(" + i.ToString() + ")";
+									uniqueName = name + "(" + i.ToString() + ")";
 									i++;
 								}
-								nameToTypeNameHash.Add(tempname, type);
+								nameToTypeNameHash.Add(uniqueName, type);
 							}
 							else
 							{
@@ -1176,10 +1176,10 @@ namespace Siemens.Welrator.Hmi.Utah.FindReplace
 
 			if (this.objectFindView.inSnapIn != null)
 			{
-				FindReplaceSnapIn tempSnapIn = (FindReplaceSnapIn)this.objectFindView.inSnapIn;
-				if(tempSnapIn!=null)
+				FindReplaceSnapIn findReplaceSnapIn = (FindReplaceSnapIn)this.objectFindView.inSnapIn;
+				if(findReplaceSnapIn!=null)
                 {
-                    tempSnapIn.DoFindObjectsHookEvents();
+                    findReplaceSnapIn.DoFindObjectsHookEvents();
                 }
 			}
                 // A new token source is made for each search, so a cancel cannot reach a later
@@ -1533,8 +1533,8 @@ namespace Siemens.Welrator.Hmi.Utah.FindReplace
 					// filled the found list.
 					BeginInvoke(new Action(() => { InitPageNumber(); }));
 
-					MultiLanguageString se = new MultiLanguageString("ObjectsFound", typeof(ObjectFindOption), this.objectFindView.foundObjectList.Count.ToString());
-					this.objectFindView.objectFindViewWithLabel.labelInfo.Text = se.ToString();
+					MultiLanguageString objectsFoundText = new MultiLanguageString("ObjectsFound", typeof(ObjectFindOption), this.objectFindView.foundObjectList.Count.ToString());
+					this.objectFindView.objectFindViewWithLabel.labelInfo.Text = objectsFoundText.ToString();
 					this.objectFindView.objectFindViewWithLabel.labelInfo.Refresh();
 
 				}
@@ -1612,13 +1612,13 @@ namespace Siemens.Welrator.Hmi.Utah.FindReplace
 			try
 			{
 				this.duringCultureChanged = true;
-				string hmiTypeUI="";
+				string selectedTypeName="";
 				
                 // The selection is kept as a full type name, because display names change with the
                 // culture.
                 if (comboBoxHmiType.SelectedIndex != 0)
                 {
-					hmiTypeUI = (string)(nameToTypeNameHash[comboBoxHmiType.SelectedItem]);
+					selectedTypeName = (string)(nameToTypeNameHash[comboBoxHmiType.SelectedItem]);
 				}
 
                 InitComboBoxRecordsPerPage(recordsPerPage.SelectedIndex);
@@ -1628,11 +1628,11 @@ namespace Siemens.Welrator.Hmi.Utah.FindReplace
 				// InitStrings clears and refills the combos, so the saved type and folder are
 				// restored afterwards.
 				InitStrings();
-				if(hmiTypeUI.Length>0)
+				if(selectedTypeName.Length>0)
 				{
 					foreach(string item in comboBoxHmiType.Items)
 					{
-						if(((string)(nameToTypeNameHash[item]))==hmiTypeUI)
+						if(((string)(nameToTypeNameHash[item]))==selectedTypeName)
 						{
 							comboBoxHmiType.SelectedItem = item;
 							break;
