@@ -440,16 +440,14 @@ namespace Siemens.Welrator.Hmi.Utah.FindReplace
 				object resourceValue = resources.GetObject(name);
 				if (resourceValue != null)
 				{
-					Point testPoint = (Point)resourceValue;
-					item.Location = testPoint;
+					item.Location = (Point)resourceValue;
 				}
 
 				name = item.Name + ".Size";
 				resourceValue = resources.GetObject(name);
 				if (resourceValue != null)
 				{
-					Size testSize = (Size)resourceValue;
-					item.Size = testSize;
+					item.Size = (Size)resourceValue;
 				}
                 item.Font = FontMetrics.DefaultFont;
             }
