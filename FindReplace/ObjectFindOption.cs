@@ -49,7 +49,7 @@ namespace Siemens.Welrator.Hmi.Utah.FindReplace
 
 		bool duringCultureChanged = false;
 		bool Inited = false;
-		bool InitHelp = false;
+		bool helpRegistered = false;
 
 		int YDistanceBetweenControls = 24;
 
@@ -287,7 +287,7 @@ namespace Siemens.Welrator.Hmi.Utah.FindReplace
 			this.Init(SearchOption.Simple);
 		}
 
-		private void InitDattTimePickerFormatInfo()
+		private void InitDateTimePickerFormatInfo()
 		{
 			//format display for DateTimePicker, it only takes care of date
 			string formatDate = System.Threading.Thread.CurrentThread.CurrentUICulture.DateTimeFormat.ShortDatePattern;
@@ -321,7 +321,7 @@ namespace Siemens.Welrator.Hmi.Utah.FindReplace
 			this.dateTimePickerToDate.DateTime = DateTime.Today;
 			this.dateTimePickerFromDate.MaxValue = this.dateTimePickerToDate.MaxValue = DateTime.Today;
 
-			InitDattTimePickerFormatInfo();
+			InitDateTimePickerFormatInfo();
 
 			//records per page options
 			InitComboBoxRecordsPerPage();
@@ -521,7 +521,7 @@ namespace Siemens.Welrator.Hmi.Utah.FindReplace
 
 			try
 			{
-				InitDattTimePickerFormatInfo();
+				InitDateTimePickerFormatInfo();
 			}
             catch (OutOfMemoryException)
             {
@@ -840,7 +840,7 @@ namespace Siemens.Welrator.Hmi.Utah.FindReplace
 		private void RegisterHelpInterface()
 		{
 			IHmiHelp Help = this.objectFindView.context.GetService(typeof(IHmiHelp)) as IHmiHelp;
-			if (Help != null && this.InitHelp == false)
+			if (Help != null && this.helpRegistered == false)
 			{
 				Help.RegisterHelpInterface(this);
 				MultiLanguageString helpString = new MultiLanguageString("objectFindOption.ToolTipText", typeof(FindReplaceSnapIn));
@@ -856,7 +856,7 @@ namespace Siemens.Welrator.Hmi.Utah.FindReplace
 						Help.RegisterHelp(item, ObjectFindOption.HELP_KEY, itemString);
 					}
 				}
-				this.InitHelp = true;
+				this.helpRegistered = true;
 			}
 		}
 
