@@ -612,11 +612,11 @@ namespace Siemens.Welrator.Hmi.Utah.FindReplace
 
             this.numericUpDownMonth.Left = this.numericUpDownDay.Left = this.dateTimePickerFromDate.Left = this.dateTimePickerToDate.Left = radioButtonMonth.Right + space;
 
-            this.labelMonthsBeforeToday.Left = this.labelMonthsBeforeToday1.Left = this.numericUpDownMonth.Right + space;
+            this.labelMonthsBeforeToday.Left = this.labelDaysBeforeToday.Left = this.numericUpDownMonth.Right + space;
 			textSize = graphic.MeasureString(labelMonthsBeforeToday.Text, labelMonthsBeforeToday.Font);
             this.labelMonthsBeforeToday.Width = (int)textSize.Width + 1;
-			textSize = graphic.MeasureString(labelMonthsBeforeToday1.Text, labelMonthsBeforeToday1.Font);
-            this.labelMonthsBeforeToday1.Width = (int)textSize.Width + 1;
+			textSize = graphic.MeasureString(labelDaysBeforeToday.Text, labelDaysBeforeToday.Font);
+            this.labelDaysBeforeToday.Width = (int)textSize.Width + 1;
 
 			textSize = graphic.MeasureString(checkBoxByRef.Text, checkBoxByRef.Font);
 			checkBoxByRef.Width = (int)textSize.Width + 17;
@@ -648,7 +648,7 @@ namespace Siemens.Welrator.Hmi.Utah.FindReplace
 			this.dateTimePickerFromDate.Left += width;
 			this.dateTimePickerToDate.Left += width;
 			this.labelMonthsBeforeToday.Left += width;
-			this.labelMonthsBeforeToday1.Left += width;
+			this.labelDaysBeforeToday.Left += width;
 		}
 
 		/// <summary>
@@ -1900,7 +1900,7 @@ namespace Siemens.Welrator.Hmi.Utah.FindReplace
 			currentYPosition = currentYPosition + YDistanceBetweenControls;
             this.radioButtonDay.Location = new Point(radioButtonDay.Location.X, currentYPosition);
 			this.numericUpDownDay.Location = new Point(numericUpDownDay.Location.X, currentYPosition + 3);
-			this.labelMonthsBeforeToday1.Location = new Point(this.labelMonthsBeforeToday1.Location.X, currentYPosition);
+			this.labelDaysBeforeToday.Location = new Point(this.labelDaysBeforeToday.Location.X, currentYPosition);
 
 			currentYPosition = currentYPosition + YDistanceBetweenControls;
 			this.radioButtonBetweenDates.Location = new Point(this.radioButtonDay.Location.X, currentYPosition);
@@ -1942,7 +1942,7 @@ namespace Siemens.Welrator.Hmi.Utah.FindReplace
 			dateTimePickerFromDate.Hide();
 			dateTimePickerToDate.Hide();
 			labelMonthsBeforeToday.Hide();
-			labelMonthsBeforeToday1.Hide();
+			labelDaysBeforeToday.Hide();
 			labelFromDate.Hide();
 		}
 
@@ -1957,7 +1957,7 @@ namespace Siemens.Welrator.Hmi.Utah.FindReplace
 			dateTimePickerFromDate.Show();
 			dateTimePickerToDate.Show();
 			labelMonthsBeforeToday.Show();
-			labelMonthsBeforeToday1.Show();
+			labelDaysBeforeToday.Show();
 			labelFromDate.Show();
 		}
 
@@ -2203,7 +2203,7 @@ namespace Siemens.Welrator.Hmi.Utah.FindReplace
         private Siemens.Welrator.Hmi.Utah.Common.UI.Controls.Label labelRestrictionFolder;
         private Siemens.Welrator.Hmi.Utah.Common.UI.Controls.Label labelFindObjectNamePattern;
         private Siemens.Welrator.Hmi.Utah.Common.UI.Controls.Label labelRestrictionName;
-        private Siemens.Welrator.Hmi.Utah.Common.UI.Controls.Label labelMonthsBeforeToday1;
+        private Siemens.Welrator.Hmi.Utah.Common.UI.Controls.Label labelDaysBeforeToday;
         private Siemens.Welrator.Hmi.Utah.Common.UI.Controls.Label labelFromDate;
         private Siemens.Welrator.Hmi.Utah.Common.UI.Controls.Label labelMonthsBeforeToday;
         private Siemens.Welrator.Hmi.Utah.Common.UI.Controls.NumericUpDown numericUpDownDay;
@@ -2429,7 +2429,7 @@ namespace Siemens.Welrator.Hmi.Utah.FindReplace
             labelRestrictionName = new Siemens.Welrator.Hmi.Utah.Common.UI.Controls.Label();
             labelRestrictionFolder = new Siemens.Welrator.Hmi.Utah.Common.UI.Controls.Label();
             labelMonthsBeforeToday = new Siemens.Welrator.Hmi.Utah.Common.UI.Controls.Label();
-            labelMonthsBeforeToday1 = new Siemens.Welrator.Hmi.Utah.Common.UI.Controls.Label();
+            labelDaysBeforeToday = new Siemens.Welrator.Hmi.Utah.Common.UI.Controls.Label();
             labelFromDate = new Siemens.Welrator.Hmi.Utah.Common.UI.Controls.Label();
             numericUpDownDay = new Siemens.Welrator.Hmi.Utah.Common.UI.Controls.NumericUpDown();
             numericUpDownMonth = new Siemens.Welrator.Hmi.Utah.Common.UI.Controls.NumericUpDown();
@@ -2655,15 +2655,15 @@ namespace Siemens.Welrator.Hmi.Utah.FindReplace
             labelMonthsBeforeToday.TabStop = false;
             labelMonthsBeforeToday.TextAlign = ContentAlignment.MiddleLeft;
             // 
-            // labelMonthsBeforeToday1
+            // labelDaysBeforeToday
             // 
-            componentResourceManager.ApplyResources(labelMonthsBeforeToday1, "label5");
-            labelMonthsBeforeToday1.Image = null;
-            labelMonthsBeforeToday1.ImageAlign = ContentAlignment.MiddleCenter;
-            labelMonthsBeforeToday1.ImageIndex = 0;
-            labelMonthsBeforeToday1.Name = "label5";
-            labelMonthsBeforeToday1.TabStop = false;
-            labelMonthsBeforeToday1.TextAlign = ContentAlignment.MiddleLeft;
+            componentResourceManager.ApplyResources(labelDaysBeforeToday, "label5");
+            labelDaysBeforeToday.Image = null;
+            labelDaysBeforeToday.ImageAlign = ContentAlignment.MiddleCenter;
+            labelDaysBeforeToday.ImageIndex = 0;
+            labelDaysBeforeToday.Name = "label5";
+            labelDaysBeforeToday.TabStop = false;
+            labelDaysBeforeToday.TextAlign = ContentAlignment.MiddleLeft;
             // 
             // labelFromDate
             // 
@@ -2809,7 +2809,7 @@ namespace Siemens.Welrator.Hmi.Utah.FindReplace
             Controls.Add(radioButtonDay);
             Controls.Add(radioButtonBetweenDates);
             Controls.Add(labelFromDate);
-            Controls.Add(labelMonthsBeforeToday1);
+            Controls.Add(labelDaysBeforeToday);
             Controls.Add(checkBoxRestriction);
             Controls.Add(labelRestrictionFolder);
             Controls.Add(labelRestrictionName);
