@@ -49,7 +49,7 @@ namespace Siemens.Welrator.Hmi.Utah.FindReplace
 
 		bool duringCultureChanged = false;
 		bool Inited = false;
-		bool InitHelp = false;
+		bool helpRegistered = false;
 
 		int YDistanceBetweenControls = 24;
 
@@ -287,7 +287,7 @@ namespace Siemens.Welrator.Hmi.Utah.FindReplace
 			this.Init(SearchOption.Simple);
 		}
 
-		private void InitDattTimePickerFormatInfo()
+		private void InitDateTimePickerFormatInfo()
 		{
 			//format display for DateTimePicker, it only takes care of date
 			string formatDate = System.Threading.Thread.CurrentThread.CurrentUICulture.DateTimeFormat.ShortDatePattern;
@@ -321,7 +321,7 @@ namespace Siemens.Welrator.Hmi.Utah.FindReplace
 			this.dateTimePickerToDate.DateTime = DateTime.Today;
 			this.dateTimePickerFromDate.MaxValue = this.dateTimePickerToDate.MaxValue = DateTime.Today;
 
-			InitDattTimePickerFormatInfo();
+			InitDateTimePickerFormatInfo();
 
 			//records per page options
 			InitComboBoxRecordsPerPage();
@@ -431,25 +431,23 @@ namespace Siemens.Welrator.Hmi.Utah.FindReplace
 				// Texts, locations and sizes are reloaded from the resources of the current
 				// culture, for each control that has them.
 				string name = item.Name + ".Text";
-				string testString = resources.GetString(name);
-				if (testString != null)
+				string resourceText = resources.GetString(name);
+				if (resourceText != null)
 				{
-					item.Text = testString;
+					item.Text = resourceText;
 				}
 				name = item.Name + ".Location";
-				object testObject = resources.GetObject(name);
-				if (testObject != null)
+				object resourceValue = resources.GetObject(name);
+				if (resourceValue != null)
 				{
-					Point testPoint = (Point)testObject;
-					item.Location = testPoint;
+					item.Location = (Point)resourceValue;
 				}
 
 				name = item.Name + ".Size";
-				testObject = resources.GetObject(name);
-				if (testObject != null)
+				resourceValue = resources.GetObject(name);
+				if (resourceValue != null)
 				{
-					Size testSize = (Size)testObject;
-					item.Size = testSize;
+					item.Size = (Size)resourceValue;
 				}
                 item.Font = FontMetrics.DefaultFont;
             }
@@ -523,7 +521,7 @@ namespace Siemens.Welrator.Hmi.Utah.FindReplace
 
 			try
 			{
-				InitDattTimePickerFormatInfo();
+				InitDateTimePickerFormatInfo();
 			}
             catch (OutOfMemoryException)
             {
@@ -614,11 +612,11 @@ namespace Siemens.Welrator.Hmi.Utah.FindReplace
 
             this.numericUpDownMonth.Left = this.numericUpDownDay.Left = this.dateTimePickerFromDate.Left = this.dateTimePickerToDate.Left = radioButtonMonth.Right + space;
 
-            this.labelMonthsBeforeToday.Left = this.labelMonthsBeforeToday1.Left = this.numericUpDownMonth.Right + space;
+            this.labelMonthsBeforeToday.Left = this.labelDaysBeforeToday.Left = this.numericUpDownMonth.Right + space;
 			textSize = graphic.MeasureString(labelMonthsBeforeToday.Text, labelMonthsBeforeToday.Font);
             this.labelMonthsBeforeToday.Width = (int)textSize.Width + 1;
-			textSize = graphic.MeasureString(labelMonthsBeforeToday1.Text, labelMonthsBeforeToday1.Font);
-            this.labelMonthsBeforeToday1.Width = (int)textSize.Width + 1;
+			textSize = graphic.MeasureString(labelDaysBeforeToday.Text, labelDaysBeforeToday.Font);
+            this.labelDaysBeforeToday.Width = (int)textSize.Width + 1;
 
 			textSize = graphic.MeasureString(checkBoxByRef.Text, checkBoxByRef.Font);
 			checkBoxByRef.Width = (int)textSize.Width + 17;
@@ -650,7 +648,7 @@ namespace Siemens.Welrator.Hmi.Utah.FindReplace
 			this.dateTimePickerFromDate.Left += width;
 			this.dateTimePickerToDate.Left += width;
 			this.labelMonthsBeforeToday.Left += width;
-			this.labelMonthsBeforeToday1.Left += width;
+			this.labelDaysBeforeToday.Left += width;
 		}
 
 		/// <summary>
@@ -714,13 +712,13 @@ namespace Siemens.Welrator.Hmi.Utah.FindReplace
 									if (nameToTypeNameHash.ContainsKey(name))
 									{
 										int i = 0;
-										string tempname = name;
-										while (nameToTypeNameHash.ContainsKey(tempname))
+										string uniqueName = name;
+										while (nameToTypeNameHash.ContainsKey(uniqueName))
 										{
-											tempname = name + "(" + i.ToString() + ")";
+											uniqueName = name + "(" + i.ToString() + ")";
 											i++;
 										}
-										nameToTypeNameHash.Add(tempname, type);
+										nameToTypeNameHash.Add(uniqueName, type);
 									}
 									else
 									{
@@ -746,13 +744,13 @@ namespace Siemens.Welrator.Hmi.Utah.FindReplace
 									if (nameToTypeNameHash.ContainsKey(name))
 									{
 										int i = 0;
-										string tempname = name;
-										while (nameToTypeNameHash.ContainsKey(tempname))
+										string uniqueName = name;
+										while (nameToTypeNameHash.ContainsKey(uniqueName))
 										{
-											tempname = name + "(" + i.ToString() + ")";
+											uniqueName = name + "(" + i.ToString() + ")";
 											i++;
 										}
-										nameToTypeNameHash.Add(tempname, type);
+										nameToTypeNameHash.Add(uniqueName, type);
 									}
 									else
 									{
@@ -808,13 +806,13 @@ namespace Siemens.Welrator.Hmi.Utah.FindReplace
 							if (nameToTypeNameHash.ContainsKey(name))
 							{
 								int i = 0;
-								string tempname = name;
-								while (nameToTypeNameHash.ContainsKey(tempname))
+								string uniqueName = name;
+								while (nameToTypeNameHash.ContainsKey(uniqueName))
 								{
-									tempname = name + "(" + i.ToString() + ")";
+									uniqueName = name + "(" + i.ToString() + ")";
 									i++;
 								}
-								nameToTypeNameHash.Add(tempname, type);
+								nameToTypeNameHash.Add(uniqueName, type);
 							}
 							else
 							{
@@ -842,7 +840,7 @@ namespace Siemens.Welrator.Hmi.Utah.FindReplace
 		private void RegisterHelpInterface()
 		{
 			IHmiHelp Help = this.objectFindView.context.GetService(typeof(IHmiHelp)) as IHmiHelp;
-			if (Help != null && this.InitHelp == false)
+			if (Help != null && this.helpRegistered == false)
 			{
 				Help.RegisterHelpInterface(this);
 				MultiLanguageString helpString = new MultiLanguageString("objectFindOption.ToolTipText", typeof(FindReplaceSnapIn));
@@ -858,7 +856,7 @@ namespace Siemens.Welrator.Hmi.Utah.FindReplace
 						Help.RegisterHelp(item, ObjectFindOption.HELP_KEY, itemString);
 					}
 				}
-				this.InitHelp = true;
+				this.helpRegistered = true;
 			}
 		}
 
@@ -1176,10 +1174,10 @@ namespace Siemens.Welrator.Hmi.Utah.FindReplace
 
 			if (this.objectFindView.inSnapIn != null)
 			{
-				FindReplaceSnapIn tempSnapIn = (FindReplaceSnapIn)this.objectFindView.inSnapIn;
-				if(tempSnapIn!=null)
+				FindReplaceSnapIn findReplaceSnapIn = (FindReplaceSnapIn)this.objectFindView.inSnapIn;
+				if(findReplaceSnapIn!=null)
                 {
-                    tempSnapIn.DoFindObjectsHookEvents();
+                    findReplaceSnapIn.DoFindObjectsHookEvents();
                 }
 			}
                 // A new token source is made for each search, so a cancel cannot reach a later
@@ -1533,8 +1531,8 @@ namespace Siemens.Welrator.Hmi.Utah.FindReplace
 					// filled the found list.
 					BeginInvoke(new Action(() => { InitPageNumber(); }));
 
-					MultiLanguageString se = new MultiLanguageString("ObjectsFound", typeof(ObjectFindOption), this.objectFindView.foundObjectList.Count.ToString());
-					this.objectFindView.objectFindViewWithLabel.labelInfo.Text = se.ToString();
+					MultiLanguageString objectsFoundText = new MultiLanguageString("ObjectsFound", typeof(ObjectFindOption), this.objectFindView.foundObjectList.Count.ToString());
+					this.objectFindView.objectFindViewWithLabel.labelInfo.Text = objectsFoundText.ToString();
 					this.objectFindView.objectFindViewWithLabel.labelInfo.Refresh();
 
 				}
@@ -1612,13 +1610,13 @@ namespace Siemens.Welrator.Hmi.Utah.FindReplace
 			try
 			{
 				this.duringCultureChanged = true;
-				string hmiTypeUI="";
+				string selectedTypeName="";
 				
                 // The selection is kept as a full type name, because display names change with the
                 // culture.
                 if (comboBoxHmiType.SelectedIndex != 0)
                 {
-					hmiTypeUI = (string)(nameToTypeNameHash[comboBoxHmiType.SelectedItem]);
+					selectedTypeName = (string)(nameToTypeNameHash[comboBoxHmiType.SelectedItem]);
 				}
 
                 InitComboBoxRecordsPerPage(recordsPerPage.SelectedIndex);
@@ -1628,11 +1626,11 @@ namespace Siemens.Welrator.Hmi.Utah.FindReplace
 				// InitStrings clears and refills the combos, so the saved type and folder are
 				// restored afterwards.
 				InitStrings();
-				if(hmiTypeUI.Length>0)
+				if(selectedTypeName.Length>0)
 				{
 					foreach(string item in comboBoxHmiType.Items)
 					{
-						if(((string)(nameToTypeNameHash[item]))==hmiTypeUI)
+						if(((string)(nameToTypeNameHash[item]))==selectedTypeName)
 						{
 							comboBoxHmiType.SelectedItem = item;
 							break;
@@ -1902,7 +1900,7 @@ namespace Siemens.Welrator.Hmi.Utah.FindReplace
 			currentYPosition = currentYPosition + YDistanceBetweenControls;
             this.radioButtonDay.Location = new Point(radioButtonDay.Location.X, currentYPosition);
 			this.numericUpDownDay.Location = new Point(numericUpDownDay.Location.X, currentYPosition + 3);
-			this.labelMonthsBeforeToday1.Location = new Point(this.labelMonthsBeforeToday1.Location.X, currentYPosition);
+			this.labelDaysBeforeToday.Location = new Point(this.labelDaysBeforeToday.Location.X, currentYPosition);
 
 			currentYPosition = currentYPosition + YDistanceBetweenControls;
 			this.radioButtonBetweenDates.Location = new Point(this.radioButtonDay.Location.X, currentYPosition);
@@ -1944,7 +1942,7 @@ namespace Siemens.Welrator.Hmi.Utah.FindReplace
 			dateTimePickerFromDate.Hide();
 			dateTimePickerToDate.Hide();
 			labelMonthsBeforeToday.Hide();
-			labelMonthsBeforeToday1.Hide();
+			labelDaysBeforeToday.Hide();
 			labelFromDate.Hide();
 		}
 
@@ -1959,7 +1957,7 @@ namespace Siemens.Welrator.Hmi.Utah.FindReplace
 			dateTimePickerFromDate.Show();
 			dateTimePickerToDate.Show();
 			labelMonthsBeforeToday.Show();
-			labelMonthsBeforeToday1.Show();
+			labelDaysBeforeToday.Show();
 			labelFromDate.Show();
 		}
 
@@ -2205,7 +2203,7 @@ namespace Siemens.Welrator.Hmi.Utah.FindReplace
         private Siemens.Welrator.Hmi.Utah.Common.UI.Controls.Label labelRestrictionFolder;
         private Siemens.Welrator.Hmi.Utah.Common.UI.Controls.Label labelFindObjectNamePattern;
         private Siemens.Welrator.Hmi.Utah.Common.UI.Controls.Label labelRestrictionName;
-        private Siemens.Welrator.Hmi.Utah.Common.UI.Controls.Label labelMonthsBeforeToday1;
+        private Siemens.Welrator.Hmi.Utah.Common.UI.Controls.Label labelDaysBeforeToday;
         private Siemens.Welrator.Hmi.Utah.Common.UI.Controls.Label labelFromDate;
         private Siemens.Welrator.Hmi.Utah.Common.UI.Controls.Label labelMonthsBeforeToday;
         private Siemens.Welrator.Hmi.Utah.Common.UI.Controls.NumericUpDown numericUpDownDay;
@@ -2431,7 +2429,7 @@ namespace Siemens.Welrator.Hmi.Utah.FindReplace
             labelRestrictionName = new Siemens.Welrator.Hmi.Utah.Common.UI.Controls.Label();
             labelRestrictionFolder = new Siemens.Welrator.Hmi.Utah.Common.UI.Controls.Label();
             labelMonthsBeforeToday = new Siemens.Welrator.Hmi.Utah.Common.UI.Controls.Label();
-            labelMonthsBeforeToday1 = new Siemens.Welrator.Hmi.Utah.Common.UI.Controls.Label();
+            labelDaysBeforeToday = new Siemens.Welrator.Hmi.Utah.Common.UI.Controls.Label();
             labelFromDate = new Siemens.Welrator.Hmi.Utah.Common.UI.Controls.Label();
             numericUpDownDay = new Siemens.Welrator.Hmi.Utah.Common.UI.Controls.NumericUpDown();
             numericUpDownMonth = new Siemens.Welrator.Hmi.Utah.Common.UI.Controls.NumericUpDown();
@@ -2657,15 +2655,15 @@ namespace Siemens.Welrator.Hmi.Utah.FindReplace
             labelMonthsBeforeToday.TabStop = false;
             labelMonthsBeforeToday.TextAlign = ContentAlignment.MiddleLeft;
             // 
-            // labelMonthsBeforeToday1
+            // labelDaysBeforeToday
             // 
-            componentResourceManager.ApplyResources(labelMonthsBeforeToday1, "label5");
-            labelMonthsBeforeToday1.Image = null;
-            labelMonthsBeforeToday1.ImageAlign = ContentAlignment.MiddleCenter;
-            labelMonthsBeforeToday1.ImageIndex = 0;
-            labelMonthsBeforeToday1.Name = "label5";
-            labelMonthsBeforeToday1.TabStop = false;
-            labelMonthsBeforeToday1.TextAlign = ContentAlignment.MiddleLeft;
+            componentResourceManager.ApplyResources(labelDaysBeforeToday, "label5");
+            labelDaysBeforeToday.Image = null;
+            labelDaysBeforeToday.ImageAlign = ContentAlignment.MiddleCenter;
+            labelDaysBeforeToday.ImageIndex = 0;
+            labelDaysBeforeToday.Name = "label5";
+            labelDaysBeforeToday.TabStop = false;
+            labelDaysBeforeToday.TextAlign = ContentAlignment.MiddleLeft;
             // 
             // labelFromDate
             // 
@@ -2811,7 +2809,7 @@ namespace Siemens.Welrator.Hmi.Utah.FindReplace
             Controls.Add(radioButtonDay);
             Controls.Add(radioButtonBetweenDates);
             Controls.Add(labelFromDate);
-            Controls.Add(labelMonthsBeforeToday1);
+            Controls.Add(labelDaysBeforeToday);
             Controls.Add(checkBoxRestriction);
             Controls.Add(labelRestrictionFolder);
             Controls.Add(labelRestrictionName);
