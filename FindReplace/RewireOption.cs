@@ -167,12 +167,12 @@ namespace Siemens.Welrator.Hmi.Utah.FindReplace
             }
             // Runs after the resource positions are applied, because it overrides widths and tops
             // with values measured for the current font and text.
-            InitStrings1(graphic);
+            FitControlsToTexts(graphic);
             graphic.Dispose();
 
             // Re-calculate max right position
             maxRight = 0;
-            // Recomputed after InitStrings1 because the measured widths change right edges.
+            // Recomputed after FitControlsToTexts because the measured widths change right edges.
             // Example: a combo box at Left 80 with Width 200 gives maxRight 280.
             foreach (Control control in this.Controls)
             {
@@ -184,7 +184,7 @@ namespace Siemens.Welrator.Hmi.Utah.FindReplace
             handleResize = true;
         }
 
-        private void InitStrings1( Graphics graphic )
+        private void FitControlsToTexts( Graphics graphic )
         {
             // Without a graphics object no text can be measured, so the resource layout is kept as
             // is.

@@ -180,7 +180,7 @@ namespace Siemens.Welrator.Hmi.Utah.FindReplace
 
             // Layout is measured only after the localized texts are in place, because control
             // widths depend on text length.
-            InitStrings1();
+            FitControlsToTexts();
             bool forFind = true;
             // The title and Replace caption follow the current mode. In find mode, ">>" on the
             // Replace button shows that it switches to replace mode.
@@ -201,7 +201,7 @@ namespace Siemens.Welrator.Hmi.Utah.FindReplace
         /// <summary>
         /// Init some control's positions
  		/// </summary>
-        private void InitStrings1()
+        private void FitControlsToTexts()
         {
             // Reading Handle creates the window handle if it does not exist yet, so measuring
             // works even before the form is shown.
