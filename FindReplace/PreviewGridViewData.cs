@@ -42,13 +42,13 @@ public class PreviewGridViewData : ViewData
     {
         // Clears every existing row first, so repeated calls replace the preview rather than
         // append to it.
-        DeleteRows((object[])AreaDescription.AllRows);
+        DeleteRows(AreaDescription.AllRows);
         object insertionPoint = AreaDescription.TopRow;
         foreach (CrossRefChildItem childItem in childItemList)
         {
             // Each item is inserted as a heading row after the previous one, and the returned row
             // becomes the next insertion point, so items keep the order of childItemList.
-            insertionPoint = ((object[])InsertRow(insertionPoint, isHeading: true, childItem, null).ContainedArea.RowIdentifiers)[0];
+            insertionPoint = InsertRow(insertionPoint, isHeading: true, childItem, null).ContainedArea.RowIdentifiers[0];
             ArrayList arrayList = (ArrayList)base.RowCellAssoc[childItem];
             if (arrayList != null)
             {
@@ -64,6 +64,6 @@ public class PreviewGridViewData : ViewData
     {
         // Throws if colID has no column association, since the lookup result is cast without a
         // check.
-        return (string)((CellDescription)base.ColumnCellAssoc[colID]).Content.MemberName;
+        return ((CellDescription)base.ColumnCellAssoc[colID]).Content.MemberName;
     }
 }

@@ -198,7 +198,7 @@ namespace Siemens.Welrator.Hmi.Utah.FindReplace
             SizeF inLabelSize = graphic.MeasureString(labelIn.Text, labelIn.Font);
             // All three labels get the width of the longest caption plus one pixel so the combo
             // boxes and the folder picker start at the same left edge.
-            int maxLabelWidth = (int)Math.Max(Math.Max((Int32)findLabelSize.Width, (Int32)replaceLabelSize.Width),
+            int maxLabelWidth = Math.Max(Math.Max((Int32)findLabelSize.Width, (Int32)replaceLabelSize.Width),
                 (Int32)inLabelSize.Width) + 1;
             labelReplace.Width = labelIn.Width = labelFind.Width = maxLabelWidth;
             comboBoxReplace.Left = folderPathUITypeControl.Left = comboBoxFind.Left = labelFind.Right + leftSpace;

@@ -145,7 +145,7 @@ namespace Siemens.Welrator.Hmi.Utah.FindReplace
                 {
                     rewireView.rewireOption.buttonPreview_click(this, null);
                 }
-                ((inSnapIn as FindReplaceSnapIn) as FindReplaceSnapIn).previewGridView.ShowPreViewItems();
+                (inSnapIn as FindReplaceSnapIn).previewGridView.ShowPreViewItems();
 			}
 			if( dlgButton == DialogButtons.Finish || dlgButton == DialogButtons.Apply )
 			{
