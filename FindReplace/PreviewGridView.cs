@@ -209,10 +209,7 @@ namespace Siemens.Welrator.Hmi.Utah.FindReplace {
 		{
 			if (myResourceManager == null)
 				return;
-            string resID = "ObjectRewired";
-            string str = GetMultiLanguageString(resID);
-
-            label1.Text = str;
+            label1.Text = GetMultiLanguageString("ObjectRewired");
 
             SetColumnHeaderCaption();
 		}

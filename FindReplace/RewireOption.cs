@@ -154,15 +154,13 @@ namespace Siemens.Welrator.Hmi.Utah.FindReplace
                 object data = resource.GetObject(resString);
                 if (data != null)
                 {
-                    Point pt = (Point)data;
-                    control.Location = pt;
+                    control.Location = (Point)data;
                 }
                 resString = control.Name + ".Size";
                 data = resource.GetObject(resString);
                 if (data != null)
                 {
-                    Size size = (Size)data;
-                    control.Size = size;
+                    control.Size = (Size)data;
                 }
             }
             // Runs after the resource positions are applied, because it overrides widths and tops

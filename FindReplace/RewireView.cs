@@ -244,8 +244,7 @@ namespace Siemens.Welrator.Hmi.Utah.FindReplace
 
             bool matched = false;
 
-            int backReferencesCount = hmiObject.BackReferences.Count;
-            if (backReferencesCount == 0)
+            if (hmiObject.BackReferences.Count == 0)
             {
                 return false;
             }

@@ -142,16 +142,14 @@ namespace Siemens.Welrator.Hmi.Utah.FindReplace
                 object theObject = resources.GetObject(name);
                 if(theObject != null)
                 {
-                    Point aPt = (Point)theObject;
-                    theControl.Location = aPt;
+                    theControl.Location = (Point)theObject;
                 }
                 name = theControl.Name + ".Size";
                 
                 theObject = resources.GetObject(name);
                 if(theObject != null)
                 {
-                    Size aSize = (Size)theObject;
-                    theControl.Size = aSize;
+                    theControl.Size = (Size)theObject;
                 }
             }
             foreach(Control theControl in groupBox1.Controls)
@@ -165,16 +163,14 @@ namespace Siemens.Welrator.Hmi.Utah.FindReplace
                 object theObject = resources.GetObject(name);
                 if(theObject != null)
                 {
-                    Point aPt = (Point)theObject;
-                    theControl.Location = aPt;
+                    theControl.Location = (Point)theObject;
                 }
                 name = theControl.Name + ".Size";
                 
                 theObject = resources.GetObject(name);
                 if(theObject != null)
                 {
-                    Size aSize = (Size)theObject;
-                    theControl.Size = aSize;
+                    theControl.Size = (Size)theObject;
                 }
             }
 
