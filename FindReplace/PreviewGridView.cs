@@ -546,20 +546,20 @@ namespace Siemens.Welrator.Hmi.Utah.FindReplace {
 				IMenuItemResource lastColumnWhichIsVisible = null;
 				
 				bool firstItem = true;
-				foreach(Column tmpColumn in previewGrid.ColumnHeaders[0].Columns)
+				foreach(Column column in previewGrid.ColumnHeaders[0].Columns)
 				{
 					if (context != null)
 					{
 						// Get Id and caption from column header
-						string caption = tmpColumn.Identifier;
-						CellDescription cellDesc = previewGrid.ColumnHeaders[0].CaptionItems[tmpColumn.Identifier, 0];	
+						string caption = column.Identifier;
+						CellDescription cellDesc = previewGrid.ColumnHeaders[0].CaptionItems[column.Identifier, 0];	
 						if (cellDesc != null)
 						{
 							if (cellDesc.Content.ReadAttribute() is string)
 								caption = cellDesc.Content.ReadAttribute() as string;
 						
 							// Get caption text for the icon column separately since the icon column has bitmap item.
-							if (tmpColumn.Identifier == "Icon")
+							if (column.Identifier == "Icon")
 							{
 								// The icon column's caption cell holds an image attribute, not a
 								// string, so its text comes from resources. If PreviewGridView has
@@ -572,8 +572,8 @@ namespace Siemens.Welrator.Hmi.Utah.FindReplace {
 							}
 						}
 						// Create menu item
-						IMenuItemResource menuItemResource = resourceManager.CreateResource(caption, tmpColumn.Identifier + ".ColumnHide",
-							"", (tmpColumn.Visible ? "ColumnHide." : "ColumnUnhide.") + tmpColumn.Identifier,
+						IMenuItemResource menuItemResource = resourceManager.CreateResource(caption, column.Identifier + ".ColumnHide",
+							"", (column.Visible ? "ColumnHide." : "ColumnUnhide.") + column.Identifier,
 							null, ResourceType.WeakRefrence, null, false, firstItem, context)
 							as IMenuItemResource;
 
@@ -585,17 +585,17 @@ namespace Siemens.Welrator.Hmi.Utah.FindReplace {
 
 							// These columns carry the core rewire information, so their menu
 							// entries are always disabled and the columns cannot be hidden here.
-							if (tmpColumn.Identifier == "Name" || tmpColumn.Identifier == "NameOfProperty" ||
-								tmpColumn.Identifier == "Original" || tmpColumn.Identifier == "RewireTo")
+							if (column.Identifier == "Name" || column.Identifier == "NameOfProperty" ||
+								column.Identifier == "Original" || column.Identifier == "RewireTo")
 								enabled = false;
 
 							// Locked columns cannot be toggled either.
-							menuItemResource.Enabled = (enabled &&(!tmpColumn.Lock));
-							menuItemResource.Checked = tmpColumn.Visible;
+							menuItemResource.Enabled = (enabled &&(!column.Lock));
+							menuItemResource.Checked = column.Visible;
 							columnHeaderContextMenu.AddItem(menuItemResource);
 							firstItem = false;
 
-							if (tmpColumn.Visible)
+							if (column.Visible)
 							{
 								countOfColumnVisible += 1;
 

@@ -49,13 +49,13 @@ public class PreviewGridViewData : ViewData
             // Each item is inserted as a heading row after the previous one, and the returned row
             // becomes the next insertion point, so items keep the order of childItemList.
             insertionPoint = InsertRow(insertionPoint, isHeading: true, childItem, null).ContainedArea.RowIdentifiers[0];
-            ArrayList arrayList = (ArrayList)base.RowCellAssoc[childItem];
-            if (arrayList != null)
+            ArrayList rowObjects = (ArrayList)base.RowCellAssoc[childItem];
+            if (rowObjects != null)
             {
                 // When the row has a cell association, the item and the row-header column id are
                 // appended so the caption cell maps back to this item.
-                arrayList.Add(childItem);
-                arrayList.Add("_rowheadercolumn_");
+                rowObjects.Add(childItem);
+                rowObjects.Add("_rowheadercolumn_");
             }
         }
     }

@@ -736,10 +736,10 @@ namespace Siemens.Welrator.Hmi.Utah.FindReplace
                 {
                     // The folder converter has a culture-change aware conversion; any other
                     // converter falls back to plain ConvertToString.
-                    HmiFolderHandleTypeConverter h = this.folderPathUITypeControl.UITypeAdapter.TypeConverter as HmiFolderHandleTypeConverter;
-                    if (h != null)
+                    HmiFolderHandleTypeConverter folderConverter = this.folderPathUITypeControl.UITypeAdapter.TypeConverter as HmiFolderHandleTypeConverter;
+                    if (folderConverter != null)
                         folderPathUITypeControl.EditControlString =
-                                    h.ConvertToStringDuringCultureChanged(rewireView.context, currentRewireOptions.folderHandle);
+                                    folderConverter.ConvertToStringDuringCultureChanged(rewireView.context, currentRewireOptions.folderHandle);
                     else
                         folderPathUITypeControl.EditControlString =
                         this.folderPathUITypeControl.UITypeAdapter.TypeConverter.ConvertToString(currentRewireOptions.folderHandle);

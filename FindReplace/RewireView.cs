@@ -256,12 +256,12 @@ namespace Siemens.Welrator.Hmi.Utah.FindReplace
             }
 
             string prefix = "";
-            string newName = hmiObject.Name;
-            if (FindReplaceSnapIn.FindStringPosition(newName, "", "", namePattern, ref prefix, rewireOptions.wholeWordOnly, rewireOptions.matchCase, rewireOptions.useWildcard, true) >= 0)
+            string objectName = hmiObject.Name;
+            if (FindReplaceSnapIn.FindStringPosition(objectName, "", "", namePattern, ref prefix, rewireOptions.wholeWordOnly, rewireOptions.matchCase, rewireOptions.useWildcard, true) >= 0)
             {
                 matched = true;
                 int unreplaced = 0;
-                newNameString = FindReplaceSnapIn.GetNewString(newName, namePattern, replacePattern, rewireOptions.wholeWordOnly, rewireOptions.matchCase, rewireOptions.useWildcard, ref unreplaced);
+                newNameString = FindReplaceSnapIn.GetNewString(objectName, namePattern, replacePattern, rewireOptions.wholeWordOnly, rewireOptions.matchCase, rewireOptions.useWildcard, ref unreplaced);
             }
             return matched;
         }
