@@ -18,7 +18,7 @@ using Xunit;
 namespace Tests
 {
     /// <summary>
-    /// The rewire wizard (R1) and its grid's context menu (R2), run through the snap-in as the start does.
+    /// The rewire wizard and its grid's context menu, run through the snap-in as the start does.
     /// </summary>
     public class RewireTests
     {
