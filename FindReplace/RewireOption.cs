@@ -92,9 +92,9 @@ namespace Siemens.Welrator.Hmi.Utah.FindReplace
             Width = maxRight + 1;
 
             // Set max length to 256
-            comboBoxFind.Properties.MaxLength = 256;
+            comboBoxFind.Properties.MaxLength = FindReplaceSnapIn.MAX_STRING_LENGTH;
             comboBoxFind.Properties.CaseSensitiveSearch = true;
-            comboBoxReplace.Properties.MaxLength = 256;
+            comboBoxReplace.Properties.MaxLength = FindReplaceSnapIn.MAX_STRING_LENGTH;
             comboBoxReplace.Properties.CaseSensitiveSearch = true;
 
             // The options object needs a back reference to this control and the view's context

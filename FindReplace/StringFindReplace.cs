@@ -96,9 +96,9 @@ namespace Siemens.Welrator.Hmi.Utah.FindReplace
             // Item lookup while typing in the history list distinguishes upper and lower case,
             // matching how search texts are stored.
             this.comboBoxFind.Properties.CaseSensitiveSearch = true;
-           this.comboBoxFind.Properties.MaxLength = 256;
+           this.comboBoxFind.Properties.MaxLength = FindReplaceSnapIn.MAX_STRING_LENGTH;
            this.comboBoxReplace.Properties.CaseSensitiveSearch = true;
-          this.comboBoxReplace.Properties.MaxLength = 256;
+          this.comboBoxReplace.Properties.MaxLength = FindReplaceSnapIn.MAX_STRING_LENGTH;
             // This runs after InitStrings, so the saved options and history override the designer
             // defaults, such as the wildcard box being checked.
             InitCheckBoxEtc();
