@@ -117,9 +117,9 @@ namespace Siemens.Welrator.Hmi.Utah.FindReplace
                     }
                     else
                     {
-                        string str = rewireOption.folderPathUITypeControl.EditControlString;
+                        string lastString = rewireOption.folderPathUITypeControl.EditControlString;
                         rewireOption.folderPathUITypeControl.RefreshContent();
-                        rewireOption.folderPathUITypeControl.EditControlString = str;
+                        rewireOption.folderPathUITypeControl.EditControlString = lastString;
                     }
                 }
             }
