@@ -272,7 +272,7 @@ namespace Siemens.Welrator.Hmi.Utah.FindReplace
             }
 
             // Assumes the context provides an INameService; a missing one throws here.
-            IEnumerator types = (((IServiceProvider)this.context).GetService(typeof(INameService)) as INameService).GetValidHmiTypes(folder.Handle);
+            IEnumerator types = (this.context.GetService(typeof(INameService)) as INameService).GetValidHmiTypes(folder.Handle);
             if (types == null)
             {
                 return;
