@@ -92,9 +92,9 @@ namespace Siemens.Welrator.Hmi.Utah.FindReplace
             Width = maxRight + 1;
 
             // Set max length to 256
-            comboBoxFind.Properties.MaxLength = 256;
+            comboBoxFind.Properties.MaxLength = FindReplaceSnapIn.MAX_STRING_LENGTH;
             comboBoxFind.Properties.CaseSensitiveSearch = true;
-            comboBoxReplace.Properties.MaxLength = 256;
+            comboBoxReplace.Properties.MaxLength = FindReplaceSnapIn.MAX_STRING_LENGTH;
             comboBoxReplace.Properties.CaseSensitiveSearch = true;
 
             // The options object needs a back reference to this control and the view's context
@@ -154,25 +154,23 @@ namespace Siemens.Welrator.Hmi.Utah.FindReplace
                 object data = resource.GetObject(resString);
                 if (data != null)
                 {
-                    Point pt = (Point)data;
-                    control.Location = pt;
+                    control.Location = (Point)data;
                 }
                 resString = control.Name + ".Size";
                 data = resource.GetObject(resString);
                 if (data != null)
                 {
-                    Size size = (Size)data;
-                    control.Size = size;
+                    control.Size = (Size)data;
                 }
             }
             // Runs after the resource positions are applied, because it overrides widths and tops
             // with values measured for the current font and text.
-            InitStrings1(graphic);
+            FitControlsToTexts(graphic);
             graphic.Dispose();
 
             // Re-calculate max right position
             maxRight = 0;
-            // Recomputed after InitStrings1 because the measured widths change right edges.
+            // Recomputed after FitControlsToTexts because the measured widths change right edges.
             // Example: a combo box at Left 80 with Width 200 gives maxRight 280.
             foreach (Control control in this.Controls)
             {
@@ -184,7 +182,7 @@ namespace Siemens.Welrator.Hmi.Utah.FindReplace
             handleResize = true;
         }
 
-        private void InitStrings1( Graphics graphic )
+        private void FitControlsToTexts( Graphics graphic )
         {
             // Without a graphics object no text can be measured, so the resource layout is kept as
             // is.
@@ -198,7 +196,7 @@ namespace Siemens.Welrator.Hmi.Utah.FindReplace
             SizeF inLabelSize = graphic.MeasureString(labelIn.Text, labelIn.Font);
             // All three labels get the width of the longest caption plus one pixel so the combo
             // boxes and the folder picker start at the same left edge.
-            int maxLabelWidth = (int)Math.Max(Math.Max((Int32)findLabelSize.Width, (Int32)replaceLabelSize.Width),
+            int maxLabelWidth = Math.Max(Math.Max((Int32)findLabelSize.Width, (Int32)replaceLabelSize.Width),
                 (Int32)inLabelSize.Width) + 1;
             labelReplace.Width = labelIn.Width = labelFind.Width = maxLabelWidth;
             comboBoxReplace.Left = folderPathUITypeControl.Left = comboBoxFind.Left = labelFind.Right + leftSpace;
@@ -738,10 +736,10 @@ namespace Siemens.Welrator.Hmi.Utah.FindReplace
                 {
                     // The folder converter has a culture-change aware conversion; any other
                     // converter falls back to plain ConvertToString.
-                    HmiFolderHandleTypeConverter h = this.folderPathUITypeControl.UITypeAdapter.TypeConverter as HmiFolderHandleTypeConverter;
-                    if (h != null)
+                    HmiFolderHandleTypeConverter folderConverter = this.folderPathUITypeControl.UITypeAdapter.TypeConverter as HmiFolderHandleTypeConverter;
+                    if (folderConverter != null)
                         folderPathUITypeControl.EditControlString =
-                                    h.ConvertToStringDuringCultureChanged(rewireView.context, currentRewireOptions.folderHandle);
+                                    folderConverter.ConvertToStringDuringCultureChanged(rewireView.context, currentRewireOptions.folderHandle);
                     else
                         folderPathUITypeControl.EditControlString =
                         this.folderPathUITypeControl.UITypeAdapter.TypeConverter.ConvertToString(currentRewireOptions.folderHandle);

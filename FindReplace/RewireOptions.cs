@@ -117,9 +117,9 @@ namespace Siemens.Welrator.Hmi.Utah.FindReplace
                     }
                     else
                     {
-                        string str = rewireOption.folderPathUITypeControl.EditControlString;
+                        string lastString = rewireOption.folderPathUITypeControl.EditControlString;
                         rewireOption.folderPathUITypeControl.RefreshContent();
-                        rewireOption.folderPathUITypeControl.EditControlString = str;
+                        rewireOption.folderPathUITypeControl.EditControlString = lastString;
                     }
                 }
             }
@@ -272,7 +272,7 @@ namespace Siemens.Welrator.Hmi.Utah.FindReplace
             }
 
             // Assumes the context provides an INameService; a missing one throws here.
-            IEnumerator types = (((IServiceProvider)this.context).GetService(typeof(INameService)) as INameService).GetValidHmiTypes(folder.Handle);
+            IEnumerator types = (this.context.GetService(typeof(INameService)) as INameService).GetValidHmiTypes(folder.Handle);
             if (types == null)
             {
                 return;

@@ -96,9 +96,9 @@ namespace Siemens.Welrator.Hmi.Utah.FindReplace
             // Item lookup while typing in the history list distinguishes upper and lower case,
             // matching how search texts are stored.
             this.comboBoxFind.Properties.CaseSensitiveSearch = true;
-           (this.comboBoxFind.Properties as DevExpress.XtraEditors.Repository.RepositoryItemTextEdit).MaxLength = 256;
+           this.comboBoxFind.Properties.MaxLength = FindReplaceSnapIn.MAX_STRING_LENGTH;
            this.comboBoxReplace.Properties.CaseSensitiveSearch = true;
-          (this.comboBoxReplace.Properties as DevExpress.XtraEditors.Repository.RepositoryItemTextEdit).MaxLength = 256;
+          this.comboBoxReplace.Properties.MaxLength = FindReplaceSnapIn.MAX_STRING_LENGTH;
             // This runs after InitStrings, so the saved options and history override the designer
             // defaults, such as the wildcard box being checked.
             InitCheckBoxEtc();
@@ -142,16 +142,14 @@ namespace Siemens.Welrator.Hmi.Utah.FindReplace
                 object theObject = resources.GetObject(name);
                 if(theObject != null)
                 {
-                    Point aPt = (Point)theObject;
-                    theControl.Location = aPt;
+                    theControl.Location = (Point)theObject;
                 }
                 name = theControl.Name + ".Size";
                 
                 theObject = resources.GetObject(name);
                 if(theObject != null)
                 {
-                    Size aSize = (Size)theObject;
-                    theControl.Size = aSize;
+                    theControl.Size = (Size)theObject;
                 }
             }
             foreach(Control theControl in groupBox1.Controls)
@@ -165,22 +163,20 @@ namespace Siemens.Welrator.Hmi.Utah.FindReplace
                 object theObject = resources.GetObject(name);
                 if(theObject != null)
                 {
-                    Point aPt = (Point)theObject;
-                    theControl.Location = aPt;
+                    theControl.Location = (Point)theObject;
                 }
                 name = theControl.Name + ".Size";
                 
                 theObject = resources.GetObject(name);
                 if(theObject != null)
                 {
-                    Size aSize = (Size)theObject;
-                    theControl.Size = aSize;
+                    theControl.Size = (Size)theObject;
                 }
             }
 
             // Layout is measured only after the localized texts are in place, because control
             // widths depend on text length.
-            InitStrings1();
+            FitControlsToTexts();
             bool forFind = true;
             // The title and Replace caption follow the current mode. In find mode, ">>" on the
             // Replace button shows that it switches to replace mode.
@@ -201,7 +197,7 @@ namespace Siemens.Welrator.Hmi.Utah.FindReplace
         /// <summary>
         /// Init some control's positions
  		/// </summary>
-        private void InitStrings1()
+        private void FitControlsToTexts()
         {
             // Reading Handle creates the window handle if it does not exist yet, so measuring
             // works even before the form is shown.
