@@ -766,7 +766,7 @@ namespace Siemens.Welrator.Hmi.Utah.CrossReference
         }
 
         /// <summary>
-        /// Do Corss Reference from an existing object
+        /// Do Cross Reference from an existing object
         /// (used also internally in ProvideXml)
         /// </summary>
         /// <param name="listOfObjects"></param>

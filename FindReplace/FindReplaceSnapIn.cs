@@ -494,12 +494,12 @@ namespace Siemens.Welrator.Hmi.Utah.FindReplace
             {
                 case "FindAndReplace.GotoObject":
                     {
-                        Siemens.Welrator.Hmi.Utah.Project.ObjectEditCommandArgs obectEditCommandArgs
+                        Siemens.Welrator.Hmi.Utah.Project.ObjectEditCommandArgs objectEditCommandArgs
                             = args as ObjectEditCommandArgs;
 
-                        if (obectEditCommandArgs != null)
+                        if (objectEditCommandArgs != null)
                         {
-                            CrossRefGridView.EditHmiObject(obectEditCommandArgs.ObjectToEdit,
+                            CrossRefGridView.EditHmiObject(objectEditCommandArgs.ObjectToEdit,
                                 Context, null);
                         }
                         commandHandled = true;
@@ -2385,11 +2385,11 @@ namespace Siemens.Welrator.Hmi.Utah.FindReplace
                                             // replacing "ab" with "xyz" at offset 4 gives iRef 7.
                                             iRef += replacingString.Length;
 
-                                            int taleLength = targetString.Length - pos2 - strFound.Length;
-                                            if (taleLength > 0)
+                                            int tailLength = targetString.Length - pos2 - strFound.Length;
+                                            if (tailLength > 0)
                                             {
-                                                rightString = targetString.Substring(targetString.Length - taleLength,
-                                                    taleLength);
+                                                rightString = targetString.Substring(targetString.Length - tailLength,
+                                                    tailLength);
                                             }
                                             else
                                             {
@@ -2799,11 +2799,11 @@ namespace Siemens.Welrator.Hmi.Utah.FindReplace
                                     refText += newStr;
                                     newPos += replacingString.Length;
 
-                                    int taleLength = targetString.Length - pos2 - strFound.Length;
-                                    if (taleLength > 0)
+                                    int tailLength = targetString.Length - pos2 - strFound.Length;
+                                    if (tailLength > 0)
                                     {
-                                        rightString = targetString.Substring(targetString.Length - taleLength,
-                                            taleLength);
+                                        rightString = targetString.Substring(targetString.Length - tailLength,
+                                            tailLength);
                                     }
                                     else
                                     {

@@ -360,7 +360,7 @@ namespace Siemens.Welrator.Hmi.Utah.FindReplace
 			comboBoxNotUsedBy.Properties.TextEditStyle = TextEditStyles.HideTextEditor;
 			comboBoxUsedBy.Properties.TextEditStyle = TextEditStyles.HideTextEditor;
 			comboBoxFindObjectNamePattern.Properties.CaseSensitiveSearch = true;
-			comboBoxFindObjectNamePattern.Properties.MaxLength = 256;
+			comboBoxFindObjectNamePattern.Properties.MaxLength = FindReplaceSnapIn.MAX_STRING_LENGTH;
 
 			// The control is grown until the last reference check box fits. The width then adds
 			// the difference between the outer size and the client size.
@@ -452,7 +452,7 @@ namespace Siemens.Welrator.Hmi.Utah.FindReplace
                 item.Font = FontMetrics.DefaultFont;
             }
 
-			InitStrings1(g);
+			FitControlsToTexts(g);
 			g.Dispose();
 
             foreach (Control control in this.Controls)
@@ -539,7 +539,7 @@ namespace Siemens.Welrator.Hmi.Utah.FindReplace
 			this.handleResize = true;
 		}
 
-		private void InitStrings1(Graphics graphic)
+		private void FitControlsToTexts(Graphics graphic)
 		{
 			if (graphic == null)
 				return;
