@@ -152,7 +152,7 @@ namespace Siemens.Welrator.Hmi.Utah.CrossReference
                 progressService = null;
 
                 // Instruct the resource manager to disposes all of its resources
-                IResourceSet resourceSet = this.ResourceManager.GetResourceSet(this.GetType());
+                IResourceSet resourceSet = this.ResourceManager.GetResourceSet(this.GetType()) as IResourceSet;
                 if (resourceSet != null)
                 {
                     resourceSet.ReleaseAll();

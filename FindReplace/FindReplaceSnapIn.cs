@@ -308,7 +308,7 @@ namespace Siemens.Welrator.Hmi.Utah.FindReplace
                     rewireItem = null;
                 }
 
-                IResourceSet resSet = ResourceManager.GetResourceSet(GetType());
+                IResourceSet resSet = ResourceManager.GetResourceSet(GetType()) as IResourceSet;
 
                 if (resSet != null)
                 {
@@ -3462,7 +3462,7 @@ namespace Siemens.Welrator.Hmi.Utah.FindReplace
         {
 
             rewireWizard = new WizardDialog();
-            wizardDialog = rewireWizard;
+            wizardDialog = (IWizardDialog)rewireWizard;
             wizardDialog.ForceMinSize = (DEFAULT_SIZE);
             ICustomizationService custSrv =
                 Context.GetService(typeof(ICustomizationService)) as ICustomizationService;
